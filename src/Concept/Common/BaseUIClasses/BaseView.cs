@@ -1,0 +1,93 @@
+namespace Brarorix.Concept.Common.BaseUIClasses
+{
+    using Injectro.Core;
+    using Round.UIPanel;
+    using UnityEngine;
+
+    /// <summary>
+    /// PostResolved runs once dependencies are injected, which is when the focus handlers are
+    /// gathered.
+    /// </summary>
+    [PostResolveDependency()]
+    public abstract class BaseView : MonoBehaviour, IView, IPostResolved, IBean
+    {
+        [Inject] protected IPanelManager panelManager;
+
+        private IFocusHandler[] focusHandlers;
+
+        protected bool IsOpened;
+
+        public virtual void PostResolved()
+        {
+            // Inactive children are included. Handlers added after this point are never notified.
+            this.focusHandlers = base.GetComponentsInChildren<IFocusHandler>(true);
+        }
+
+        public virtual bool IsOverlapFocus()
+        {
+            return true;
+        }
+
+        public virtual void Open()
+        {
+            // The flag is set before the panel manager sees the view, and only then is the
+            // controller told.
+            this.IsOpened = true;
+            this.panelManager.OpenPanel(this);
+            if(this.GetCurrrentController() != null)
+                this.GetCurrrentController().OnOpen();
+        }
+
+        public virtual void Close()
+        {
+            // The controller hears OnClose before the panel manager removes the view.
+            this.IsOpened = false;
+            if(this.GetCurrrentController() != null)
+                this.GetCurrrentController().OnClose();
+
+            this.panelManager.ClosePanel(this);
+        }
+
+        public virtual void OnFocus()
+        {
+            // The controller is notified first, then every child focus handler in order.
+            if(this.GetCurrrentController() != null)
+                this.GetCurrrentController().OnFocus();
+
+            // This is null if PostResolved has not run yet, so no handlers are called.
+            if(this.focusHandlers == null || this.focusHandlers.Length <= 0)
+                return;
+
+            for (var i = 0; i < this.focusHandlers.Length; i++)
+            {
+                var focusHandler = this.focusHandlers[i];
+                focusHandler.OnFocus();
+            }
+        }
+
+        public virtual void OnFocusLost()
+        {
+            // Same order as OnFocus: controller first, then the child handlers.
+            if(this.GetCurrrentController() != null)
+                this.GetCurrrentController().OnFocusLost();
+
+            if(this.focusHandlers == null || this.focusHandlers.Length <= 0)
+                return;
+
+            for (var i = 0; i < this.focusHandlers.Length; i++)
+            {
+                var focusHandler = this.focusHandlers[i];
+                focusHandler.OnFocusLost();
+            }
+        }
+
+        public abstract IUIController GetCurrrentController();
+
+        public abstract ViewType GetViewType();
+
+        public GameObject GetGameObject()
+        {
+            return this.gameObject;
+        }
+    }
+}

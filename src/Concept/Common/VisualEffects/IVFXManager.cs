@@ -1,0 +1,15 @@
+using Brarorix.Injectro.Core;
+using UnityEngine;
+
+namespace Brarorix.Concept.Common.VisualEffects
+{
+    public interface IVFXManager : IBean
+    {
+        /// <summary>
+        /// Emit, play and stop each take a single VFXParameters argument.
+        /// </summary>
+        void EmitEffect(VFXParameters incParameters);
+        void PlayEffect(VFXParameters incParameters);
+        void StopEffect(VFXParameters incParameters);
+    }
+}

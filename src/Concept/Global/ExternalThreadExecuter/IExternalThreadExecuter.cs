@@ -1,0 +1,15 @@
+using Brarorix.Concept.Common;
+using Brarorix.Injectro.Core;
+using System;
+
+namespace Brarorix.Concept.Global.ExternalThreadExecuter
+{
+    public interface IExternalThreadExecuter : IBean
+    {
+        /// <summary>
+        /// contextType defaults to Scene, as in IEventController.
+        /// </summary>
+        void Run(Action<ExternalThreadExecuter.ExecuteInfo> runnable, EventContextType contextType = EventContextType.Scene);
+        void StopAll();
+    }
+}

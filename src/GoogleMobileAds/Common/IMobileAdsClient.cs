@@ -1,0 +1,16 @@
+namespace GoogleMobileAds.Common
+{
+    public interface IMobileAdsClient
+    {
+        void Initialize(string appId);
+
+        /// <summary>
+        /// Volume and mute are separate settings, each with its own call.
+        /// </summary>
+        void SetApplicationVolume(float volume);
+
+        void SetApplicationMuted(bool muted);
+
+        void SetiOSAppPauseOnBackground(bool pause);
+    }
+}
