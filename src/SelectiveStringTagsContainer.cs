@@ -1,3 +1,4 @@
+using Brarorix.Concept.Round.Camera;
 using Brarorix.Concept.Round.Player;
 
 /// <summary>

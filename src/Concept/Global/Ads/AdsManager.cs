@@ -16,7 +16,7 @@ namespace Brarorix.Concept.Global.Ads {
     /// </summary>
     [Singleton]
     [PostResolveDependency(typeof(IPreferenceManager), typeof(IAnalyticsManager))]
-    public class AdsManager : MonoBehaviour, IAdsManager {
+    public class AdsManager : MonoBehaviour, IAdsManager, IPostResolved {
         /// <summary>
         /// Minimum seconds of Time.time between two interstitial attempts; with 120, an attempt at
         /// 30s blocks the next until after 150s.

@@ -1,5 +1,3 @@
-using GooglePlayGames;
-using GooglePlayGames.BasicApi;
 using Brarorix.Injectro.Core;
 using UnityEngine;
 

@@ -13,7 +13,7 @@ using Brarorix.Concept.Global.TimeManager;
 using Brarorix.Injectro.Core;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using KeysContainer = Brarorix.Concept.Global.Preference.KeysContainer;
+using KeysContainer = Brarorix.Concept.Global.KeysContainer;
 
 namespace Brarorix.Concept.Global.IAPManager
 {

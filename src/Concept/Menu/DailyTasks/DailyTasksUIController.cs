@@ -53,7 +53,7 @@ namespace Brarorix.Concept.Menu.DailyTasks {
         /// </summary>
         public bool IsTaskCanRunInMenu(DailyTaskType taskType) {
             switch (taskType) {
-                case DailyTaskType.SeeAnyADS:
+                case DailyTaskType.WatchVideo:
                 return adsManager.IsRewardReady();
             }
             return false;
@@ -69,7 +69,7 @@ namespace Brarorix.Concept.Menu.DailyTasks {
                 return;
             }
             switch (task.TaskType) {
-                case DailyTaskType.SeeAnyADS:
+                case DailyTaskType.WatchVideo:
                 missionsUIController.FreeGemsForVideoClick();
                 CheckADSSlowUpdate();
                 break;

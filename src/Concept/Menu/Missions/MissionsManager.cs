@@ -14,6 +14,7 @@ using Brarorix.Concept.Menu.Result;
 using Brarorix.Concept.Menu.Tournament;
 using Brarorix.Injectro.Core;
 using UnityEngine;
+using KeysContainer = Brarorix.Concept.Global.KeysContainer;
 
 namespace Brarorix.Concept.Menu.Missions
 {

@@ -10,8 +10,6 @@ using Brarorix.Concept.Global.Loading;
 using Brarorix.Concept.Global.Localization;
 using Brarorix.Concept.Global.LoadScene;
 using Brarorix.Concept.Global.NetworkResources;
-using Brarorix.Concept.Global.Pause;
-using Brarorix.Concept.Global.Soundz;
 using Brarorix.Concept.Global.Weapons;
 using Brarorix.Concept.Menu.Energy;
 using Brarorix.Concept.Menu.GunShop;

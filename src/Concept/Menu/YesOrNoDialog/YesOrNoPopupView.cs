@@ -108,7 +108,7 @@ namespace Brarorix.Concept.Menu.YesOrNoDialog
 
         private void OpenDonationPopup(bool onGems)
         {
-            var firstIndex = !onGems ? IAPViewTab.Donation : IAPViewTab.Gems;
+            var firstIndex = !onGems ? IAPViewTab.Credits : IAPViewTab.Gems;
             iiapView.Open(firstIndex);
         }
 

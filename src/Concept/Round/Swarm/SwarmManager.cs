@@ -247,6 +247,7 @@ namespace Brarorix.Concept.Round.Swarm
 
 				var id = spawnedEnemiesCount;
 				spawnedEnemiesCount += 1;
+				container.ID = id;
 				
 				// Random point inside a disc of radius spawnAreaSize around the spawn point; y is
 				// flattened to keep enemies on the point's height.

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace Brarorix.Concept.Common.VisualEffects
+{
+    /// <summary>
+    /// A UI effect over Target, placed at Anchor (normalized inside the target's rect).
+    /// ViewPosition is where the effect is seen from (e.g. a viewport position).
+    /// </summary>
+    public class BaseUIVFXParameters : VFXParameters
+    {
+        public BaseUIVFXParameters(string type, RectTransform target, Vector3 anchor) : base(type)
+        {
+            Target = target;
+            Anchor = anchor;
+        }
+
+        public RectTransform Target { get; private set; }
+        public Vector3 Anchor { get; private set; }
+        public Vector3 ViewPosition { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Brarorix.Concept.Global.DailyTasks
+{
+    public class DailyTaskChangedEvent : DailyTaskBaseEvent
+    {
+        public DailyTask ChangedTask;
+    }
+}

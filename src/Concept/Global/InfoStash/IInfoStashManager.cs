@@ -1,0 +1,34 @@
+using Brarorix.Concept.Menu.Missions;
+using Brarorix.Injectro.Core;
+
+namespace Brarorix.Concept.Global.InfoStash
+{
+    /// <summary>
+    /// What one scene hands to the next: the round started from the menu, and its result back.
+    /// </summary>
+    public interface IInfoStashManager : IBean
+    {
+        int GetRoundID();
+        void SetRoundID(int roundId);
+
+        int GetLineID();
+        void SetLineID(int lineId);
+
+        void SetLineType(MissionsLineType lineType);
+
+        RoundStatus GetRoundStatus();
+        void SetRoundStatus(RoundStatus status);
+
+        MissionReward GetRewardForRound();
+        void SetRewardForRound(MissionReward reward);
+
+        void SetRoundTask(string task);
+        void SetRoundDescription(string description);
+
+        int GetRoundPower();
+        void SetRoundPower(int power);
+
+        OverridedWeaponInfo[] GetOverridedWeaponsInfo();
+        void SetOverridedWeaponsInfo(OverridedWeaponInfo[] weaponsInfo);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Brarorix.Concept.Global.InfoStash
+{
+    public enum RoundStatus
+    {
+        None,
+        Win,
+        Lose
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+namespace Brarorix.Concept.Global.Items
+{
+    [Serializable]
+    public class ItemConfig
+    {
+        public Sprite Icon;
+    }
+}

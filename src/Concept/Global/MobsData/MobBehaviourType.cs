@@ -1,0 +1,8 @@
+namespace Brarorix.Concept.Global.MobsData
+{
+    public enum MobBehaviourType
+    {
+        BaseMonster,
+        Trooper
+    }
+}

@@ -1,0 +1,9 @@
+namespace Brarorix.Concept.Global.RemoteConfig
+{
+    public enum RemoteConfigParameterName
+    {
+        MobHealth,
+        MobDamage,
+        IsAutoAttack
+    }
+}

@@ -1,0 +1,10 @@
+namespace Brarorix.Concept.Global.RemoteConfig
+{
+    public enum RemoteConfigParameterType
+    {
+        String,
+        Long,
+        Double,
+        Boolean
+    }
+}

@@ -1,0 +1,61 @@
+using System;
+using UnityEngine;
+
+namespace Brarorix.Concept.Global.Weapons
+{
+    /// <summary>
+    /// One weapon at given upgrade levels: its stats and how it looks and sounds.
+    /// </summary>
+    [Serializable]
+    public class WeaponConfig
+    {
+        public int ID;
+        public Sprite MonochromeSprite;
+        public GameObject PreviewModel;
+        public int GemPrice;
+
+        public WeaponStat[] Stats;
+
+        [SelectiveString("VisualEffect")]
+        public string TracerType;
+        [SelectiveString("VisualEffect")]
+        public string MuzzleFireType;
+        [SelectiveString("SoundTypes")]
+        public string ShootSound;
+
+        /// <summary>
+        /// Bullets of one shot; the Damage stat is split among them.
+        /// </summary>
+        public int BulletsCount = 1;
+        /// <summary>
+        /// Damage factor per Range stat passed beyond the weapon's range.
+        /// </summary>
+        public float RangeModifier;
+        public float StartScatter;
+        public float ScatterRecoveryTime;
+
+        /// <summary>
+        /// The value of the stat of that type; 0 when the weapon has no such stat.
+        /// </summary>
+        public float this[WeaponStatType type]
+        {
+            get
+            {
+                if (Stats == null)
+                {
+                    return 0f;
+                }
+
+                for (var i = 0; i < Stats.Length; i++)
+                {
+                    if (Stats[i].Type == type)
+                    {
+                        return Stats[i].Value;
+                    }
+                }
+
+                return 0f;
+            }
+        }
+    }
+}

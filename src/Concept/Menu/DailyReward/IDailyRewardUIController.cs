@@ -1,0 +1,9 @@
+using Brarorix.Concept.Common.BaseUIClasses;
+
+namespace Brarorix.Concept.Menu.DailyReward {
+
+    public interface IDailyRewardUIController : IUIController {
+
+        void GetRewardButtonPressed();
+    }
+}

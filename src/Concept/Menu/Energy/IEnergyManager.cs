@@ -1,0 +1,12 @@
+using Brarorix.Concept.Common;
+using Brarorix.Injectro.Core;
+
+namespace Brarorix.Concept.Menu.Energy {
+
+    public interface IEnergyManager : IBean, IEventController<EnergyChangeEvent> {
+
+        int GetEnergyCount();
+        /// <param name="amount">Could be negative</param>
+        void ChangeEnergy(int amount);
+    }
+}

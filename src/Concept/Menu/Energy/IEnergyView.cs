@@ -1,0 +1,7 @@
+using Brarorix.Concept.Common.BaseUIClasses;
+
+namespace Brarorix.Concept.Menu.Energy {
+
+    public interface IEnergyView : IView {
+    }
+}

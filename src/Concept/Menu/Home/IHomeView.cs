@@ -1,0 +1,12 @@
+using Brarorix.Concept.Common.BaseUIClasses;
+using UnityEngine;
+
+namespace Brarorix.Concept.Menu.Home
+{
+    public interface IHomeView : IView
+    {
+        void SetNewsCount(int count);
+        void SetNews(Sprite image, string header, string description, int newsIndex);
+        void ActivateNewTrophiesImage();
+    }
+}

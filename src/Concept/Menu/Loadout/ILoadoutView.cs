@@ -1,0 +1,8 @@
+using Brarorix.Concept.Common.BaseUIClasses;
+
+namespace Brarorix.Concept.Menu.Loadout
+{
+    public interface ILoadoutView : IView
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using Brarorix.Concept.Common.BaseUIClasses;
+
+namespace Brarorix.Concept.Menu.Missions
+{
+    public interface IMissionsUIController : IUIController
+    {
+        void MissionsLineClicked(MissionsLine line);
+        void LineDownloadClicked(MissionsLine line);
+        void ChangeMission(bool toRight);
+        void StartClicked();
+        void StartCurrentRound();
+        void TutorialShopClicked();
+        void FreeGemsForVideoClick();
+    }
+}

@@ -1,0 +1,9 @@
+using Brarorix.Concept.Common.BaseUIClasses;
+
+namespace Brarorix.Concept.Menu.OneTimeOffer
+{
+    public interface IOneTimeOfferView : IView
+    {
+        void OpenForWeapon(int weaponID);
+    }
+}

@@ -1,0 +1,9 @@
+using Brarorix.Concept.Common;
+using Brarorix.Concept.Common.BaseUIClasses;
+
+namespace Brarorix.Concept.Menu.Options
+{
+    public interface IOptionsUIController : IUIController, IEventController<OptionsChengedEvent>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Brarorix.Concept.Round.Ally
+{
+    using Injectro.Core;
+
+    public interface IAllyManager : IBean
+    {
+    }
+}

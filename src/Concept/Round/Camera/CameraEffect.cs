@@ -1,0 +1,7 @@
+namespace Brarorix.Concept.Round.Camera
+{
+    public enum CameraEffect
+    {
+        Hit
+    }
+}

@@ -1,0 +1,9 @@
+namespace Brarorix.Concept.Round.Input
+{
+    public enum InputType
+    {
+        Shoot,
+        Vertical,
+        Horizontal
+    }
+}

@@ -1,0 +1,20 @@
+using Brarorix.Concept.Global.Weapons;
+using Brarorix.Injectro.Core;
+
+namespace Brarorix.Concept.Round.Inventory
+{
+    public interface IInventoryManager : IBean
+    {
+        WeaponConfig GetCurrentWeaponConfig();
+
+        /// <summary>
+        /// False while the current weapon reloads.
+        /// </summary>
+        bool AvaibleToShoot();
+
+        /// <summary>
+        /// One shot's ammo out of the current clip.
+        /// </summary>
+        void DecreaseAmmo();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Brarorix.Concept.Round.MovementAssistant
+{
+    public enum MoveState
+    {
+        Idle,
+        Move,
+        SlowDown
+    }
+}

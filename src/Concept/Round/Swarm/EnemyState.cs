@@ -1,0 +1,8 @@
+namespace Brarorix.Concept.Round.Swarm
+{
+	public enum EnemyState
+	{
+		Idle,
+		Die
+	}
+}

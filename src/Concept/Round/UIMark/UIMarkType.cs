@@ -1,0 +1,7 @@
+namespace Brarorix.Concept.Round.UIMark
+{
+    public enum UIMarkType
+    {
+        Waypoint
+    }
+}

@@ -1,0 +1,179 @@
+// Part of the plain stand-in of the Unity engine: Transform (parent/child hierarchy, local and world
+// position, rotation and scale) and RectTransform (UI layout values, no layout pass).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        internal Transform parentField;
+        internal readonly List<Transform> children = new List<Transform>();
+        private Vector3 lp = Vector3.zero;
+        private Quaternion lr = Quaternion.identity;
+        private Vector3 ls = Vector3.one;
+
+        protected internal Transform() { }
+
+        internal virtual void CopyFrom(Transform other) => (lp, lr, ls) = (other.lp, other.lr, other.ls);
+
+        public Vector3 localPosition { get => lp; set => lp = value; }
+        public Quaternion localRotation { get => lr; set => lr = value; }
+        public Vector3 localScale { get => ls; set => ls = value; }
+
+        public Vector3 position
+        {
+            get => (object)parentField == null ? lp : parentField.TransformPoint(lp);
+            set => lp = (object)parentField == null ? value : parentField.InverseTransformPoint(value);
+        }
+
+        public Quaternion rotation
+        {
+            get => (object)parentField == null ? lr : parentField.rotation * lr;
+            set => lr = (object)parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value;
+        }
+
+        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
+
+        /// <summary>Exact without rotation under non-uniform scale; an approximation otherwise (as Unity's).</summary>
+        public Vector3 lossyScale => (object)parentField == null ? ls : Vector3.Scale(parentField.lossyScale, ls);
+
+        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+
+        public Vector3 right => rotation * Vector3.right;
+        public Vector3 up => rotation * Vector3.up;
+
+        public Vector3 TransformPoint(Vector3 point)
+        {
+            var v = lp + lr * Vector3.Scale(ls, point);
+            return (object)parentField == null ? v : parentField.TransformPoint(v);
+        }
+
+        public Vector3 InverseTransformPoint(Vector3 point)
+        {
+            var v = (object)parentField == null ? point : parentField.InverseTransformPoint(point);
+            return Divide(Quaternion.Inverse(lr) * (v - lp), ls);
+        }
+
+        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
+        public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
+
+        internal static Vector3 Divide(Vector3 v, Vector3 by) =>
+            new Vector3(by.x == 0f ? 0f : v.x / by.x, by.y == 0f ? 0f : v.y / by.y, by.z == 0f ? 0f : v.z / by.z);
+
+        public void LookAt(Transform target) => LookAt(target.position);
+
+        public void LookAt(Vector3 worldPosition)
+        {
+            var direction = worldPosition - position;
+            if (direction.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(direction, Vector3.up);
+        }
+
+        public void Rotate(Vector3 eulers) => lr = lr * Quaternion.Euler(eulers);
+        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
+        public void Translate(Vector3 translation) => position = position + TransformDirection(translation);
+
+        public Transform parent { get => parentField; set => SetParent(value); }
+
+        public Transform root => (object)parentField == null ? this : parentField.root;
+
+        public int childCount => children.Count;
+        public Transform GetChild(int index) => children[index];
+        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
+
+        public void SetParent(Transform p) => SetParent(p, true);
+
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (ReferenceEquals(p, parentField)) return;
+            for (var a = p; (object)a != null; a = a.parentField)
+                if (ReferenceEquals(a, this)) { Debug.LogError("SetParent: a transform cannot become a child of itself or of its own children."); return; }
+            Vector3 wp = position, ws = lossyScale;
+            var wr = rotation;
+            var rootScene = root.go?.sceneData;
+            Attach(p);
+            if ((object)p == null && (object)go != null) go.sceneData = rootScene;
+            if (worldPositionStays) (position, rotation, ls) = (wp, wr, (object)p == null ? ws : Divide(ws, p.lossyScale));
+            if ((object)go != null && !go.destroyed) Lifecycle.RefreshTree(this);
+        }
+
+        /// <summary>Moves this transform under p (or to the root) without touching its values or sending messages.</summary>
+        internal void Attach(Transform p)
+        {
+            parentField?.children.Remove(this);
+            parentField = p;
+            p?.children.Add(this);
+        }
+
+        /// <summary>A child by name; a name with '/' is a path below this transform.</summary>
+        public Transform Find(string n)
+        {
+            var t = this;
+            foreach (var part in n.Split('/'))
+            {
+                if (part.Length == 0) continue;
+                Transform next = null;
+                foreach (var child in t.children)
+                    if (child.go.objectName == part) { next = child; break; }
+                if ((object)next == null) return null;
+                t = next;
+            }
+            return t;
+        }
+
+        public int GetSiblingIndex() => (object)parentField == null ? 0 : parentField.children.IndexOf(this);
+
+        public void SetSiblingIndex(int index)
+        {
+            if ((object)parentField == null) return;
+            var list = parentField.children;
+            list.Remove(this);
+            list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
+        }
+
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+        public void SetAsFirstSibling() => SetSiblingIndex(0);
+    }
+
+    public class RectTransform : Transform
+    {
+        private Vector2 min = new Vector2(0.5f, 0.5f), max = new Vector2(0.5f, 0.5f);
+        private Vector2 size = new Vector2(100f, 100f), pivotValue = new Vector2(0.5f, 0.5f);
+
+        internal override void CopyFrom(Transform other)
+        {
+            base.CopyFrom(other);
+            if (other is RectTransform r) (min, max, size, pivotValue) = (r.min, r.max, r.size, r.pivotValue);
+        }
+
+        public Vector2 anchorMin { get => min; set => min = value; }
+        public Vector2 anchorMax { get => max; set => max = value; }
+        public Vector2 sizeDelta { get => size; set => size = value; }
+        public Vector2 pivot { get => pivotValue; set => pivotValue = value; }
+
+        /// <summary>The local x/y position (the anchors' reference point is taken as the parent's pivot).</summary>
+        public Vector2 anchoredPosition
+        {
+            get => new Vector2(localPosition.x, localPosition.y);
+            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
+        }
+
+        /// <summary>sizeDelta plus the anchors' share of the parent's rect; placed around the pivot.</summary>
+        public Rect rect
+        {
+            get
+            {
+                float w = size.x, h = size.y;
+                if (parentField is RectTransform p)
+                {
+                    var pr = p.rect;
+                    w += pr.width * (max.x - min.x);
+                    h += pr.height * (max.y - min.y);
+                }
+                return new Rect(-pivotValue.x * w, -pivotValue.y * h, w, h);
+            }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+// Part of the plain stand-in of the Unity engine: the coroutine yield instructions (plain holders of their
+// values; nothing drives coroutines here) and UnityEngine.TestTools.UnityTestAttribute (a plain marker, not
+// NUnit's: the play-mode tests that carry it are built, not run).
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class YieldInstruction { }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        public WaitForSeconds(float seconds) => this.seconds = seconds;
+
+        public float seconds { get; }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+
+    public sealed class WaitForFixedUpdate : YieldInstruction { }
+
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+        public object Current => null;
+        public bool MoveNext() => keepWaiting;
+        public virtual void Reset() { }
+    }
+}
+
+namespace UnityEngine.TestTools
+{
+    [AttributeUsage(AttributeTargets.Method)]
+    public class UnityTestAttribute : Attribute { }
+}

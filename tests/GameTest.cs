@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using Brarorix.Concept.Global.Start;
+using Brarorix.Injectro.Core;
+using NUnit.Framework;
+using UnityEngine;
+
+namespace Brarorix.Tests
+{
+    /// <summary>
+    /// Starts the game as the host does, with PlayerPrefs in a fresh temporary folder.
+    /// </summary>
+    public abstract class GameTest
+    {
+        protected string prefsFolder;
+
+        [SetUp]
+        public void StartGame()
+        {
+            prefsFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(prefsFolder);
+            PlayerPrefs.Folder = prefsFolder;
+            if (StartsGame)
+            {
+                EngineHost.Start();
+                EngineHost.RunFrames(3);
+            }
+            else
+                EngineHost.Reset();
+        }
+
+        [TearDown]
+        public void StopGame()
+        {
+            EngineHost.Reset();
+            Mocks.Clear();
+            Directory.Delete(prefsFolder, true);
+        }
+
+        protected virtual bool StartsGame => true;
+
+        protected static T Find<T>() where T : class
+        {
+            return GameStart.Find<T>();
+        }
+
+        /// <summary>
+        /// A restart: unsaved state is lost, PlayerPrefs come back from their file.
+        /// </summary>
+        protected static void Restart()
+        {
+            EngineHost.Start();
+            EngineHost.RunFrames(3);
+        }
+    }
+}
