@@ -15,5 +15,10 @@ namespace Brarorix.Concept.Round.GameUI
 
         void SetCrosshairScatter(float scatter);
         void SetCrosshairState(bool hasTarget);
+
+        /// <summary>
+        /// The current clip's ammo; an empty clip shows the reload.
+        /// </summary>
+        void SetAmmo(int ammo, int clipSize);
     }
 }

@@ -8,7 +8,7 @@ namespace Brarorix.Concept.Round.Input
         void SubscribeToInputEvent(InputType type, Action<float> action);
 
         /// <summary>
-        /// Calls the subscribers of the type with the value; with applySensivity the value is
+        /// Calls the subscribers of the type with the value; with applySensivity an axis value is
         /// first scaled by the sensitivity set with SetSensivity.
         /// </summary>
         void RaiseInputEvent(InputType type, float value, bool applySensivity);
