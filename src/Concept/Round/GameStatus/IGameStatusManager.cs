@@ -7,5 +7,6 @@ namespace Brarorix.Concept.Round.GameStatus
     {
         int GetKillCount();
         int GetHeadshotCount();
+        int GetCollectedMoneyCount();
     }
 }

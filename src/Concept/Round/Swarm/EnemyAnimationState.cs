@@ -7,6 +7,8 @@ namespace Brarorix.Concept.Round.Swarm
 	{
 		Idle = 0,
 		Die = 1,
-		Celebrate = 2
+		Celebrate = 2,
+		Move = 3,
+		Attack = 4
 	}
 }

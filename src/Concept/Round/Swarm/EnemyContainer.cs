@@ -25,6 +25,8 @@ namespace Brarorix.Concept.Round.Swarm
 		public bool IsDead;
 		public EnemyState CurrentState;
 		public float DeadAnimationLength;
+		public float DieTime;
+		public float LastAttackTime;
 		public int MoveSoundId;
 		public bool TargetInSight;
 

@@ -17,5 +17,10 @@ namespace Brarorix.Concept.Round.Swarm
 		int AddDynamicObstacle(Vector3 position, float radius);
 		void UpdateDynamicObstacle(int id, Vector3 position);
 		void RemoveDynamicObstacle(int id);
+
+		/// <summary>
+		/// The living enemies celebrate the player's death.
+		/// </summary>
+		void PlayerLose();
 	}
 }
