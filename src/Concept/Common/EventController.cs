@@ -6,8 +6,8 @@ namespace Brarorix.Concept.Common
 {
     /// <summary>
     /// Keeps listeners per event type: RaiseEvent calls the listeners added with an event of the
-    /// raised event's type. Scene listeners are dropped when the load-scene manager reports a new
-    /// scene; Global ones stay.
+    /// raised event's type. Scene listeners are dropped when the load-scene manager reports that a
+    /// scene load starts (before the new scene's listeners come); Global ones stay.
     /// </summary>
     public class EventController<T> : IEventController<T> where T : BaseEvent
     {
@@ -20,7 +20,7 @@ namespace Brarorix.Concept.Common
         {
             if (loadSceneManager != null && dropSceneListenersOnLoad)
             {
-                loadSceneManager.AddListener(new LoadSceneEvent(), OnSceneLoaded, EventContextType.Global);
+                loadSceneManager.AddListener(new SceneUnloadEvent(), DropSceneListeners, EventContextType.Global);
             }
         }
 
@@ -77,7 +77,7 @@ namespace Brarorix.Concept.Common
             return listeners;
         }
 
-        private void OnSceneLoaded(SceneEvent sceneEvent)
+        public void DropSceneListeners(SceneEvent sceneEvent = null)
         {
             sceneListeners.Clear();
         }

@@ -66,6 +66,7 @@ namespace UnityEngine.SceneManagement
         private static readonly List<KeyValuePair<string, LoadSceneMode>> pending = new List<KeyValuePair<string, LoadSceneMode>>();
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+        public static event UnityAction<Scene> sceneUnloaded;
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
 
@@ -78,6 +79,7 @@ namespace UnityEngine.SceneManagement
         internal static void Reset()
         {
             sceneLoaded = null;
+            sceneUnloaded = null;
             pending.Clear();
             loaded.Clear();
             active = new SceneData("");
@@ -99,7 +101,9 @@ namespace UnityEngine.SceneManagement
                         if ((object)go.transformField.parentField == null && go.sceneData != kept)
                             Object.DestroyNow(go, true);
                     foreach (var old in loaded) old.loaded = false;
+                    var unloaded = loaded.ToArray();
                     loaded.Clear();
+                    foreach (var old in unloaded) Lifecycle.Safe(() => sceneUnloaded?.Invoke(new Scene(old)));
                     active = scene;
                 }
                 loaded.Add(scene);

@@ -5,18 +5,30 @@ namespace Brarorix.Concept.Common.VisualEffects
 {
     /// <summary>
     /// One kind of effect, found by VFXManager through its Type. Init runs once, after injection;
-    /// UpdateEffect runs each frame only when NeedUpdate is true.
+    /// UpdateEffect runs each frame only when NeedUpdate is true. Its instances are pooled clones of
+    /// prefab, driven through their BaseVFXRendererController.
     /// </summary>
     public abstract class BaseVFX : MonoBehaviour
     {
-        public abstract string Type { get; }
+        [SerializeField] private string type;
+        [SerializeField] protected GameObject prefab;
+
+        protected IPoolManager poolManager;
+
+        public string Type
+        {
+            get { return type; }
+        }
 
         public virtual bool NeedUpdate
         {
             get { return false; }
         }
 
-        public abstract void Init(IPoolManager poolManager);
+        public void Init(IPoolManager poolManager)
+        {
+            this.poolManager = poolManager;
+        }
 
         public abstract void EmitEffect(VFXParameters parameters);
 
@@ -26,6 +38,11 @@ namespace Brarorix.Concept.Common.VisualEffects
 
         public virtual void UpdateEffect()
         {
+        }
+
+        protected static BaseVFXRendererController RendererOf(GameObject instance)
+        {
+            return instance.GetComponentInChildren<BaseVFXRendererController>(true);
         }
     }
 }
