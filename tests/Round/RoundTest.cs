@@ -1,0 +1,62 @@
+using Brarorix.Concept.Global.DailyTasks;
+using Brarorix.Concept.Global.Goods;
+using Brarorix.Concept.Global.InfoStash;
+using Brarorix.Concept.Global.RemoteConfig;
+using Brarorix.Concept.Global.Sound;
+using Brarorix.Concept.Global.Weapons;
+using Brarorix.Concept.Menu.Missions;
+using Brarorix.Concept.Round.Shoot;
+using Brarorix.Injectro.Core;
+using NSubstitute;
+using NUnit.Framework;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Brarorix.Tests.Round
+{
+    /// <summary>
+    /// Loads a round scene as the missions screen does: the info stash filled, then the scene.
+    /// </summary>
+    public abstract class RoundTest : GameTest
+    {
+        protected IShootManager shootManager;
+
+        protected static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.01f)
+        {
+            Assert.Less(Vector3.Distance(expected, actual), tolerance, "Expected " + expected + " but was " + actual);
+        }
+
+        protected static T Bean<T>() where T : class
+        {
+            return SceneContext.Instance.GetBean<T>();
+        }
+
+        protected void LoadRound()
+        {
+            shootManager = Substitute.For<IShootManager>();
+            Mocks.Add<IShootManager>(shootManager);
+            // TEMP until the global beans land
+            var weapon = new WeaponConfig { ID = 1, Stats = new WeaponStat[0] };
+            var goods = Substitute.For<IGoodsManager>();
+            goods.GetEquippedWeapons().Returns(new[] { weapon, null });
+            Mocks.Add<IGoodsManager>(goods);
+            var weapons = Substitute.For<IWeaponManager>();
+            weapons.GetWeapon(1, Arg.Any<int[]>()).Returns(weapon);
+            Mocks.Add<IWeaponManager>(weapons);
+            Mocks.Add<ISoundManager>(Substitute.For<ISoundManager>());
+            Mocks.Add<IDailyTasksManager>(Substitute.For<IDailyTasksManager>());
+            var remote = Substitute.For<IRemoteConfigManager>();
+            remote.GetDoubleValue(Arg.Any<RemoteConfigParameterName>()).Returns(1.0);
+            Mocks.Add<IRemoteConfigManager>(remote);
+
+            var stash = Find<IInfoStashManager>();
+            stash.SetLineID(0);
+            stash.SetLineType(MissionsLineType.Main);
+            stash.SetRoundID(1);
+            stash.SetRoundStatus(RoundStatus.None);
+            stash.SetOverridedWeaponsInfo(new OverridedWeaponInfo[0]);
+            SceneManager.LoadScene("RoundMainT1_1");
+            EngineHost.RunFrames(2);
+        }
+    }
+}
