@@ -31,8 +31,9 @@ namespace Brarorix.Tests.Round
             return SceneContext.Instance.GetBean<T>();
         }
 
-        protected void LoadRound()
+        protected void LoadRound(IRemoteConfigManager remoteConfig = null)
         {
+            Random.InitState(1);
             shootManager = Substitute.For<IShootManager>();
             Mocks.Add<IShootManager>(shootManager);
             // TEMP until the global beans land
@@ -47,7 +48,7 @@ namespace Brarorix.Tests.Round
             Mocks.Add<IDailyTasksManager>(Substitute.For<IDailyTasksManager>());
             var remote = Substitute.For<IRemoteConfigManager>();
             remote.GetDoubleValue(Arg.Any<RemoteConfigParameterName>()).Returns(1.0);
-            Mocks.Add<IRemoteConfigManager>(remote);
+            Mocks.Add<IRemoteConfigManager>(remoteConfig ?? remote);
 
             var stash = Find<IInfoStashManager>();
             stash.SetLineID(0);
