@@ -7,5 +7,6 @@ namespace Brarorix.Concept.Global.KeysContainer
         /// True once the player has changed auto attack; until then the remote value is used.
         /// </summary>
         public const string IsAutoAttackChanged = "IsAutoAttackChanged";
+        public const string LanguageKey = "LanguageKey";
     }
 }

@@ -1,3 +1,6 @@
+using Brarorix.Concept.Global.Localization;
+using Brarorix.Concept.Global.Preference;
+
 namespace Brarorix.Concept.Global.Start
 {
     /// <summary>
@@ -7,6 +10,10 @@ namespace Brarorix.Concept.Global.Start
     {
         public static void BuildInit(SceneBuilder builder)
         {
+            var preferences = builder.Global("Preferences");
+            builder.Add<SerializationKeyBuilder>(preferences, keys => keys.Postfix = "SerializedKeys");
+            builder.Add<PreferenceManager>(preferences);
+            builder.Add<LocalizationManager>(builder.Global("Localization"));
         }
     }
 }
