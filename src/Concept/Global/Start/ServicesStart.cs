@@ -1,5 +1,9 @@
+using System.Linq;
 using Brarorix.Concept.Global.Localization;
 using Brarorix.Concept.Global.Preference;
+using Brarorix.Concept.Global.RemoteConfig;
+using Brarorix.Concept.Global.Sound;
+using UnityEngine;
 
 namespace Brarorix.Concept.Global.Start
 {
@@ -14,6 +18,9 @@ namespace Brarorix.Concept.Global.Start
             builder.Add<SerializationKeyBuilder>(preferences, keys => keys.Postfix = "SerializedKeys");
             builder.Add<PreferenceManager>(preferences);
             builder.Add<LocalizationManager>(builder.Global("Localization"));
+            builder.Add<SoundManager>(builder.Global("Sound"), sound =>
+                sound.Clips = SelectiveStringTagsContainer.SoundTypes.Select(type => new AudioClip { name = type }).ToArray());
+            builder.Add<RemoteConfigManager>(builder.Global("RemoteConfig"));
         }
     }
 }
