@@ -2,7 +2,6 @@ using Brarorix.Concept.Global.DailyTasks;
 using Brarorix.Concept.Global.Goods;
 using Brarorix.Concept.Global.InfoStash;
 using Brarorix.Concept.Global.RemoteConfig;
-using Brarorix.Concept.Global.Sound;
 using Brarorix.Concept.Global.Weapons;
 using Brarorix.Concept.Menu.Missions;
 using Brarorix.Concept.Round.Shoot;
@@ -44,11 +43,9 @@ namespace Brarorix.Tests.Round
             var weapons = Substitute.For<IWeaponManager>();
             weapons.GetWeapon(1, Arg.Any<int[]>()).Returns(weapon);
             Mocks.Add<IWeaponManager>(weapons);
-            Mocks.Add<ISoundManager>(Substitute.For<ISoundManager>());
             Mocks.Add<IDailyTasksManager>(Substitute.For<IDailyTasksManager>());
-            var remote = Substitute.For<IRemoteConfigManager>();
-            remote.GetDoubleValue(Arg.Any<RemoteConfigParameterName>()).Returns(1.0);
-            Mocks.Add<IRemoteConfigManager>(remoteConfig ?? remote);
+            if (remoteConfig != null)
+                Mocks.Add<IRemoteConfigManager>(remoteConfig);
 
             var stash = Find<IInfoStashManager>();
             stash.SetLineID(0);
