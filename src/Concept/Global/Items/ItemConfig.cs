@@ -1,4 +1,5 @@
 using System;
+using Brarorix.Concept.Global.Goods;
 using UnityEngine;
 
 namespace Brarorix.Concept.Global.Items
@@ -6,6 +7,7 @@ namespace Brarorix.Concept.Global.Items
     [Serializable]
     public class ItemConfig
     {
+        public GoodsType Type;
         public Sprite Icon;
     }
 }

@@ -1,3 +1,11 @@
+using System.Collections.Generic;
+using System.Linq;
+using Brarorix.Concept.Global.Goods;
+using Brarorix.Concept.Global.IAPManager;
+using Brarorix.Concept.Global.Items;
+using Brarorix.Concept.Global.Weapons;
+using UnityEngine;
+
 namespace Brarorix.Concept.Global.Start
 {
     /// <summary>
@@ -5,8 +13,107 @@ namespace Brarorix.Concept.Global.Start
     /// </summary>
     public static class GoodsStart
     {
+        /// <summary>
+        /// Owned and equipped by a new player.
+        /// </summary>
+        public const int StartWeaponId = 1;
+        /// <summary>
+        /// Winning this round opens the level-reward offer.
+        /// </summary>
+        public const int LevelRewardRoundId = 1;
+
         public static void BuildInit(SceneBuilder builder)
         {
+            builder.Add<WeaponManager>(builder.Global("WeaponManager"), m => SceneBuilder.Set(m, "weapons", Weapons()));
+            builder.Add<ItemManager>(builder.Global("ItemManager"), m => SceneBuilder.Set(m, "items", Items()));
+            builder.Add<GoodsManager>(builder.Global("GoodsManager"), m => SceneBuilder.Set(m, "startWeaponId", StartWeaponId));
+            var database = ScriptableObject.CreateInstance<IAPDatabase>();
+            database.IAPList = InApps();
+            builder.Add<IAPManager.IAPManager>(builder.Global("IAPManager"), m =>
+            {
+                SceneBuilder.Set(m, "menuSceneName", GameStart.MenuSceneName);
+                SceneBuilder.Set(m, "iapDatabase", database);
+            });
+        }
+
+        /// <summary>
+        /// Stats in the order Power, Damage, FireRate, Range, Stability; Power first, as the offer
+        /// shows Stats[0].
+        /// </summary>
+        private static WeaponConfig[] Weapons()
+        {
+            return new[]
+            {
+                Weapon(1, 0, 1, "Shot tracer/Bullet/Light", "Weapon/ShootPistolSmall", 10, 20, 2, 15, 20),
+                Weapon(2, 150, 1, "Shot tracer/Bullet/Ray", "Weapon/ShootM4", 20, 15, 8, 30, 15),
+                Weapon(3, 200, 6, "Shot tracer/Bullet/MultipleRays", "Weapon/ShootShortgun", 25, 60, 1.2f, 10, 8)
+            };
+        }
+
+        /// <summary>
+        /// Each upgrade level adds a tenth of the base value; five levels a stat.
+        /// </summary>
+        private static WeaponConfig Weapon(int id, int gemPrice, int bullets, string tracer, string sound,
+            params float[] stats)
+        {
+            var types = new[]
+                {WeaponStatType.Power, WeaponStatType.Damage, WeaponStatType.FireRate, WeaponStatType.Range, WeaponStatType.Stability};
+            return new WeaponConfig
+            {
+                ID = id, GemPrice = gemPrice, BulletsCount = bullets, TracerType = tracer, ShootSound = sound,
+                MuzzleFireType = bullets > 1 ? "Muzzle fire/Bullet/Heavy" : "Muzzle fire/Bullet/Medium",
+                MonochromeSprite = new Sprite(), RangeModifier = 0.5f, StartScatter = 0.01f, ScatterRecoveryTime = 0.5f,
+                Stats = types.Select((type, i) => new WeaponStat
+                    {Type = type, Value = stats[i], UpgradeStep = stats[i] / 10, MaxUpgradeLevel = 5}).ToArray()
+            };
+        }
+
+        private static ItemConfig[] Items()
+        {
+            return new[]
+            {
+                GoodsType.Money, GoodsType.Crystalls, GoodsType.HealthPacks, GoodsType.BronzeCrate, GoodsType.SilverCrate,
+                GoodsType.GoldCrate, GoodsType.AmmoBag, GoodsType.Grenades, GoodsType.SmallBattery, GoodsType.BigBattery,
+                GoodsType.Adrenalin, GoodsType.QuadDamage
+            }.Select(type => new ItemConfig {Type = type, Icon = new Sprite()}).ToArray();
+        }
+
+        /// <summary>
+        /// A credits pack and a gems pack (consumable), a first-time starter pack, a one-time weapon
+        /// offer open once the starter pack is bought, and a level reward open for an hour after
+        /// round LevelRewardRoundId is won.
+        /// </summary>
+        private static List<SingleIAP> InApps()
+        {
+            return new List<SingleIAP>
+            {
+                InApp("credits_pack", IAPViewTab.Credits, IAPGroupType.None, Reward(GoodsType.Money, 5000)),
+                InApp("gems_pack", IAPViewTab.Gems, IAPGroupType.None, Reward(GoodsType.Crystalls, 100)),
+                InApp("starter_pack", IAPViewTab.Packages, IAPGroupType.FirstTimePurchase,
+                    Reward(GoodsType.Money, 10000), Reward(GoodsType.Crystalls, 50), Reward(GoodsType.HealthPacks, 5)),
+                InApp("weapon_offer", IAPViewTab.Packages, IAPGroupType.OneTimeOffer, Reward(GoodsType.BoughtWeapons, 3)),
+                InApp("level_reward", IAPViewTab.Packages, IAPGroupType.LevelReward,
+                    Reward(GoodsType.BoughtWeapons, 2), Reward(GoodsType.Crystalls, 30))
+            };
+        }
+
+        private static SingleIAP InApp(string id, IAPViewTab tab, IAPGroupType group, params IAPReward[] rewards)
+        {
+            return new SingleIAP
+            {
+                Id = id, VewTab = tab, GroupType = group, ContentSprite = new Sprite(), AnalyticId = id,
+                RewardList = rewards.ToList(), Weight = 1,
+                RequiredIAP = group == IAPGroupType.OneTimeOffer ? "starter_pack" : null,
+                RequiredRoundId = group == IAPGroupType.LevelReward ? LevelRewardRoundId : 0,
+                AvailableTime = group == IAPGroupType.LevelReward ? 3600 : 0,
+                SpecialOffer = group == IAPGroupType.None ? SpecialOfferType.Disabled : SpecialOfferType.GreenBg,
+                SpecialOfferText = group == IAPGroupType.None ? null : "SPECIAL OFFER"
+            };
+        }
+
+        private static IAPReward Reward(GoodsType type, int countOrId)
+        {
+            return new IAPReward {RewardType = type, RewardCountOrId = countOrId};
         }
     }
 }

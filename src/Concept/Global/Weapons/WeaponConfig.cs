@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 namespace Brarorix.Concept.Global.Weapons
@@ -56,6 +57,24 @@ namespace Brarorix.Concept.Global.Weapons
 
                 return 0f;
             }
+        }
+
+        /// <summary>
+        /// A copy whose stat i is raised by upgradeLevels[i] steps (missing levels count as 0, a
+        /// level above the stat's top counts as the top).
+        /// </summary>
+        public WeaponConfig Upgraded(int[] upgradeLevels)
+        {
+            var config = (WeaponConfig) MemberwiseClone();
+            config.Stats = Stats.Select((stat, i) => new WeaponStat
+            {
+                Type = stat.Type,
+                Value = stat.Value + stat.UpgradeStep *
+                        (i < upgradeLevels.Length ? Mathf.Clamp(upgradeLevels[i], 0, stat.MaxUpgradeLevel) : 0),
+                UpgradeStep = stat.UpgradeStep,
+                MaxUpgradeLevel = stat.MaxUpgradeLevel
+            }).ToArray();
+            return config;
         }
     }
 }
