@@ -56,7 +56,7 @@ namespace Brarorix.Tests.Goods
         {
             var crystalls = Goods.Crystalls;
 
-            Assert.IsFalse(Buy("gems_pack").Success);
+            Assert.IsFalse(Buy("gems").Success);
             Assert.AreEqual(crystalls, Goods.Crystalls);
             Assert.IsFalse(Find<IPreferenceManager>().LoadValue("IsAdsFree", false));
         }
@@ -66,26 +66,26 @@ namespace Brarorix.Tests.Goods
         {
             MakeStorePay();
             var money = Goods.Money;
-            CollectionAssert.DoesNotContain(Offered(IAPViewTab.Packages), "weapon_offer");
+            CollectionAssert.DoesNotContain(Offered(IAPViewTab.Packages), "gun_offer");
 
-            var result = Buy("starter_pack");
+            var result = Buy("starter");
 
             Assert.IsTrue(result.Success);
             Assert.AreEqual(3, result.RewardList.Count);
             Assert.AreEqual(money + 10000, Goods.Money);
             Assert.IsTrue(Find<IPreferenceManager>().LoadValue("IsAdsFree", false));
-            CollectionAssert.Contains(FirebaseAnalytics.LoggedEvents, "ia_buy_starter_pack");
-            CollectionAssert.DoesNotContain(Offered(IAPViewTab.Packages), "starter_pack");
-            CollectionAssert.Contains(Offered(IAPViewTab.Packages), "weapon_offer");
+            CollectionAssert.Contains(FirebaseAnalytics.LoggedEvents, "ia_buy_starter");
+            CollectionAssert.DoesNotContain(Offered(IAPViewTab.Packages), "starter");
+            CollectionAssert.Contains(Offered(IAPViewTab.Packages), "gun_offer");
 
             EngineHost.RunSeconds(5);
             Restart();
             Assert.AreEqual(money + 10000, Goods.Money);
-            CollectionAssert.DoesNotContain(Offered(IAPViewTab.Packages), "starter_pack");
+            CollectionAssert.DoesNotContain(Offered(IAPViewTab.Packages), "starter");
             MakeStorePay();
-            Assert.IsFalse(Buy("starter_pack").Success);
-            Assert.IsTrue(Buy("credits_pack").Success);
-            Assert.IsTrue(Buy("credits_pack").Success);
+            Assert.IsFalse(Buy("starter").Success);
+            Assert.IsTrue(Buy("credits").Success);
+            Assert.IsTrue(Buy("credits").Success);
             Assert.AreEqual(money + 20000, Goods.Money);
         }
 
@@ -101,16 +101,16 @@ namespace Brarorix.Tests.Goods
             stash.SetRoundStatus(RoundStatus.Lose);
             Find<ILoadSceneManager>().LoadSceneAsync(GameStart.MenuSceneName, LoadSceneMode.Single, false);
             EngineHost.RunFrames(2);
-            CollectionAssert.DoesNotContain(Offered(IAPViewTab.Packages), "level_reward");
+            CollectionAssert.DoesNotContain(Offered(IAPViewTab.Packages), "lvl_reward");
 
             stash.SetRoundStatus(RoundStatus.Win);
             Find<ILoadSceneManager>().LoadSceneAsync(GameStart.MenuSceneName, LoadSceneMode.Single, false);
             EngineHost.RunFrames(2);
 
-            CollectionAssert.Contains(Offered(IAPViewTab.Packages), "level_reward");
-            Assert.AreEqual("level_reward", Find<IIAPManager>().GetNewAvailableRewards().Single().Id);
+            CollectionAssert.Contains(Offered(IAPViewTab.Packages), "lvl_reward");
+            Assert.AreEqual("lvl_reward", Find<IIAPManager>().GetNewAvailableRewards().Single().Id);
             now = now.AddHours(2);
-            CollectionAssert.DoesNotContain(Offered(IAPViewTab.Packages), "level_reward");
+            CollectionAssert.DoesNotContain(Offered(IAPViewTab.Packages), "lvl_reward");
         }
 
         [Test]

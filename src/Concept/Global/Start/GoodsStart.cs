@@ -34,6 +34,7 @@ namespace Brarorix.Concept.Global.Start
                 SceneBuilder.Set(m, "menuSceneName", GameStart.MenuSceneName);
                 SceneBuilder.Set(m, "iapDatabase", database);
             });
+            Debug.Log("Goods beans: GoodsManager, WeaponManager, ItemManager, IAPManager");
         }
 
         /// <summary>
@@ -87,12 +88,12 @@ namespace Brarorix.Concept.Global.Start
         {
             return new List<SingleIAP>
             {
-                InApp("credits_pack", IAPViewTab.Credits, IAPGroupType.None, Reward(GoodsType.Money, 5000)),
-                InApp("gems_pack", IAPViewTab.Gems, IAPGroupType.None, Reward(GoodsType.Crystalls, 100)),
-                InApp("starter_pack", IAPViewTab.Packages, IAPGroupType.FirstTimePurchase,
+                InApp("credits", IAPViewTab.Credits, IAPGroupType.None, Reward(GoodsType.Money, 5000)),
+                InApp("gems", IAPViewTab.Gems, IAPGroupType.None, Reward(GoodsType.Crystalls, 100)),
+                InApp("starter", IAPViewTab.Packages, IAPGroupType.FirstTimePurchase,
                     Reward(GoodsType.Money, 10000), Reward(GoodsType.Crystalls, 50), Reward(GoodsType.HealthPacks, 5)),
-                InApp("weapon_offer", IAPViewTab.Packages, IAPGroupType.OneTimeOffer, Reward(GoodsType.BoughtWeapons, 3)),
-                InApp("level_reward", IAPViewTab.Packages, IAPGroupType.LevelReward,
+                InApp("gun_offer", IAPViewTab.Packages, IAPGroupType.OneTimeOffer, Reward(GoodsType.BoughtWeapons, 3)),
+                InApp("lvl_reward", IAPViewTab.Packages, IAPGroupType.LevelReward,
                     Reward(GoodsType.BoughtWeapons, 2), Reward(GoodsType.Crystalls, 30))
             };
         }
@@ -103,7 +104,7 @@ namespace Brarorix.Concept.Global.Start
             {
                 Id = id, VewTab = tab, GroupType = group, ContentSprite = new Sprite(), AnalyticId = id,
                 RewardList = rewards.ToList(), Weight = 1,
-                RequiredIAP = group == IAPGroupType.OneTimeOffer ? "starter_pack" : null,
+                RequiredIAP = group == IAPGroupType.OneTimeOffer ? "starter" : null,
                 RequiredRoundId = group == IAPGroupType.LevelReward ? LevelRewardRoundId : 0,
                 AvailableTime = group == IAPGroupType.LevelReward ? 3600 : 0,
                 SpecialOffer = group == IAPGroupType.None ? SpecialOfferType.Disabled : SpecialOfferType.GreenBg,
