@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Brarorix.Concept.Global.PrivacyPolicy;
 using Brarorix.Concept.Global.Start;
 using Brarorix.Injectro.Core;
 using NUnit.Framework;
@@ -23,6 +24,8 @@ namespace Brarorix.Tests
             if (StartsGame)
             {
                 EngineHost.Start();
+                // A fresh player is asked for the privacy-policy consent first.
+                Find<PrivacyPolicyView>().AcceptButtonClicked();
                 EngineHost.RunFrames(3);
             }
             else

@@ -58,7 +58,7 @@ namespace Brarorix.Concept.Global.Start
             SceneContext.Resolve(scene, keptRoots);
             builder.Activate();
             if (scene.name == InitSceneName)
-                SceneManager.LoadScene(MenuSceneName);
+                Find<Menu.PrivacyPolicy.IPrivacyPolicyView>().Open(() => SceneManager.LoadScene(MenuSceneName));
         }
 
         private static void BuildInitScene(SceneBuilder builder)
