@@ -8,8 +8,8 @@ namespace Brarorix.Concept.Global.InfoStash
     /// </summary>
     public class InfoStashManager : MonoBehaviour, IInfoStashManager
     {
-        private int roundId;
-        private int lineId;
+        private int roundId = -1;
+        private int lineId = -1;
         private MissionsLineType lineType;
         private RoundStatus roundStatus;
         private MissionReward reward;
