@@ -1,8 +1,6 @@
 using Brarorix.Concept.Global.DailyTasks;
-using Brarorix.Concept.Global.Goods;
 using Brarorix.Concept.Global.InfoStash;
 using Brarorix.Concept.Global.RemoteConfig;
-using Brarorix.Concept.Global.Weapons;
 using Brarorix.Concept.Menu.Missions;
 using Brarorix.Concept.Round.Shoot;
 using Brarorix.Injectro.Core;
@@ -36,13 +34,6 @@ namespace Brarorix.Tests.Round
             shootManager = Substitute.For<IShootManager>();
             Mocks.Add<IShootManager>(shootManager);
             // TEMP until the global beans land
-            var weapon = new WeaponConfig { ID = 1, Stats = new WeaponStat[0] };
-            var goods = Substitute.For<IGoodsManager>();
-            goods.GetEquippedWeapons().Returns(new[] { weapon, null });
-            Mocks.Add<IGoodsManager>(goods);
-            var weapons = Substitute.For<IWeaponManager>();
-            weapons.GetWeapon(1, Arg.Any<int[]>()).Returns(weapon);
-            Mocks.Add<IWeaponManager>(weapons);
             Mocks.Add<IDailyTasksManager>(Substitute.For<IDailyTasksManager>());
             if (remoteConfig != null)
                 Mocks.Add<IRemoteConfigManager>(remoteConfig);

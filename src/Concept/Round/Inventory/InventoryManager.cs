@@ -13,7 +13,7 @@ namespace Brarorix.Concept.Round.Inventory
 {
     /// <summary>
     /// The weapons of the round: the equipped ones at their upgrade levels (or the ones the round
-    /// hands over instead), each with its clip. An emptied clip reloads for ReloadTime.
+    /// hands over instead, from the weapon manager), each with its clip. An emptied clip reloads for ReloadTime.
     /// </summary>
     [Singleton]
     public class InventoryManager : MonoBehaviour, IInventoryManager
@@ -43,8 +43,7 @@ namespace Brarorix.Concept.Round.Inventory
             var overrides = infoStashManager.GetOverridedWeaponsInfo();
             weapons = overrides != null && overrides.Length > 0
                 ? overrides.Select(info => weaponManager.GetWeapon(info.WeaponID, info.WeaponUpgrades)).ToArray()
-                : goodsManager.GetEquippedWeapons().Select(weapon => weapon == null ? null
-                    : weaponManager.GetWeapon(weapon.ID, goodsManager.GetWeaponUpgradesLevels(weapon.ID))).ToArray();
+                : goodsManager.GetEquippedWeapons();
             ammo = weapons.Select(weapon => ClipSize).ToArray();
             ChooseWeapon(0);
         }
