@@ -92,6 +92,7 @@ namespace Brarorix.Tests.Round
             Kill(3);
             EngineHost.RunSeconds(1.6f + 2.1f);
             Assert.AreEqual(SwarmStart.TrooperName, Swarm.GetEnemyContainerInfoByID(6).EnemyType);
+            Assert.AreEqual("Wave 2/2", Find<GameUIController>().WaveText.text);
             Assert.IsTrue(Object.FindObjectsOfType<Cloth>().Single().enabled);
             EngineHost.RunSeconds(6f);
             Assert.LessOrEqual(Vector3.Distance(Swarm.GetEnemyContainerInfoByID(6).Position, RoundStart.PlayerPosition), 8f);

@@ -86,6 +86,7 @@ namespace Brarorix.Concept.Global.Start
             {
                 controller.CrosshairText = builder.Add<Text>(builder.Object("Crosshair", ui, true, true), text => text.text = "+");
                 controller.AmmoText = builder.Add<Text>(builder.Object("Ammo", ui, true, true));
+                controller.WaveText = builder.Add<Text>(builder.Object("Wave", ui, true, true));
                 controller.Blood = blood;
                 controller.BossHPDisplay = bossHP;
                 controller.BossHPText = builder.Add<Text>(bossHP);

@@ -20,5 +20,7 @@ namespace Brarorix.Concept.Round.GameUI
         /// The current clip's ammo; an empty clip shows the reload.
         /// </summary>
         void SetAmmo(int ammo, int clipSize);
+
+        void SetWave(int wave, int wavesCount);
     }
 }
