@@ -1,0 +1,22 @@
+using Brarorix.Injectro.Core;
+using Brarorix.Concept.Common.BaseUIClasses;
+
+namespace Brarorix.Concept.Menu.LowPower
+{
+    /// <summary>
+    /// Popup telling that the equipped weapons are too weak for the round; its text is set on the
+    /// object, and its button calls Close.
+    /// </summary>
+    public class LowPowerView : BaseView, ILowPowerView, IBean
+    {
+        public override IUIController GetCurrrentController()
+        {
+            return null;
+        }
+
+        public override ViewType GetViewType()
+        {
+            return ViewType.PopUp;
+        }
+    }
+}
