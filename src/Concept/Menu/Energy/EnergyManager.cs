@@ -44,7 +44,7 @@ namespace Brarorix.Concept.Menu.Energy {
             // The maximum must be loaded before the count is clamped or refilled.
             var increased = preferenceManager.LoadValue(KeysContainer.EnergyKeys.EnergyIncreasedKey, false);
             maxEnergy = increased ? IncreasedMaxEnergy : StandartMaxEnergy;
-            iapManager.AddListener(new Global.IAPManager.IAPResultEvent(), OnIAPPurchased);
+            iapManager.AddListener(new Global.IAPManager.IAPResultEvent(), OnIAPPurchased, EventContextType.Global);
             // A first run starts full at the standard maximum.
             currentEnergyCount = preferenceManager.LoadValue(KeysContainer.EnergyKeys.EnergyCountKey, StandartMaxEnergy);
             // Adds any energy earned while the game was closed.

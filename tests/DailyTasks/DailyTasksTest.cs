@@ -1,0 +1,88 @@
+using System;
+using System.Linq;
+using Brarorix.Concept.Global.DailyTasks;
+using Brarorix.Concept.Global.Goods;
+using Brarorix.Concept.Global.Preference;
+using Brarorix.Concept.Global.Start;
+using Brarorix.Concept.Global.TimeManager;
+using Brarorix.Concept.Menu.DailyTasks;
+using Brarorix.Concept.Menu.Missions;
+using Brarorix.Concept.Menu.Reward;
+using Brarorix.Injectro.Core;
+using NSubstitute;
+using NUnit.Framework;
+using UnityEngine.UI;
+
+namespace Brarorix.Tests.DailyTasks
+{
+    public class DailyTasksTest : GameTest
+    {
+        private DailyTasksManager manager;
+        private DailyTasksView view;
+
+        [SetUp]
+        public void OpenTasks()
+        {
+            manager = Find<DailyTasksManager>();
+            view = Find<DailyTasksView>();
+            view.Open();
+        }
+
+        private DailyTask Task(DailyTaskType type) => manager.GetCurrentTasks().First(task => task.TaskType == type);
+
+        private string Percents(DailyTask task) => view.GetComponentsInChildren<DailyTaskItem>()[Array.IndexOf(manager.GetCurrentTasks(), task)]
+            .GetComponentsInChildren<Text>().First(text => text.name == "Percents").text;
+
+        [Test]
+        public void TaskCompletedByItsEventIsClaimedOnceFromTheView()
+        {
+            var goods = SceneContext.Instance.GetBean<IGoodsManager>();
+            var task = Task(DailyTaskType.SpendEnergy);
+            var changed = 0;
+            manager.AddListener(new DailyTaskChangedEvent(), e => changed++);
+
+            manager.EnergySpend(2);
+            Assert.That(Percents(task), Is.EqualTo("40%"));
+            manager.EnergySpend(9);
+            Assert.That(task.IsComplete && task.CurrentCount == task.CountTarget && changed == 2, Is.True);
+            Assert.That(Percents(task), Is.EqualTo("100%"));
+            Assert.That(manager.IsHaveUntakedReward(), Is.True);
+
+            var money = goods.Money;
+            view.TaskActionClicked(task);
+            manager.TakeTaskReward(task);
+            Assert.That(goods.Money, Is.EqualTo(money + task.RewardCount));
+            Assert.That(task.IsRewardTaken && !manager.IsHaveUntakedReward(), Is.True);
+            Assert.That(Find<RewardView>().gameObject.activeSelf, Is.True);
+        }
+
+        [Test]
+        public void WatchVideoTaskRunsARewardedAdFromTheMenu()
+        {
+            var missions = Substitute.For<IMissionsUIController>();
+            SceneBuilder.Set(Find<DailyTasksUIController>(), "missionsUIController", missions);
+            var task = Task(DailyTaskType.WatchVideo);
+            Assert.That(Find<DailyTasksUIController>().IsTaskCanRunInMenu(DailyTaskType.WatchVideo), Is.True);
+
+            view.TaskActionClicked(task);
+            missions.Received(1).FreeGemsForVideoClick();
+            Assert.Throws<Exception>(() => view.TaskActionClicked(Task(DailyTaskType.KillMobs)));
+        }
+
+        [Test]
+        public void TasksAreKeptForTheDayAndRenewedOnTheNext()
+        {
+            manager.EnemyKilled();
+            SceneContext.Instance.GetBean<IPreferenceManager>().EmergencySave();
+            Restart();
+            manager = Find<DailyTasksManager>();
+            Assert.That(Task(DailyTaskType.KillMobs).CurrentCount, Is.EqualTo(1));
+
+            var clock = Substitute.For<ITimeManager>();
+            clock.GetCurrentDateTime().Returns(DateTime.Now.AddDays(1));
+            SceneBuilder.Set(manager, "timeManager", clock);
+            Assert.That(manager.GetCurrentTasks().Select(task => task.CurrentCount), Is.All.Zero);
+            Assert.That(manager.GetCurrentTasks().Length, Is.EqualTo(4));
+        }
+    }
+}
