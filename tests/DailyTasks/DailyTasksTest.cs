@@ -11,6 +11,7 @@ using Brarorix.Concept.Menu.Reward;
 using Brarorix.Injectro.Core;
 using NSubstitute;
 using NUnit.Framework;
+using UnityEngine;
 using UnityEngine.UI;
 
 namespace Brarorix.Tests.DailyTasks
@@ -30,8 +31,10 @@ namespace Brarorix.Tests.DailyTasks
 
         private DailyTask Task(DailyTaskType type) => manager.GetCurrentTasks().First(task => task.TaskType == type);
 
-        private string Percents(DailyTask task) => view.GetComponentsInChildren<DailyTaskItem>()[Array.IndexOf(manager.GetCurrentTasks(), task)]
-            .GetComponentsInChildren<Text>().First(text => text.name == "Percents").text;
+        private static string Text(Component row, string name) => row.GetComponentsInChildren<Text>().First(text => text.name == name).text;
+
+        private DailyTaskItem Row(DailyTask task) => view.GetComponentsInChildren<DailyTaskItem>()
+            .First(row => Text(row, "Description") == string.Format(task.DescriptionKey, task.CountTarget));
 
         [Test]
         public void TaskCompletedByItsEventIsClaimedOnceFromTheView()
@@ -42,10 +45,10 @@ namespace Brarorix.Tests.DailyTasks
             manager.AddListener(new DailyTaskChangedEvent(), e => changed++);
 
             manager.EnergySpend(2);
-            Assert.That(Percents(task), Is.EqualTo("40%"));
+            Assert.That(Text(Row(task), "Percents"), Is.EqualTo("40%"));
             manager.EnergySpend(9);
             Assert.That(task.IsComplete && task.CurrentCount == task.CountTarget && changed == 2, Is.True);
-            Assert.That(Percents(task), Is.EqualTo("100%"));
+            Assert.That(Text(Row(task), "Percents"), Is.EqualTo("100%"));
             Assert.That(manager.IsHaveUntakedReward(), Is.True);
 
             var money = goods.Money;
@@ -62,7 +65,10 @@ namespace Brarorix.Tests.DailyTasks
             var missions = Substitute.For<IMissionsUIController>();
             SceneBuilder.Set(Find<DailyTasksUIController>(), "missionsUIController", missions);
             var task = Task(DailyTaskType.WatchVideo);
-            Assert.That(Find<DailyTasksUIController>().IsTaskCanRunInMenu(DailyTaskType.WatchVideo), Is.True);
+            Assert.That(Row(task).GetComponentInChildren<Button>(true).gameObject.activeSelf, Is.False);
+            // The rewarded ad's first cooldown; the open list redraws when the ad gets ready.
+            EngineHost.RunSeconds(121);
+            Assert.That(Row(task).GetComponentInChildren<Button>(true).gameObject.activeSelf, Is.True);
 
             view.TaskActionClicked(task);
             missions.Received(1).FreeGemsForVideoClick();
