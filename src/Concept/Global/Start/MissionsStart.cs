@@ -1,3 +1,15 @@
+using Brarorix.Concept.Common.BaseUIClasses.CustomizableUI;
+using Brarorix.Concept.Global.Loading;
+using Brarorix.Concept.Menu.BackButton;
+using Brarorix.Concept.Menu.Level;
+using Brarorix.Concept.Menu.Loadout;
+using Brarorix.Concept.Menu.Missions;
+using Brarorix.Concept.Menu.Result;
+using Brarorix.Concept.Menu.Tournament;
+using UnityEngine;
+using UnityEngine.UI;
+using MissionRound = Brarorix.Concept.Menu.Missions.Round;
+
 namespace Brarorix.Concept.Global.Start
 {
     /// <summary>
@@ -5,12 +17,156 @@ namespace Brarorix.Concept.Global.Start
     /// </summary>
     public static class MissionsStart
     {
+        /// <summary>
+        /// The location scenes served by the content server: not ready until downloaded.
+        /// </summary>
+        public static readonly string[] RemoteLocations = { "OutdoorLocation" };
+
         public static void BuildInit(SceneBuilder builder)
         {
+            var loading = builder.Object("LoadingView", builder.Global("Loading").transform, false, true);
+            builder.Add<LoadingView>(loading, view =>
+            {
+                view.BackgroundImage = builder.Add<Image>(loading);
+                view.MissionText = builder.Add<Text>(loading);
+            });
         }
 
         public static void BuildMenu(SceneBuilder builder)
         {
+            var missions = builder.Object("Missions");
+            builder.Add<MissionsManager>(missions, manager => manager.Database = CreateDatabase());
+            builder.Add<MissionsUIController>(missions, controller => SceneBuilder.Set(controller, "GemsCountForAds", 5));
+            builder.Add<LevelManager>(missions);
+            builder.Add<TournamentManager>(missions);
+            builder.Add<BackButtonManager>(missions);
+
+            BuildMissionsView(builder);
+
+            var loadout = builder.Object("LoadoutView", null, false, true);
+            builder.Add<LoadoutView>(loadout, view => view.WeaponTexts = new[]
+            {
+                Ui<Text>(builder, loadout.transform, "Weapon1"), Ui<Text>(builder, loadout.transform, "Weapon2")
+            });
+            Ui<Button>(builder, loadout.transform, "StartButton");
+
+            builder.Add<WinView>(builder.Object("WinView", null, false, true), view => view.RewardText = view.gameObject.AddComponent<Text>());
+            builder.Add<LoseView>(builder.Object("LoseView", null, false, true), view => view.RewardText = view.gameObject.AddComponent<Text>());
+        }
+
+        /// <summary>
+        /// Six main rounds (five passed open the support line), one challenge, one boss round on a
+        /// remote location, two support rounds and a tournament round.
+        /// </summary>
+        public static MissionsDatabase CreateDatabase()
+        {
+            var database = ScriptableObject.CreateInstance<MissionsDatabase>();
+            var main = new MissionRound[6];
+            for (var i = 0; i < main.Length; i++)
+            {
+                main[i] = NewRound(i + 1, "RoundMainT1_" + (i + 1), 10 * (i + 1), 1, 100 * (i + 1), 1 + i / 2);
+            }
+
+            var challenge = NewRound(11, "ChallengeScenario", 0, 1, 300, 2);
+            challenge.OverridedWeapons = new[] { new OverridedWeaponInfo { WeaponID = 1, WeaponUpgrades = new int[0] } };
+            var boss = NewRound(21, "RoundMainT1_Boss", 500, 2, 1000, 3);
+            boss.LocationScene = RemoteLocations[0];
+
+            database.Lines = new[]
+            {
+                Line(0, MissionsLineType.Main, "Main", new Vector2(0.2f, 0.3f), main),
+                Line(1, MissionsLineType.Challenge, "Challenge", new Vector2(0.5f, 0.7f), challenge),
+                Line(2, MissionsLineType.Boss, "Boss", new Vector2(0.8f, 0.3f), boss),
+                Line(3, MissionsLineType.Support, "Support", new Vector2(0.3f, 0.8f),
+                    NewRound(31, "RoundSupportT1_1", 10, 1, 0, 1), NewRound(32, "RoundSupportT1_2", 10, 1, 0, 1)),
+                Line(4, MissionsLineType.Tournament, "Tournament", new Vector2(0.7f, 0.8f),
+                    NewRound(41, "RoundMainT1_7", 10, 1, 200, 2))
+            };
+            database.Lines[4].TournamentId = 1;
+            return database;
+        }
+
+        private static MissionsLine Line(int id, MissionsLineType type, string name, Vector2 position, params MissionRound[] rounds)
+        {
+            return new MissionsLine
+            {
+                LineID = id, LineType = type, LineName = name, NormalizedPositionOnMap = position, Rounds = rounds,
+                LineIcon = new Sprite()
+            };
+        }
+
+        private static MissionRound NewRound(int id, string scene, int power, int energy, int reward, int difficult)
+        {
+            return new MissionRound
+            {
+                ID = id, RoundScene = scene, LocationScene = scene, PowerNeed = power, EnergyCost = energy,
+                Reward = reward, Difficult = difficult, DescriptionKey = "Clear " + scene,
+                MainTaskKey = "Kill every enemy", AnalyticsKey = "round_" + id, LoadingBackground = new Sprite(),
+                OverridedWeapons = new OverridedWeaponInfo[0]
+            };
+        }
+
+        private static void BuildMissionsView(SceneBuilder builder)
+        {
+            var root = builder.Object("MissionsView", null, false, true);
+            var view = builder.Add<MissionsView>(root);
+            var t = root.transform;
+            view.LinesPlace = (RectTransform) builder.Object("LinesPlace", t, true, true).transform;
+            view.LineItemPrefab = BuildLineItem(builder);
+            view.MissionsCountInLineText = Ui<Text>(builder, t, "MissionsCount");
+            view.PrevMissionButton = Ui<Button>(builder, t, "PrevMissionButton");
+            view.NextMissionButton = Ui<Button>(builder, t, "NextMissionButton");
+            view.MissionPowerText = Ui<Text>(builder, t, "MissionPower");
+            view.MissionDescriptionText = Ui<Text>(builder, t, "MissionDescription");
+            view.RewardText = Ui<Text>(builder, t, "Reward");
+            view.EnergyBarImages = new[] { Ui<Image>(builder, t, "Energy1"), Ui<Image>(builder, t, "Energy2"), Ui<Image>(builder, t, "Energy3") };
+            view.StarsBarImages = new[] { Ui<Image>(builder, t, "Star1"), Ui<Image>(builder, t, "Star2"), Ui<Image>(builder, t, "Star3") };
+
+            var panel = builder.Object("Weapon1Panel", t, true, true).transform;
+            view.Weapon1InfoPanel = (RectTransform) panel;
+            view.Weapon1Icon = Ui<Image>(builder, panel, "Icon");
+            view.Weapon1PowerText = Ui<Text>(builder, panel, "Power");
+            view.Weapon1UpgradeButton = Ui<Button>(builder, panel, "UpgradeButton");
+            panel = builder.Object("Weapon2Panel", t, true, true).transform;
+            view.Weapon2InfoPanel = (RectTransform) panel;
+            view.Weapon2Icon = Ui<Image>(builder, panel, "Icon");
+            view.Weapon2PowerText = Ui<Text>(builder, panel, "Power");
+            view.Weapon2UpgradeButton = Ui<Button>(builder, panel, "UpgradeButton");
+
+            view.StartButton = Ui<Button>(builder, t, "StartButton");
+            view.StartTimerText = Ui<Text>(builder, t, "StartTimer");
+            view.DailyTasksButtonAnimator = Ui<Animator>(builder, t, "DailyTasksButton");
+            view.GemsForVideoButton = Ui<Button>(builder, t, "GemsForVideoButton");
+            view.WeaponEnoughPowerColor = Palette(Color.green);
+            view.WeaponNotEnoughPowerColor = Palette(Color.red);
+        }
+
+        private static MissionsLineUIItem BuildLineItem(SceneBuilder builder)
+        {
+            var prefab = builder.Prefab("MissionsLineItem", true);
+            var t = prefab.transform;
+            var item = builder.Add<MissionsLineUIItem>(prefab);
+            item.ColorsElement = builder.Add<CustomizableElement>(prefab);
+            item.NameText = Ui<Text>(builder, t, "Name");
+            item.IconImage = Ui<Image>(builder, t, "Icon");
+            item.SelectedMark = builder.Object("Selected", t, false, true);
+            item.HighlightMark = builder.Object("Highlight", t, false, true);
+            item.DownloadPanel = builder.Object("DownloadPanel", t, false, true);
+            item.DownloadText = Ui<Text>(builder, item.DownloadPanel.transform, "DownloadText");
+            item.ProgressBar = builder.Object("ProgressBar", t, true, true);
+            item.ProgressSlider = builder.Add<Slider>(item.ProgressBar);
+            item.ProgressText = builder.Add<Text>(item.ProgressBar);
+            return item;
+        }
+
+        private static PaletteColor Palette(Color color)
+        {
+            return SceneBuilder.Set(ScriptableObject.CreateInstance<PaletteColor>(), "color", color);
+        }
+
+        private static T Ui<T>(SceneBuilder builder, Transform parent, string name) where T : Component
+        {
+            return builder.Add<T>(builder.Object(name, parent, true, true));
         }
     }
 }

@@ -1,0 +1,6 @@
+namespace Brarorix.Concept.Menu.Result
+{
+    public class LoseView : ResultView, ILoseView
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Brarorix.Concept.Menu.Result
+{
+    public class WinView : ResultView, IWinView
+    {
+    }
+}
