@@ -17,11 +17,6 @@ namespace Brarorix.Concept.Global.Start
     /// </summary>
     public static class MissionsStart
     {
-        /// <summary>
-        /// The location scenes served by the content server: not ready until downloaded.
-        /// </summary>
-        public static readonly string[] RemoteLocations = { "OutdoorLocation" };
-
         public static void BuildInit(SceneBuilder builder)
         {
             var loading = builder.Object("LoadingView", builder.Global("Loading").transform, false, true);
@@ -70,7 +65,7 @@ namespace Brarorix.Concept.Global.Start
             var challenge = NewRound(11, "ChallengeScenario", 0, 1, 300, 2);
             challenge.OverridedWeapons = new[] { new OverridedWeaponInfo { WeaponID = 1, WeaponUpgrades = new int[0] } };
             var boss = NewRound(21, "RoundMainT1_Boss", 500, 2, 1000, 3);
-            boss.LocationScene = RemoteLocations[0];
+            boss.LocationScene = CommonRuntimeStart.RemoteScenes[0];
 
             database.Lines = new[]
             {
