@@ -63,7 +63,7 @@ namespace Brarorix.Concept.Global.Start
             }
 
             var challenge = NewRound(11, "ChallengeScenario", 0, 1, 300, 2);
-            challenge.OverridedWeapons = new[] { new OverridedWeaponInfo { WeaponID = 1, WeaponUpgrades = new int[0] } };
+            challenge.OverridedWeapons = new[] { new OverridedWeaponInfo { WeaponID = 2, WeaponUpgrades = new int[0] } };
             var boss = NewRound(21, "RoundMainT1_Boss", 500, 2, 1000, 3);
             boss.LocationScene = CommonRuntimeStart.RemoteScenes[0];
 
