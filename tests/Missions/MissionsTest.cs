@@ -9,6 +9,7 @@ using Brarorix.Concept.Menu.Energy;
 using Brarorix.Concept.Menu.Level;
 using Brarorix.Concept.Menu.LowPower;
 using Brarorix.Concept.Menu.Missions;
+using Brarorix.Concept.Menu.OneTimeOffer;
 using Brarorix.Concept.Menu.Result;
 using Brarorix.Injectro.Core;
 using NUnit.Framework;
@@ -174,8 +175,11 @@ namespace Brarorix.Tests.Missions
             var view = OpenMissions();
             Item(view, "Challenge").ItemClick();
             Assert.IsTrue(view.StartButton.interactable);
+            view.StartButtonClick();
+            EngineHost.RunFrames(2);
 
             EndRound(1, 11, RoundStatus.Win);
+            Assert.IsTrue(Find<OneTimeOfferView>().gameObject.activeSelf);
             var untilMidnight = (DateTime.Now.Date.AddDays(1) - DateTime.Now).TotalSeconds;
             Assert.AreEqual(untilMidnight, Bean<IMissionsManager>().ChallengeRemainingCooldown(), 2);
             Assert.IsTrue(Bean<IMissionsManager>().IsRoundPassed(11));
