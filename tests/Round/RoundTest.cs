@@ -1,5 +1,3 @@
-using Brarorix.Concept.Global.DailyTasks;
-using Brarorix.Concept.Global.InfoStash;
 using Brarorix.Concept.Global.RemoteConfig;
 using Brarorix.Concept.Menu.Missions;
 using Brarorix.Concept.Round.Shoot;
@@ -7,12 +5,11 @@ using Brarorix.Injectro.Core;
 using NSubstitute;
 using NUnit.Framework;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 namespace Brarorix.Tests.Round
 {
     /// <summary>
-    /// Loads a round scene as the missions screen does: the info stash filled, then the scene.
+    /// Starts the first mission's round from the missions screen, with the shots left out.
     /// </summary>
     public abstract class RoundTest : GameTest
     {
@@ -33,18 +30,12 @@ namespace Brarorix.Tests.Round
             Random.InitState(1);
             shootManager = Substitute.For<IShootManager>();
             Mocks.Add<IShootManager>(shootManager);
-            // TEMP until the global beans land
-            Mocks.Add<IDailyTasksManager>(Substitute.For<IDailyTasksManager>());
             if (remoteConfig != null)
                 Mocks.Add<IRemoteConfigManager>(remoteConfig);
 
-            var stash = Find<IInfoStashManager>();
-            stash.SetLineID(0);
-            stash.SetLineType(MissionsLineType.Main);
-            stash.SetRoundID(1);
-            stash.SetRoundStatus(RoundStatus.None);
-            stash.SetOverridedWeaponsInfo(new OverridedWeaponInfo[0]);
-            SceneManager.LoadScene("RoundMainT1_1");
+            var missions = Find<MissionsView>();
+            missions.Open();
+            missions.StartButtonClick();
             EngineHost.RunFrames(2);
         }
     }

@@ -1,8 +1,11 @@
 using System.Linq;
 using System.Reflection;
+using Brarorix.Concept.Global.DailyTasks;
+using Brarorix.Concept.Global.Goods;
 using Brarorix.Concept.Global.InfoStash;
 using Brarorix.Concept.Global.RemoteConfig;
 using Brarorix.Concept.Global.Start;
+using Brarorix.Concept.Menu.Result;
 using Brarorix.Concept.Round.GameStatus;
 using Brarorix.Concept.Round.GameUI;
 using Brarorix.Concept.Round.Player;
@@ -108,8 +111,15 @@ namespace Brarorix.Tests.Round
                 new[] { reward.MissionPoints, reward.KillCount, reward.KillPoints, reward.HeadshotCount, reward.HeadshotPoints,
                     reward.PickUpCount, reward.PickUpPoints, reward.BonusPoints });
 
+            var tasks = Bean<IDailyTasksManager>().GetCurrentTasks();
+            Assert.AreEqual(7, tasks.Single(task => task.TaskType == DailyTaskType.KillMobs).CurrentCount);
+            Assert.AreEqual(3, tasks.Single(task => task.TaskType == DailyTaskType.MakeHeadshots).CurrentCount);
+
+            var money = Bean<IGoodsManager>().Money;
             EngineHost.RunSeconds(2f);
             Assert.AreEqual("Menu", SceneManager.GetActiveScene().name);
+            Assert.AreEqual("Mission 100, kills 7, headshots 3, total 235", Find<WinView>().RewardText.text);
+            Assert.GreaterOrEqual(Bean<IGoodsManager>().Money, money + 235);
         }
 
         [Test]
@@ -121,6 +131,7 @@ namespace Brarorix.Tests.Round
             Assert.AreEqual("Menu", SceneManager.GetActiveScene().name);
             Assert.AreEqual(RoundStatus.Lose, Bean<IInfoStashManager>().GetRoundStatus());
             Assert.AreEqual(0, Bean<IInfoStashManager>().GetRewardForRound().BonusPoints);
+            Assert.IsTrue(Find<LoseView>().gameObject.activeSelf);
         }
 
         [Test]
