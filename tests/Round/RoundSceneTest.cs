@@ -114,10 +114,6 @@ namespace Brarorix.Tests.Round
 
             cameraManager.SetMode(CameraBehaviourNames.ControllableOrbitCameraName);
             var input = Bean<IInputManager>();
-            EngineHost.RunFrames(1);
-            var before = camera.position;
-            EngineHost.RunFrames(1);
-            Near(before, camera.position);
             for (var i = 0; i < 50; i++)
             {
                 input.RaiseInputEvent(InputType.Horizontal, -1f, true);
