@@ -70,6 +70,7 @@ namespace Brarorix.Concept.Global.Start
             DailyTasksStart.BuildInit(builder);
             EnergyStart.BuildInit(builder);
             MissionsStart.BuildInit(builder);
+            HomeStart.BuildInit(builder);
         }
 
         private static void BuildMenuScene(SceneBuilder builder)

@@ -1,3 +1,10 @@
+using Brarorix.Concept.Menu.Empty;
+using Brarorix.Concept.Menu.Home;
+using Brarorix.Concept.Menu.Options;
+using Brarorix.Injectro.Core;
+using UnityEngine;
+using UnityEngine.UI;
+
 namespace Brarorix.Concept.Global.Start
 {
     /// <summary>
@@ -5,8 +12,82 @@ namespace Brarorix.Concept.Global.Start
     /// </summary>
     public static class HomeStart
     {
+        /// <summary>
+        /// The options controller lives across scenes: the round listens to it.
+        /// </summary>
+        public static void BuildInit(SceneBuilder builder)
+        {
+            builder.Add<OptionsUIController>(builder.Global("Options"));
+        }
+
         public static void BuildMenu(SceneBuilder builder)
         {
+            var home = builder.Object("Home");
+            builder.Add<HomeUIController>(home, controller => controller.NewsItems = new[]
+            {
+                News("NEW WEAPONS", "Two new guns are waiting in the shop."),
+                News("DAILY REWARDS", "Come back every day for a bigger reward."),
+                News("TOURNAMENT", "Win the weekly tournament to earn gems.")
+            });
+            builder.Add<HomeOpener>(home);
+            BuildHomeView(builder);
+            BuildOptionsView(builder);
+            builder.Add<EmptyView>(builder.Object("EmptyView", null, false, true));
+        }
+
+        private static void BuildHomeView(SceneBuilder builder)
+        {
+            var homeView = builder.Object("HomeView", null, false, true);
+            var t = homeView.transform;
+            builder.Add<HomeView>(homeView, view =>
+            {
+                view.NewTrophiesImage = StoreStart.Ui<Image>(builder, t, "NewTrophies");
+                view.NewTrophiesImage.gameObject.SetActive(false);
+                view.NewsScrollRect = StoreStart.Ui<ScrollRect>(builder, t, "News");
+                view.NewsScrollRect.content = (RectTransform)builder.Object("Content", view.NewsScrollRect.transform, true, true).transform;
+                view.NewsImage = StoreStart.Ui<Image>(builder, view.NewsScrollRect.content, "NewsImage");
+                view.NewsHeader = StoreStart.Ui<Text>(builder, view.NewsScrollRect.content, "NewsHeader");
+                view.NewsDescription = StoreStart.Ui<Text>(builder, view.NewsScrollRect.content, "NewsText");
+                view.PinsPlace = (RectTransform)builder.Object("Pins", t, true, true).transform;
+                var pin = builder.Prefab("NewsPin", true);
+                view.PinItemPrefab = builder.Add<NewsPinItem>(pin, item => item.SelectedImage = StoreStart.Ui<Image>(builder, pin.transform, "Selected"));
+            });
+        }
+
+        private static void BuildOptionsView(SceneBuilder builder)
+        {
+            var options = builder.Object("OptionsView", null, false, true);
+            var t = options.transform;
+            builder.Add<OptionsView>(options, view =>
+            {
+                SceneBuilder.Set(view, "autoAttackText", StoreStart.Ui<Text>(builder, t, "AutoAttack"));
+                SceneBuilder.Set(view, "autoAttackMark", builder.Object("AutoAttackOn", t, true, true));
+                SceneBuilder.Set(view, "languagesPlace", builder.Object("Languages", t, true, true).transform);
+                var item = builder.Prefab("LanguageItem", true);
+                SceneBuilder.Set(view, "languageItemPrefab", builder.Add<LanguageItem>(item, language =>
+                {
+                    language.LanguageNameText = builder.Add<Text>(item);
+                    language.SelectedLanguageImage = StoreStart.Ui<Image>(builder, item.transform, "Selected");
+                }));
+            });
+        }
+
+        private static HomeUIController.News News(string header, string text)
+        {
+            return new HomeUIController.News { Header = header, Text = text, Image = new Sprite() };
+        }
+    }
+
+    /// <summary>
+    /// Opens the home screen once the Menu scene is up.
+    /// </summary>
+    public class HomeOpener : MonoBehaviour
+    {
+        [Inject] private IHomeView homeView;
+
+        private void Start()
+        {
+            homeView.Open();
         }
     }
 }

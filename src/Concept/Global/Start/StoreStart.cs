@@ -1,3 +1,15 @@
+using System.Collections.Generic;
+using Brarorix.Concept.Common.BaseUIClasses.CustomizableUI;
+using Brarorix.Concept.Global.Goods;
+using Brarorix.Concept.Global.IAPManager;
+using Brarorix.Concept.Global.ModelPreview;
+using Brarorix.Concept.Menu.GunShop;
+using Brarorix.Concept.Menu.IAP;
+using Brarorix.Concept.Menu.OneTimeOffer;
+using Brarorix.Concept.Menu.YesOrNoDialog;
+using UnityEngine;
+using UnityEngine.UI;
+
 namespace Brarorix.Concept.Global.Start
 {
     /// <summary>
@@ -7,6 +19,98 @@ namespace Brarorix.Concept.Global.Start
     {
         public static void BuildMenu(SceneBuilder builder)
         {
+            builder.Add<IAPUIController>(builder.Object("IAPUIController"));
+            builder.Add<GunShopUIController>(builder.Object("GunShopUIController"));
+            builder.Add<ModelPreviewManager>(builder.Object("ModelPreview"));
+            BuildStore(builder);
+
+            var dialog = builder.Object("YesOrNoPopupView", null, false, true);
+            builder.Add<YesOrNoPopupView>(dialog, view =>
+            {
+                SceneBuilder.Set(view, "headerText", Ui<Text>(builder, dialog.transform, "Header"));
+                SceneBuilder.Set(view, "mainText", Ui<Text>(builder, dialog.transform, "Message"));
+                SceneBuilder.Set(view, "firstButtonText", Ui<Text>(builder, dialog.transform, "FirstButton"));
+                SceneBuilder.Set(view, "secondButtonText", Ui<Text>(builder, dialog.transform, "SecondButton"));
+            });
+
+            var offer = builder.Object("OneTimeOfferView", null, false, true);
+            builder.Add<OneTimeOfferView>(offer, view =>
+            {
+                SceneBuilder.Set(view, "gunPreviewRect", builder.Object("Preview", offer.transform, true, true).transform);
+                SceneBuilder.Set(view, "oldPriceText", Ui<Text>(builder, offer.transform, "OldPrice"));
+                SceneBuilder.Set(view, "newPriceText", Ui<Text>(builder, offer.transform, "NewPrice"));
+                SceneBuilder.Set(view, "discountText", Ui<Text>(builder, offer.transform, "Discount"));
+                SceneBuilder.Set(view, "powerText", Ui<Text>(builder, offer.transform, "Power"));
+            });
+
+            var gunShop = builder.Object("GunShopView", null, false, true);
+            builder.Add<GunShopView>(gunShop, view =>
+            {
+                SceneBuilder.Set(view, "gunPreviewRect", builder.Object("Preview", gunShop.transform, true, true).transform);
+                SceneBuilder.Set(view, "priceText", Ui<Text>(builder, gunShop.transform, "Price"));
+                SceneBuilder.Set(view, "powerText", Ui<Text>(builder, gunShop.transform, "Power"));
+            });
+        }
+
+        /// <summary>
+        /// The store popup; its ad tiles give 200 credits or 5 gems. The colour packs are blank.
+        /// </summary>
+        private static void BuildStore(SceneBuilder builder)
+        {
+            var store = builder.Object("IAPView", null, false, true);
+            var t = store.transform;
+            var pack = SceneBuilder.Set(ScriptableObject.CreateInstance<ColorsPack>(), "colors", new RelatedColor[0]);
+            var items = builder.Object("Items", t, true, true);
+            builder.Add<IAPView>(store, view =>
+            {
+                SceneBuilder.Set(view, "InAppItemsPlace", items.transform);
+                SceneBuilder.Set(view, "scrollRect", builder.Add<ScrollRect>(items));
+                SceneBuilder.Set(view, "iapItemPrefab", BuildItem(builder));
+                foreach (var field in new[] { "GreenSpecialOfferColorsPack", "BlueSpecialOfferColorsPack", "YellowSpecialOfferColorsPack", "SelectedButtonColorPack", "DeselectedButtonColorPack" })
+                    SceneBuilder.Set(view, field, pack);
+                SceneBuilder.Set(view, "CreditsButton", Ui<CustomizableElement>(builder, t, "CreditsTab"));
+                SceneBuilder.Set(view, "GemsButton", Ui<CustomizableElement>(builder, t, "GemsTab"));
+                SceneBuilder.Set(view, "PackagesButton", Ui<CustomizableElement>(builder, t, "PackagesTab"));
+                SceneBuilder.Set(view, "CreditsAdsItem", BuildAdsItem(builder, t, "CreditsAds", GoodsType.Money, 200));
+                SceneBuilder.Set(view, "GemsAdsItem", BuildAdsItem(builder, t, "GemsAds", GoodsType.Crystalls, 5));
+            });
+        }
+
+        private static IAPItem BuildItem(SceneBuilder builder)
+        {
+            var prefab = builder.Prefab("IAPItem", true);
+            var t = prefab.transform;
+            return builder.Add<IAPItem>(prefab, item =>
+            {
+                item.InAppImageComponent = builder.Add<Image>(prefab);
+                item.RecommendObject = builder.Object("Recommended", t, true, true);
+                item.SpecialOfferCustomizableElement = Ui<CustomizableElement>(builder, t, "SpecialOffer");
+                item.SpecialOfferTextComponent = builder.Add<Text>(item.SpecialOfferCustomizableElement.gameObject);
+                item.TimerComponent = Ui<Text>(builder, t, "Timer");
+                item.PricePanel = builder.Object("PricePanel", t, true, true);
+                item.PriceComponent = Ui<Text>(builder, item.PricePanel.transform, "Price");
+                item.FreePanel = builder.Object("Free", t, true, true);
+                item.ActiveBackgroundPanel = builder.Object("Active", t, true, true);
+                item.DisactiveBackgroundPanel = builder.Object("Inactive", t, true, true);
+            });
+        }
+
+        private static RewardAdsItem BuildAdsItem(SceneBuilder builder, Transform parent, string name, GoodsType rewardType, int count)
+        {
+            var tile = builder.Object(name, parent, true, true);
+            return builder.Add<RewardAdsItem>(tile, item =>
+            {
+                item.Rewards = new List<IAPReward> { new IAPReward { RewardType = rewardType, RewardCountOrId = count } };
+                item.TimerComponent = Ui<Text>(builder, tile.transform, "Timer");
+                item.ActiveBackgroundPanel = builder.Object("Active", tile.transform, true, true);
+                item.DisactiveBackgroundPanel = builder.Object("Inactive", tile.transform, true, true);
+                item.FreePanel = builder.Object("Free", tile.transform, true, true);
+            });
+        }
+
+        internal static T Ui<T>(SceneBuilder builder, Transform parent, string name) where T : Component
+        {
+            return builder.Add<T>(builder.Object(name, parent, true, true));
         }
     }
 }

@@ -5,5 +5,10 @@ namespace Brarorix.Concept.Menu.Options
 {
     public interface IOptionsUIController : IUIController, IEventController<OptionsChengedEvent>
     {
+        bool IsAutoAttack();
+        /// <summary>
+        /// Saves the switched state and raises OptionsChengedEvent.
+        /// </summary>
+        void SwitchAutoAttack();
     }
 }
