@@ -1,7 +1,13 @@
 using System.Linq;
+using Brarorix.Concept.Common;
+using Brarorix.Concept.Global.KeysContainer;
+using Brarorix.Concept.Global.Localization;
+using Brarorix.Concept.Global.Preference;
 using Brarorix.Concept.Menu.Home;
+using Brarorix.Concept.Menu.Options;
 using NUnit.Framework;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Brarorix.Tests.Home
 {
@@ -40,6 +46,41 @@ namespace Brarorix.Tests.Home
             Swipe(view, -60);
             Assert.AreEqual("NEW WEAPONS", view.NewsHeader.text);
             Assert.AreEqual(0, SelectedPin(view));
+        }
+    
+        [Test]
+        public void ChosenLanguageTranslatesTextsAndPersists()
+        {
+            Find<HomeView>().OptionsClick();
+            var items = Find<OptionsView>().GetComponentsInChildren<LanguageItem>();
+            Assert.AreEqual(new[] { "English", "Español" }, items.Select(item => item.LanguageNameText.text));
+            Assert.IsTrue(items[0].SelectedLanguageImage.gameObject.activeSelf);
+
+            items[1].ItemClick();
+            Assert.IsFalse(items[0].SelectedLanguageImage.gameObject.activeSelf);
+            Assert.IsTrue(items[1].SelectedLanguageImage.gameObject.activeSelf);
+            Assert.AreEqual("ATAQUE AUTOMÁTICO", Find<OptionsView>().transform.Find("AutoAttack").GetComponent<Text>().text);
+            Find<IPreferenceManager>().EmergencySave();
+            Restart();
+            Assert.AreEqual("Español", Find<ILocalizationManager>().CurrentLanguage);
+        }
+
+        [Test]
+        public void AutoAttackSwitchRaisesTheEventAndPersists()
+        {
+            bool? raised = null;
+            Find<IOptionsUIController>().AddListener(new OptionsChengedEvent(), e => raised = e.IsAutoAttack);
+            Find<HomeView>().OptionsClick();
+            var mark = Find<OptionsView>().transform.Find("AutoAttackOn").gameObject;
+            Assert.IsTrue(mark.activeSelf);
+
+            Find<OptionsView>().AutoAttackClick();
+            Assert.AreEqual(false, raised);
+            Assert.IsFalse(mark.activeSelf);
+            Find<IPreferenceManager>().EmergencySave();
+            Restart();
+            Assert.IsFalse(Find<IOptionsUIController>().IsAutoAttack());
+            Assert.IsTrue(Find<IPreferenceManager>().LoadValue(OptionsKeys.IsAutoAttackChanged, false));
         }
     }
 }
