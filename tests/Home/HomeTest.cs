@@ -1,10 +1,21 @@
 using System.Linq;
 using Brarorix.Concept.Common;
 using Brarorix.Concept.Global.KeysContainer;
+using Brarorix.Concept.Global.Goods;
 using Brarorix.Concept.Global.Localization;
+using Brarorix.Concept.Global.Start;
+using Brarorix.Concept.Global.Weapons;
+using Brarorix.Concept.Menu.DailyReward;
+using Brarorix.Concept.Menu.Empty;
+using Brarorix.Concept.Menu.GunShop;
+using Brarorix.Concept.Menu.IAP;
+using Brarorix.Concept.Menu.Loadout;
+using Brarorix.Concept.Menu.YesOrNoDialog;
 using Brarorix.Concept.Global.Preference;
 using Brarorix.Concept.Menu.Home;
 using Brarorix.Concept.Menu.Options;
+using Brarorix.Concept.Menu.Upgrade;
+using NSubstitute;
 using NUnit.Framework;
 using UnityEngine;
 using UnityEngine.UI;
@@ -81,6 +92,79 @@ namespace Brarorix.Tests.Home
             Restart();
             Assert.IsFalse(Find<IOptionsUIController>().IsAutoAttack());
             Assert.IsTrue(Find<IPreferenceManager>().LoadValue(OptionsKeys.IsAutoAttackChanged, false));
+        }
+    
+        [Test]
+        public void HomeButtonsOpenTheirScreens()
+        {
+            var home = Find<HomeView>();
+            home.PackagesClick();
+            Assert.IsTrue(Find<IAPView>().gameObject.activeSelf);
+            Find<IAPView>().Close();
+            home.OptionsClick();
+            Assert.IsTrue(Find<OptionsView>().gameObject.activeSelf);
+            Find<OptionsView>().Close();
+            home.DailyRewardClick();
+            Assert.IsTrue(Find<IDailyRewardView>().GetGameObject().activeSelf);
+            Find<IDailyRewardView>().Close();
+            home.PlayClick();
+            Assert.IsTrue(Find<ILoadoutView>().GetGameObject().activeSelf);
+
+            home.FeedbackClick();
+            StringAssert.StartsWith("mailto:", Application.lastOpenedURL);
+            home.VkontakteClick();
+            var first = Application.lastOpenedURL;
+            home.FacebookClick();
+            StringAssert.StartsWith("https://", first);
+            StringAssert.StartsWith("https://", Application.lastOpenedURL);
+            Assert.AreNotEqual(first, Application.lastOpenedURL);
+        }
+
+        [Test]
+        public void UpgradeScreenShowsTheEquipedWeaponAndTheNextLevelOfTheSelectedUpgrade()
+        {
+            Find<IGoodsManager>().AddBoughtWeapon(2);
+            Find<IGoodsManager>().ChangeWeaponUpgrades(GoodsStart.StartWeaponId, new[] { 5, 1, 0, 0, 0 });
+            var view = Find<UpgradeView>();
+            view.OpenOnEquipedSlot(0);
+            var weapons = view.GetComponentsInChildren<WeaponUIItem>();
+            Assert.AreEqual(2, weapons.Length);
+            Assert.IsTrue(weapons[0].EquipedIcon.activeSelf && weapons[0].SelectionIcon.activeSelf);
+            Assert.IsFalse(weapons[1].EquipedIcon.activeSelf || weapons[1].SelectionIcon.activeSelf);
+            var upgrades = view.GetComponentsInChildren<WeaponUpgradeUIHelper>();
+            Assert.AreEqual(new[] { "MAX!", "Lv. 1", "Lv. 0" }, upgrades.Take(3).Select(u => u.UpgradeValue.text));
+            string Stat(WeaponStatType type) => view.GetComponentsInChildren<WeaponStatUIHelper>().Single(s => s.Type == type).Value.text;
+            Assert.AreEqual("15.0", Stat(WeaponStatType.Power), "no next level past the top");
+
+            upgrades[1].Select();
+            Assert.AreEqual("22.0+2.0", Stat(WeaponStatType.Damage));
+            Assert.AreEqual("15.0", Stat(WeaponStatType.Power));
+            Assert.IsTrue(upgrades[1].UpgradeName.gameObject.activeSelf);
+            Assert.IsFalse(upgrades[0].UpgradeName.gameObject.activeSelf);
+
+            weapons[1].Select();
+            Assert.IsTrue(weapons[1].SelectionIcon.activeSelf);
+            Assert.IsFalse(weapons[0].SelectionIcon.activeSelf);
+            Assert.AreEqual("20.0+2.0", Stat(WeaponStatType.Power));
+        }
+
+        [Test]
+        public void EmptyViewOpensWithoutTakingTheFocus()
+        {
+            var shop = Find<GunShopView>();
+            var weapons = Substitute.For<IWeaponManager>();
+            weapons.GetWeapon(2, Arg.Any<int[]>()).Returns(new WeaponConfig { ID = 2, PreviewModel = new GameObject("Gun"), Stats = new WeaponStat[0] });
+            SceneBuilder.Set(shop, "weaponManager", weapons);
+            shop.OpenOnWeapon(2);
+            var preview = shop.transform.Find("Preview");
+            Assert.AreEqual(1, preview.childCount);
+
+            Find<EmptyView>().Open();
+            Assert.IsTrue(Find<EmptyView>().gameObject.activeSelf);
+            Assert.AreEqual(1, preview.childCount, "the shop keeps the focus");
+            Find<YesOrNoPopupView>().Open();
+            EngineHost.RunFrames(1);
+            Assert.AreEqual(0, preview.childCount);
         }
     }
 }

@@ -1,6 +1,10 @@
+using System;
+using System.Linq;
+using Brarorix.Concept.Global.Weapons;
 using Brarorix.Concept.Menu.Empty;
 using Brarorix.Concept.Menu.Home;
 using Brarorix.Concept.Menu.Options;
+using Brarorix.Concept.Menu.Upgrade;
 using Brarorix.Injectro.Core;
 using UnityEngine;
 using UnityEngine.UI;
@@ -32,6 +36,7 @@ namespace Brarorix.Concept.Global.Start
             builder.Add<HomeOpener>(home);
             BuildHomeView(builder);
             BuildOptionsView(builder);
+            BuildUpgradeView(builder);
             builder.Add<EmptyView>(builder.Object("EmptyView", null, false, true));
         }
 
@@ -69,6 +74,42 @@ namespace Brarorix.Concept.Global.Start
                     language.LanguageNameText = builder.Add<Text>(item);
                     language.SelectedLanguageImage = StoreStart.Ui<Image>(builder, item.transform, "Selected");
                 }));
+            });
+        }
+
+        /// <summary>
+        /// Five upgrade rows, as many as a weapon's stats, and a row for each stat.
+        /// </summary>
+        private static void BuildUpgradeView(SceneBuilder builder)
+        {
+            var upgrade = builder.Object("UpgradeView", null, false, true);
+            var t = upgrade.transform;
+            builder.Add<UpgradeView>(upgrade, view =>
+            {
+                SceneBuilder.Set(view, "weaponsPlace", builder.Object("Weapons", t, true, true).transform);
+                var item = builder.Prefab("WeaponItem", true);
+                SceneBuilder.Set(view, "weaponItemPrefab", builder.Add<WeaponUIItem>(item, weapon =>
+                {
+                    weapon.IconImage = builder.Add<Image>(item);
+                    weapon.PlusIcon = builder.Object("Plus", item.transform, true, true);
+                    weapon.EquipedIcon = builder.Object("Equiped", item.transform, true, true);
+                    weapon.SelectionIcon = builder.Object("Selected", item.transform, true, true);
+                }));
+                SceneBuilder.Set(view, "upgrades", Enumerable.Range(0, 5).Select(i =>
+                {
+                    var row = StoreStart.Ui<WeaponUpgradeUIHelper>(builder, t, "Upgrade" + i);
+                    row.UpgradeName = StoreStart.Ui<Text>(builder, row.transform, "Name");
+                    row.UpgradeValue = StoreStart.Ui<Text>(builder, row.transform, "Level");
+                    row.SelectionImage = StoreStart.Ui<Image>(builder, row.transform, "Selected");
+                    return row;
+                }).ToArray());
+                SceneBuilder.Set(view, "stats", ((WeaponStatType[])Enum.GetValues(typeof(WeaponStatType))).Select(type =>
+                {
+                    var stat = StoreStart.Ui<WeaponStatUIHelper>(builder, t, type.ToString());
+                    stat.Type = type;
+                    stat.Value = builder.Add<Text>(stat.gameObject);
+                    return stat;
+                }).ToArray());
             });
         }
 

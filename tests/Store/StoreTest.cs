@@ -1,0 +1,177 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using Brarorix.Concept.Global.Goods;
+using Brarorix.Concept.Global.IAPManager;
+using Brarorix.Concept.Global.InfoStash;
+using Brarorix.Concept.Global.LoadScene;
+using Brarorix.Concept.Global.Start;
+using Brarorix.Concept.Global.TimeManager;
+using Brarorix.Concept.Menu.GunShop;
+using Brarorix.Concept.Menu.IAP;
+using Brarorix.Concept.Menu.OneTimeOffer;
+using Brarorix.Concept.Menu.Reward;
+using Brarorix.Concept.Menu.YesOrNoDialog;
+using NSubstitute;
+using NUnit.Framework;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
+
+namespace Brarorix.Tests.Store
+{
+    public class StoreTest : GameTest
+    {
+        private DateTime now;
+
+        private static IGoodsManager Goods => Find<IGoodsManager>();
+        private static IAPView Store => Find<IAPView>();
+        private static YesOrNoPopupView Dialog => Find<YesOrNoPopupView>();
+
+        private static string[] Prices()
+        {
+            return Store.GetComponentsInChildren<IAPItem>().Select(item => item.PriceComponent.text).ToArray();
+        }
+
+        /// <summary>
+        /// The store and its controller read the time from a clock the test moves.
+        /// </summary>
+        private void UseClock()
+        {
+            if (now == default)
+                now = DateTime.Now;
+            var clock = Substitute.For<ITimeManager>();
+            clock.GetCurrentDateTime().Returns(_ => now);
+            SceneBuilder.Set(Find<IAPManager>(), "timeManager", clock);
+            SceneBuilder.Set(Find<IAPUIController>(), "timeManager", clock);
+        }
+
+        [Test]
+        public void TabShowsAvailableProductsByWeightWithOfferCountdowns()
+        {
+            var stash = Find<IInfoStashManager>();
+            stash.SetRoundID(GoodsStart.LevelRewardRoundId);
+            stash.SetRoundStatus(RoundStatus.Win);
+            UseClock();
+            Find<ILoadSceneManager>().LoadSceneAsync(GameStart.MenuSceneName, LoadSceneMode.Single, false);
+            EngineHost.RunFrames(2);
+            UseClock();
+            UnityEngine.Object.FindObjectOfType<IAPDatabase>().GetIAPById("lvl_reward").Weight = 0;
+
+            Store.Open(IAPViewTab.Gems);
+            CollectionAssert.AreEqual(new[] { "$1.99" }, Prices());
+            Store.PackagesButtonClicked();
+            CollectionAssert.AreEqual(new[] { "$4.99", "$2.99" }, Prices(), "level reward, then starter pack; no gun offer");
+            var timer = Store.GetComponentsInChildren<IAPItem>()[0].TimerComponent;
+            Assert.AreEqual("01:00:00", timer.text);
+
+            now = now.AddMinutes(30);
+            EngineHost.RunSeconds(1.1f);
+            Assert.AreEqual("00:30:00", timer.text);
+            now = now.AddMinutes(31);
+            EngineHost.RunSeconds(1.1f);
+            CollectionAssert.AreEqual(new[] { "$2.99" }, Prices());
+        }
+
+        [Test]
+        public void ProductBoughtOnlyWhenPaid()
+        {
+            var money = Goods.Money;
+            Store.Open(IAPViewTab.Packages);
+            Store.GetComponentsInChildren<IAPItem>().Single().OnPointerClick(null);
+            EngineHost.RunFrames(1);
+            Assert.AreEqual(money, Goods.Money);
+            Assert.IsFalse(Find<IRewardView>().GetGameObject().activeSelf);
+
+            var iap = Find<IAPManager>();
+            var field = typeof(IAPManager).GetField("storeController", BindingFlags.Instance | BindingFlags.NonPublic);
+            var store = (IStoreController)field.GetValue(iap);
+            var paying = Substitute.For<IStoreController>();
+            paying.When(s => s.InitiatePurchase(Arg.Any<string>()))
+                .Do(call => iap.ProcessPurchase(new PurchaseEventArgs(store.products.WithID(call.Arg<string>()))));
+            field.SetValue(iap, paying);
+            Store.GetComponentsInChildren<IAPItem>().Single().OnPointerClick(null);
+            EngineHost.RunFrames(1);
+            Assert.AreEqual(money + 10000, Goods.Money);
+            Assert.IsTrue(Find<IRewardView>().GetGameObject().activeSelf);
+            CollectionAssert.AreEqual(new[] { "$3.99" }, Prices(), "the starter pack gone, the gun offer opened");
+        }
+
+        [Test]
+        public void AdTileAsksThenRewardsAtMostOnceInTenSeconds()
+        {
+            EngineHost.RunSeconds(121);
+            UseClock();
+            var money = Goods.Money;
+            Store.Open(IAPViewTab.Credits);
+            var tile = Store.GetComponentInChildren<RewardAdsItem>();
+            Assert.AreEqual("CreditsAds", tile.name);
+
+            tile.ItemClick();
+            Assert.IsTrue(Dialog.gameObject.activeSelf);
+            Dialog.FirstButtonClicked();
+            EngineHost.RunFrames(2);
+            Assert.AreEqual(money + 200, Goods.Money);
+            Assert.IsTrue(Find<IRewardView>().GetGameObject().activeSelf);
+            // TODO watch-video task
+
+            EngineHost.RunSeconds(121);
+            now = now.AddSeconds(9);
+            tile.ItemClick();
+            Assert.IsFalse(Dialog.gameObject.activeSelf, "the ad is ready again, but 10 seconds have not passed");
+            now = now.AddSeconds(2);
+            tile.ItemClick();
+            Assert.IsTrue(Dialog.gameObject.activeSelf);
+        }
+
+        [Test]
+        public void OneTimeOfferSellsAtItsDiscountForCrystals()
+        {
+            var offer = Find<OneTimeOfferView>();
+            offer.OpenForWeapon(3);
+            var texts = offer.GetComponentsInChildren<UnityEngine.UI.Text>().ToDictionary(t => t.name, t => t.text);
+            var discount = -int.Parse(texts["Discount"]);
+            var price = int.Parse(texts["NewPrice"]);
+            CollectionAssert.Contains(new[] { 10, 20, 30 }, discount);
+            Assert.AreEqual("200", texts["OldPrice"]);
+            Assert.AreEqual(200 - 2 * discount, price);
+
+            Goods.Crystalls = price - 1;
+            offer.AcceptButtonClick();
+            Assert.AreEqual("NOT ENOUGH GEMS", Dialog.transform.Find("Header").GetComponent<UnityEngine.UI.Text>().text);
+            Dialog.FirstButtonClicked();
+            Assert.IsTrue(Store.gameObject.activeSelf);
+            CollectionAssert.AreEqual(new[] { "$1.99" }, Prices());
+            Store.Close();
+
+            Goods.Crystalls = price;
+            offer.AcceptButtonClick();
+            Assert.AreEqual(0, Goods.Crystalls);
+            Assert.IsTrue(Goods.GetBoughtWeapons().Any(w => w.ID == 3));
+            Assert.IsFalse(offer.gameObject.activeSelf);
+
+            offer.OpenForWeapon(2);
+            offer.DeclineButtonClick();
+            Assert.IsTrue(offer.gameObject.activeSelf);
+            Dialog.SecondButtonClicked();
+            Assert.IsFalse(offer.gameObject.activeSelf);
+        }
+
+        [Test]
+        public void GunShopSellsForThePriceOrOffersTheStore()
+        {
+            var shop = Find<GunShopView>();
+            shop.OpenOnWeapon(2);
+            Goods.Crystalls = 149;
+            shop.BuyClick();
+            Assert.IsTrue(Dialog.gameObject.activeSelf);
+            Dialog.SecondButtonClicked();
+
+            Goods.Crystalls = 150;
+            shop.BuyClick();
+            Assert.AreEqual(0, Goods.Crystalls);
+            Assert.IsTrue(Goods.GetBoughtWeapons().Any(w => w.ID == 2));
+            Assert.IsFalse(shop.gameObject.activeSelf);
+        }
+    }
+}
