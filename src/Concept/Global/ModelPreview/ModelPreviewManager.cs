@@ -20,7 +20,6 @@ namespace Brarorix.Concept.Global.ModelPreview
 
             shownModel = Instantiate(previewModel, place);
             shownModel.transform.localPosition = Vector3.zero;
-            shownModel.SetActive(true);
         }
 
         public void StopShow()
