@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using Brarorix.Concept.Global.DailyTasks;
 using Brarorix.Concept.Global.Goods;
 using Brarorix.Concept.Global.IAPManager;
 using Brarorix.Concept.Global.InfoStash;
@@ -102,6 +103,7 @@ namespace Brarorix.Tests.Store
         {
             EngineHost.RunSeconds(121);
             UseClock();
+            now = now.AddSeconds(10);
             var money = Goods.Money;
             Store.Open(IAPViewTab.Credits);
             var tile = Store.GetComponentInChildren<RewardAdsItem>();
@@ -113,7 +115,7 @@ namespace Brarorix.Tests.Store
             EngineHost.RunFrames(2);
             Assert.AreEqual(money + 200, Goods.Money);
             Assert.IsTrue(Find<IRewardView>().GetGameObject().activeSelf);
-            // TODO watch-video task
+            Assert.AreEqual(1, Find<IDailyTasksManager>().GetCurrentTasks().First(t => t.TaskType == DailyTaskType.WatchVideo).CurrentCount);
 
             EngineHost.RunSeconds(121);
             now = now.AddSeconds(9);
