@@ -102,7 +102,7 @@ namespace Brarorix.Concept.Menu.YesOrNoDialog
             var mainText = localizationManager.Translate("DO YOU WANT TO BUY MORE?");
 
             // A null action makes "No" only close the popup. "Yes" opens the shop on the Gems tab
-            // or the Donation tab.
+            // or the Credits tab.
             OpenWithMessage(headerText, mainText, () => OpenDonationPopup(gems), null);
         }
 
