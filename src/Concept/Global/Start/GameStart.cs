@@ -57,6 +57,7 @@ namespace Brarorix.Concept.Global.Start
             keptRoots.AddRange(builder.Kept);
             SceneContext.Resolve(scene, keptRoots);
             builder.Activate();
+            ShootStart.LocationBuilt();
             if (scene.name == InitSceneName)
                 SceneManager.LoadScene(MenuSceneName);
         }

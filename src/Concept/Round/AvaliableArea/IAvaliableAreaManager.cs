@@ -14,5 +14,10 @@ namespace Brarorix.Concept.Round.AvaliableArea
         void RoutePointUpdated(Vector3 curPosition, Vector3 nextPosition);
 
         void SwapSphereAreaType(InvisibleWallType type);
+
+        /// <summary>
+        /// Hides the next point's effect and mark.
+        /// </summary>
+        void DisableTargetEffect();
     }
 }
