@@ -140,6 +140,7 @@ namespace Brarorix.Tests.Round
             input.SubscribeToInputEvent(InputType.Vertical, values.Add);
             input.SubscribeToInputEvent(InputType.Shoot, values.Add);
             input.SetSensivity(2f);
+            Find<Brarorix.Concept.Round.Shoot.ShootManager>().WeaponChanged();
 
             input.RaiseInputEvent(InputType.Vertical, 0.5f, true);
             input.RaiseInputEvent(InputType.Vertical, 0.5f, false);

@@ -44,6 +44,7 @@ namespace Brarorix.Tests.Round
             weapons.GetWeapon(1, Arg.Any<int[]>()).Returns(weapon);
             Mocks.Add<IWeaponManager>(weapons);
             Mocks.Add<IDailyTasksManager>(Substitute.For<IDailyTasksManager>());
+            Mocks.Add<Brarorix.Concept.Menu.Options.IOptionsUIController>(Substitute.For<Brarorix.Concept.Menu.Options.IOptionsUIController>());
             if (remoteConfig != null)
                 Mocks.Add<IRemoteConfigManager>(remoteConfig);
 

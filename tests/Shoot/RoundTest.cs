@@ -1,23 +1,29 @@
 using System;
+using System.Linq;
+using System.Reflection;
 using Brarorix.Concept.Common;
+using Brarorix.Concept.Global.DailyTasks;
 using Brarorix.Concept.Global.Goods;
 using Brarorix.Concept.Global.Preference;
 using Brarorix.Concept.Global.RemoteConfig;
 using Brarorix.Concept.Global.Sound;
 using Brarorix.Concept.Global.Weapons;
 using Brarorix.Concept.Menu.Options;
+using Brarorix.Concept.Round.Player;
 using Brarorix.Concept.Round.Scenario;
 using Brarorix.Concept.Round.Swarm;
 using Brarorix.Injectro.Core;
 using NSubstitute;
+using NUnit.Framework;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using Object = UnityEngine.Object;
 
 namespace Brarorix.Tests.Shoot
 {
     /// <summary>
-    /// Loads a round scene as a started round does. The swarm and the scenario are substitutes
-    /// (hits and events are read from them), and so are the global beans the game does not build yet.
+    /// Loads a round scene as a started round does, with substitutes for the global beans the game
+    /// does not build yet and for the options (whose listener the test calls).
     /// </summary>
     public abstract class RoundTest : GameTest
     {
@@ -25,7 +31,11 @@ namespace Brarorix.Tests.Shoot
         protected IScenarioManager scenario;
         protected Action<OptionsChengedEvent> optionChanged;
 
-        protected void LoadRound(string scene)
+        /// <summary>
+        /// With substitutes, the swarm and the scenario are substitutes too: hits and events are read
+        /// from them.
+        /// </summary>
+        protected void LoadRound(string scene, bool substitutes = true)
         {
             var weapon = new WeaponConfig
             {
@@ -36,13 +46,17 @@ namespace Brarorix.Tests.Shoot
             Missing<ISoundManager>();
             Missing<IPreferenceManager>();
             Missing<IRemoteConfigManager>();
+            Missing<IDailyTasksManager>();
             Missing<IGoodsManager>()?.GetEquippedWeapons().Returns(new[] { weapon });
             Missing<IWeaponManager>()?.GetWeapon(Arg.Any<int>(), Arg.Any<int[]>()).Returns(weapon);
             var options = Substitute.For<IOptionsUIController>();
             options.AddListener(Arg.Any<OptionsChengedEvent>(), Arg.Do<Action<OptionsChengedEvent>>(action => optionChanged = action), Arg.Any<EventContextType>());
             Mocks.Add<IOptionsUIController>(options);
-            Mocks.Add<ISwarmManager>(swarm = Substitute.For<ISwarmManager>());
-            Mocks.Add<IScenarioManager>(scenario = Substitute.For<IScenarioManager>());
+            if (substitutes)
+            {
+                Mocks.Add<ISwarmManager>(swarm = Substitute.For<ISwarmManager>());
+                Mocks.Add<IScenarioManager>(scenario = Substitute.For<IScenarioManager>());
+            }
             SceneManager.LoadScene(scene);
             EngineHost.RunFrames(2);
         }
@@ -59,6 +73,34 @@ namespace Brarorix.Tests.Shoot
             var hittable = target.AddComponent<T>();
             Concept.Global.Start.SceneBuilder.Set(Concept.Global.Start.SceneBuilder.Set(hittable, "hittableType", type), "hittableCollider", collider);
             return hittable;
+        }
+
+        protected static void RunUntil(Func<bool> condition, float seconds)
+        {
+            var end = Time.time + seconds;
+            while (!condition())
+            {
+                Assert.Less(Time.time, end, "Timed out");
+                EngineHost.RunFrames(1);
+            }
+        }
+
+        protected static float PlayerHealth()
+        {
+            return (float) typeof(PlayerManager).GetField("health", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Find<PlayerManager>());
+        }
+
+        /// <summary>
+        /// Kills the living enemies of the swarm.
+        /// </summary>
+        protected static int KillEnemies()
+        {
+            var swarmManager = Find<SwarmManager>();
+            var living = Object.FindObjectsOfType<SwarmHittable>().Where(part => part.HittableType == HittableType.Body && 
+                swarmManager.GetEnemyContainerInfoByID(part.EnemyID) is { IsDead: false } enemy && enemy.ID == part.EnemyID).ToList();
+            foreach (var part in living)
+                swarmManager.TransmitHit(part, 1000f, part.transform.position);
+            return living.Count;
         }
 
         private static T Missing<T>() where T : class, IBean

@@ -27,6 +27,7 @@ namespace Brarorix.Tests.Shoot
             var weapon = Find<IInventoryManager>().GetCurrentWeaponConfig();
             var damage = weapon[WeaponStatType.Damage] / weapon.BulletsCount;
             var enemy = Target<SwarmHittable>(Crosshair(-2f));
+            optionChanged(new OptionsChengedEvent { IsAutoAttack = false });
 
             input.RaiseInputEvent(InputType.Shoot, 1f, true);
             input.RaiseInputEvent(InputType.Shoot, 1f, true);
@@ -51,7 +52,7 @@ namespace Brarorix.Tests.Shoot
             enemy.transform.position = Crosshair(14f);
             EngineHost.RunSeconds(1f);
             input.RaiseInputEvent(InputType.Shoot, 1f, true);
-            var far = (float) swarm.ReceivedCalls().Single().GetArguments()[1];
+            var far = (float) swarm.ReceivedCalls().Single(call => call.GetMethodInfo().Name == "TransmitHit").GetArguments()[1];
             Assert.That(far, Is.LessThanOrEqualTo(damage * weapon.RangeModifier));
         }
 

@@ -14,10 +14,11 @@ namespace Brarorix.Concept.Global.Start
     public static class ShootStart
     {
         /// <summary>
-        /// The player's route: it starts at the first point and walks to the next one after each
-        /// cleared wave.
+        /// The player's route in the rounds that have one: it starts at the first point and walks
+        /// to the next one after each cleared wave.
         /// </summary>
-        public static readonly Vector3[] RoutePoints = { RoundStart.PlayerPosition, new Vector3(5f, 0f, -5f), new Vector3(-4f, 0f, -5f) };
+        public static readonly Vector3[] RoutePoints = { RoundStart.PlayerPosition, new Vector3(5f, 0f, -5f) };
+        public static readonly string[] RouteRounds = { "RoundMainT1_2", "RoundMainT1_24", "RoundMainT1_Boss" };
 
         public static void BuildRound(SceneBuilder builder, string sceneName)
         {
@@ -51,6 +52,8 @@ namespace Brarorix.Concept.Global.Start
                     SceneBuilder.Set(SceneBuilder.Set(fire, "killRadius", 1.5f), "damagePerSecond", 10f))
             };
 
+            if (!RouteRounds.Contains(sceneName))
+                return;
             var route = builder.Object("PlayerRoute").transform;
             var points = RoutePoints.Select((position, i) =>
             {

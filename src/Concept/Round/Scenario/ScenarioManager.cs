@@ -41,6 +41,7 @@ namespace Brarorix.Concept.Round.Scenario
         [Inject] private ILoadSceneManager loadSceneManager;
         [Inject] private IDailyTasksManager dailyTasksManager;
         [Inject] private IGameplayEvents[] gameplayEvents;
+        [Inject] private IScenarioStage[] stages;
 
         private GameplayEventsProcessor eventsProcessor;
         private int waveIndex = -1;
@@ -49,6 +50,8 @@ namespace Brarorix.Concept.Round.Scenario
         private float nextWaveTime = -1f;
         private RoundStatus roundStatus = RoundStatus.None;
         private float menuLoadTime = -1f;
+        private int stagedWave = -1;
+        private bool staging;
 
         public List<string> GetScenarioEnemies()
         {
@@ -81,8 +84,14 @@ namespace Brarorix.Concept.Round.Scenario
                 return;
             }
 
-            if (waveKills < waveEnemies)
+            if (waveKills < waveEnemies || staging)
                 return;
+            if (stagedWave < waveIndex)
+            {
+                stagedWave = waveIndex;
+                staging = stages.Any(stage => stage.WaveCleared(waveIndex + 1 == Waves.Length, () => staging = false));
+                return;
+            }
             if (waveIndex + 1 == Waves.Length)
                 GetEventsProcessor().ScenarioEnd();
             else if (nextWaveTime < 0f)
