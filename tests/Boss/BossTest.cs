@@ -97,6 +97,7 @@ namespace Brarorix.Tests.Boss
             manager.TransmitHit(body, 1000f, body.transform.position);
             Assert.AreEqual((int) BossAnimationState.Die, animator.GetInteger(AnimationState));
             EngineHost.RunSeconds(2.9f);
+            manager.TransmitHit(body, 50f, body.transform.position);
             Assert.IsTrue(ui.BossHPDisplay.activeSelf);
             EngineHost.RunSeconds(0.2f);
             Assert.IsFalse(ui.BossHPDisplay.activeSelf);

@@ -177,7 +177,7 @@ namespace Brarorix.Concept.Round.Boss {
         protected override void StartBossDie()
         {
             // Unlike SimpleBoss, this version does not call base.StartBossDie.
-            if (IsDead)
+            if (IsDead || pencilBossState == PencilBossState.Death)
                 return;
 
             startBossDieTime = Time.time;
