@@ -4,9 +4,6 @@ using System.Reflection;
 using Brarorix.Concept.Common;
 using Brarorix.Concept.Global.DailyTasks;
 using Brarorix.Concept.Global.Goods;
-using Brarorix.Concept.Global.Preference;
-using Brarorix.Concept.Global.RemoteConfig;
-using Brarorix.Concept.Global.Sound;
 using Brarorix.Concept.Global.Weapons;
 using Brarorix.Concept.Menu.Options;
 using Brarorix.Concept.Round.Player;
@@ -43,9 +40,6 @@ namespace Brarorix.Tests.Shoot
                 BulletsCount = 1, RangeModifier = 0.5f, StartScatter = 0.01f, ScatterRecoveryTime = 0.5f,
                 Stats = new[] { Stat(WeaponStatType.Damage, 20f), Stat(WeaponStatType.FireRate, 2f), Stat(WeaponStatType.Range, 15f), Stat(WeaponStatType.Stability, 20f) }
             };
-            Missing<ISoundManager>();
-            Missing<IPreferenceManager>();
-            Missing<IRemoteConfigManager>();
             Missing<IDailyTasksManager>();
             Missing<IGoodsManager>()?.GetEquippedWeapons().Returns(new[] { weapon });
             Missing<IWeaponManager>()?.GetWeapon(Arg.Any<int>(), Arg.Any<int[]>()).Returns(weapon);
