@@ -59,7 +59,7 @@ namespace Brarorix.Concept.Global.Start
             builder.Activate();
             ShootStart.LocationBuilt();
             if (scene.name == InitSceneName)
-                SceneManager.LoadScene(MenuSceneName);
+                Find<Menu.PrivacyPolicy.IPrivacyPolicyView>().Open(() => SceneManager.LoadScene(MenuSceneName));
         }
 
         private static void BuildInitScene(SceneBuilder builder)
