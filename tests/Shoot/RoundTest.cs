@@ -3,8 +3,6 @@ using System.Linq;
 using System.Reflection;
 using Brarorix.Concept.Common;
 using Brarorix.Concept.Global.DailyTasks;
-using Brarorix.Concept.Global.Goods;
-using Brarorix.Concept.Global.Weapons;
 using Brarorix.Concept.Menu.Options;
 using Brarorix.Concept.Round.Player;
 using Brarorix.Concept.Round.Scenario;
@@ -34,15 +32,7 @@ namespace Brarorix.Tests.Shoot
         /// </summary>
         protected void LoadRound(string scene, bool substitutes = true)
         {
-            var weapon = new WeaponConfig
-            {
-                TracerType = "Shot tracer/Bullet/Light", MuzzleFireType = "Muzzle fire/Bullet/Medium", ShootSound = "Weapon/ShootM4",
-                BulletsCount = 1, RangeModifier = 0.5f, StartScatter = 0.01f, ScatterRecoveryTime = 0.5f,
-                Stats = new[] { Stat(WeaponStatType.Damage, 20f), Stat(WeaponStatType.FireRate, 2f), Stat(WeaponStatType.Range, 15f), Stat(WeaponStatType.Stability, 20f) }
-            };
             Missing<IDailyTasksManager>();
-            Missing<IGoodsManager>()?.GetEquippedWeapons().Returns(new[] { weapon });
-            Missing<IWeaponManager>()?.GetWeapon(Arg.Any<int>(), Arg.Any<int[]>()).Returns(weapon);
             var options = Substitute.For<IOptionsUIController>();
             options.AddListener(Arg.Any<OptionsChengedEvent>(), Arg.Do<Action<OptionsChengedEvent>>(action => optionChanged = action), Arg.Any<EventContextType>());
             Mocks.Add<IOptionsUIController>(options);
@@ -97,15 +87,10 @@ namespace Brarorix.Tests.Shoot
             return living.Count;
         }
 
-        private static T Missing<T>() where T : class, IBean
+        private static void Missing<T>() where T : class, IBean
         {
-            if (Find<T>() != null)
-                return null;
-            var mock = Substitute.For<T>();
-            Mocks.Add<T>(mock);
-            return mock;
+            if (Find<T>() == null)
+                Mocks.Add<T>(Substitute.For<T>());
         }
-
-        private static WeaponStat Stat(WeaponStatType type, float value) => new WeaponStat { Type = type, Value = value };
     }
 }
