@@ -15,7 +15,7 @@ namespace Brarorix.Concept.Global.Start
     public static class BossStart
     {
         /// <summary>
-        /// The boss rounds: their boss and its actions, one after another.
+        /// The boss rounds and their boss, which comes once the round's waves are cleared.
         /// </summary>
         public static readonly Dictionary<string, Func<SceneBuilder, BaseBoss>> BossRounds = new Dictionary<string, Func<SceneBuilder, BaseBoss>>
         {
@@ -42,6 +42,7 @@ namespace Brarorix.Concept.Global.Start
                 point.position = position;
                 return point;
             }).ToArray();
+            // Its actions, one after another: the counted ones until the boss reports them finished.
             var prefab = boss(builder);
             builder.Add<BossStage>(bosses, stage =>
             {
@@ -81,8 +82,8 @@ namespace Brarorix.Concept.Global.Start
             SceneBuilder.Set(summon, "summonAnimationClip", Clip("Summon", 2f));
             SceneBuilder.Set(summon, "waveList", new List<MinionWave>
             {
-                Wave(new MinionSpawnInfo { MobType = "RobotSmall", Count = 2 }),
-                Wave(new MinionSpawnInfo { MobType = "RobotSmall", Count = 2 }, new MinionSpawnInfo { MobType = "Trooper", Count = 1 })
+                Wave(new MinionSpawnInfo { MobType = SwarmStart.RobotName, Count = 2 }),
+                Wave(new MinionSpawnInfo { MobType = SwarmStart.RobotName, Count = 2 }, new MinionSpawnInfo { MobType = SwarmStart.TrooperName, Count = 1 })
             });
             return Boss<PencilBoss>(builder, "PencilBoss", "Pencil", 500f, new PickUpStuff(), boss =>
             {
