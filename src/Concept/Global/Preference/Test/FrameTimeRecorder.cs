@@ -1,5 +1,4 @@
 using Brarorix.Injectro.Core;
-using Brarorix.Injectro.Test.Main;
 using System.Collections.Generic;
 using UnityEngine;
 

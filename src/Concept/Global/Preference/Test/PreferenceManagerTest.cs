@@ -1,7 +1,6 @@
 using Brarorix.Concept.Common.TestHelpers;
 using Brarorix.Injectro.Core;
 using Brarorix.Injectro.Test.Integration;
-using Brarorix.Injectro.Test.Main;
 using NSubstitute;
 using NUnit.Framework;
 using System;

@@ -140,4 +140,17 @@ namespace Brarorix.Concept.Round.Camera.Test
     public class CheckPointPseudoTag : MonoBehaviour
     {
     }
+
+    public class BlockerPseudoTag : MonoBehaviour
+    {
+    }
+
+    [Serializable]
+    public class PointToMove
+    {
+        public Transform Point;
+        public SphereCollider CheckPoint;
+        public float SpeedToNextPoint;
+        public float StayOnPoint;
+    }
 }
