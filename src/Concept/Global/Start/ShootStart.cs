@@ -48,7 +48,7 @@ namespace Brarorix.Concept.Global.Start
                     barrel.ExplosionRadius = 4f;
                     barrel.ExplosionDamage = 100f;
                 }),
-                EnvironmentObject<KillerEnvironmentObject>(builder, content, "Fire", new Vector3(7f, 0.5f, 6f), fire =>
+                EnvironmentObject<KillerEnvironmentObject>(builder, content, "Fire", new Vector3(8.5f, 0.5f, 0f), fire =>
                     SceneBuilder.Set(SceneBuilder.Set(fire, "killRadius", 1.5f), "damagePerSecond", 10f))
             };
 
