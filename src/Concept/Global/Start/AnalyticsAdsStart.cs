@@ -52,9 +52,9 @@ namespace Brarorix.Concept.Global.Start
             var policy = builder.Object("PrivacyPolicyView", null, false, true);
             builder.Add<Text>(policy).text = "We use analytics and ads. Accept the privacy policy to play.";
             builder.Add<PrivacyPolicyView>(policy, view => SceneBuilder.Set(view, "policyLink", "https://example.com/privacy"));
-            builder.Add<Text>(builder.Object("AcceptButton", policy.transform, true, true)).text = "Accept";
-            builder.Add<Text>(builder.Object("CloseButton", policy.transform, true, true)).text = "Decline";
-            builder.Add<Text>(builder.Object("PolicyLink", policy.transform, true, true)).text = "Privacy policy";
+            builder.Ui<Text>(policy.transform, "AcceptButton").text = "Accept";
+            builder.Ui<Text>(policy.transform, "CloseButton").text = "Decline";
+            builder.Ui<Text>(policy.transform, "PolicyLink").text = "Privacy policy";
         }
 
         private static AnalyticsEvent Event(AnalyticsEventType type, string eventName, string valueName = null)

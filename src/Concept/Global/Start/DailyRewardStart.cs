@@ -26,10 +26,10 @@ namespace Brarorix.Concept.Global.Start
             var tile = builder.Add<DayRewardUIItem>(builder.Prefab("DayTile", true));
             tile.CurrentLayoutElement = builder.Add<LayoutElement>(tile.gameObject);
             tile.Border = builder.Add<Image>(tile.gameObject);
-            tile.Gradients = new List<Image> { builder.Add<Image>(builder.Object("Gradient", tile.transform, true, true)) };
+            tile.Gradients = new List<Image> { builder.Ui<Image>(tile.transform, "Gradient") };
             tile.Title = DailyTasksStart.Label(builder, tile.transform, "Title", "DAY");
             tile.CurrentDayText = DailyTasksStart.Label(builder, tile.transform, "Day");
-            tile.AcceptedMark = builder.Add<Image>(builder.Object("Claimed", tile.transform, true, true));
+            tile.AcceptedMark = builder.Ui<Image>(tile.transform, "Claimed");
             tile.RewardListPlace = (RectTransform)builder.Object("Rewards", tile.transform, true, true).transform;
             tile.AcceptedContourColor = tile.AcceptedTitleColor = Palette(Color.green);
             tile.NotAcceptedContourColor = tile.NotAcceptedTitleColor = Palette(Color.white);
@@ -48,7 +48,7 @@ namespace Brarorix.Concept.Global.Start
             return new DailyRewardDay { Rewards = new[] { new DailyRewardItem { Type = type, Count = count } } };
         }
 
-        private static PaletteColor Palette(Color color)
+        internal static PaletteColor Palette(Color color)
         {
             return SceneBuilder.Set(ScriptableObject.CreateInstance<PaletteColor>(), "color", color);
         }

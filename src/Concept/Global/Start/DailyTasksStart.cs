@@ -27,15 +27,15 @@ namespace Brarorix.Concept.Global.Start
         public static void BuildMenu(SceneBuilder builder)
         {
             var row = builder.Add<DailyTaskItem>(builder.Prefab("DailyTaskRow", true));
-            var button = builder.Add<Button>(builder.Object("Action", row.transform, true, true));
+            var button = builder.Ui<Button>(row.transform, "Action");
             SceneBuilder.Set(row, "descriptionText", Label(builder, row.transform, "Description"));
-            SceneBuilder.Set(row, "rewardImage", Icon(builder, row.transform, "RewardIcon"));
+            SceneBuilder.Set(row, "rewardImage", builder.Ui<Image>(row.transform, "RewardIcon"));
             SceneBuilder.Set(row, "rewardCountText", Label(builder, row.transform, "RewardCount"));
             SceneBuilder.Set(row, "percentsText", Label(builder, row.transform, "Percents"));
             SceneBuilder.Set(row, "actionButton", button);
             SceneBuilder.Set(row, "goButtonText", Label(builder, button.transform, "Go", "GO"));
             SceneBuilder.Set(row, "rewardButtonText", Label(builder, button.transform, "Claim", "CLAIM"));
-            SceneBuilder.Set(row, "rewardTakenImage", Icon(builder, row.transform, "RewardTaken"));
+            SceneBuilder.Set(row, "rewardTakenImage", builder.Ui<Image>(row.transform, "RewardTaken"));
             SceneBuilder.Set(row, "percentDefaultColor", Color.white);
             SceneBuilder.Set(row, "percentMaxColor", Color.green);
             var view = builder.Add<DailyTasksView>(builder.Object("DailyTasksView", null, false, true));
@@ -62,11 +62,6 @@ namespace Brarorix.Concept.Global.Start
         internal static Text Label(SceneBuilder builder, Transform parent, string name, string text = "")
         {
             return builder.Add<Text>(builder.Object(name, parent, true, true), label => label.text = text);
-        }
-
-        private static Image Icon(SceneBuilder builder, Transform parent, string name)
-        {
-            return builder.Add<Image>(builder.Object(name, parent, true, true));
         }
 
         private static DailyTask Task(DailyTaskType type, string descriptionKey, int target, GoodsType rewardType, int rewardCount)

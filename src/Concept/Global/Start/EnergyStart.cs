@@ -21,7 +21,7 @@ namespace Brarorix.Concept.Global.Start
 
         public static void BuildMenu(SceneBuilder builder)
         {
-            var display = builder.Add<EnergyDisplay>(builder.Object("EnergyDisplay", null, true, true));
+            var display = builder.Ui<EnergyDisplay>(null, "EnergyDisplay");
             display.EnergyFields = new Image[EnergyFieldsCount];
             for (var i = 0; i < EnergyFieldsCount; i++)
                 display.EnergyFields[i] = builder.Add<Image>(builder.Object("Energy" + (i + 1), display.transform, true, true));

@@ -46,16 +46,16 @@ namespace Brarorix.Concept.Global.Start
             var t = homeView.transform;
             builder.Add<HomeView>(homeView, view =>
             {
-                view.NewTrophiesImage = StoreStart.Ui<Image>(builder, t, "NewTrophies");
+                view.NewTrophiesImage = builder.Ui<Image>(t, "NewTrophies");
                 view.NewTrophiesImage.gameObject.SetActive(false);
-                view.NewsScrollRect = StoreStart.Ui<ScrollRect>(builder, t, "News");
+                view.NewsScrollRect = builder.Ui<ScrollRect>(t, "News");
                 view.NewsScrollRect.content = (RectTransform)builder.Object("Content", view.NewsScrollRect.transform, true, true).transform;
-                view.NewsImage = StoreStart.Ui<Image>(builder, view.NewsScrollRect.content, "NewsImage");
-                view.NewsHeader = StoreStart.Ui<Text>(builder, view.NewsScrollRect.content, "NewsHeader");
-                view.NewsDescription = StoreStart.Ui<Text>(builder, view.NewsScrollRect.content, "NewsText");
+                view.NewsImage = builder.Ui<Image>(view.NewsScrollRect.content, "NewsImage");
+                view.NewsHeader = builder.Ui<Text>(view.NewsScrollRect.content, "NewsHeader");
+                view.NewsDescription = builder.Ui<Text>(view.NewsScrollRect.content, "NewsText");
                 view.PinsPlace = (RectTransform)builder.Object("Pins", t, true, true).transform;
                 var pin = builder.Prefab("NewsPin", true);
-                view.PinItemPrefab = builder.Add<NewsPinItem>(pin, item => item.SelectedImage = StoreStart.Ui<Image>(builder, pin.transform, "Selected"));
+                view.PinItemPrefab = builder.Add<NewsPinItem>(pin, item => item.SelectedImage = builder.Ui<Image>(pin.transform, "Selected"));
             });
         }
 
@@ -65,14 +65,14 @@ namespace Brarorix.Concept.Global.Start
             var t = options.transform;
             builder.Add<OptionsView>(options, view =>
             {
-                SceneBuilder.Set(view, "autoAttackText", StoreStart.Ui<Text>(builder, t, "AutoAttack"));
+                SceneBuilder.Set(view, "autoAttackText", builder.Ui<Text>(t, "AutoAttack"));
                 SceneBuilder.Set(view, "autoAttackMark", builder.Object("AutoAttackOn", t, true, true));
                 SceneBuilder.Set(view, "languagesPlace", builder.Object("Languages", t, true, true).transform);
                 var item = builder.Prefab("LanguageItem", true);
                 SceneBuilder.Set(view, "languageItemPrefab", builder.Add<LanguageItem>(item, language =>
                 {
                     language.LanguageNameText = builder.Add<Text>(item);
-                    language.SelectedLanguageImage = StoreStart.Ui<Image>(builder, item.transform, "Selected");
+                    language.SelectedLanguageImage = builder.Ui<Image>(item.transform, "Selected");
                 }));
             });
         }
@@ -97,15 +97,15 @@ namespace Brarorix.Concept.Global.Start
                 }));
                 SceneBuilder.Set(view, "upgrades", Enumerable.Range(0, 5).Select(i =>
                 {
-                    var row = StoreStart.Ui<WeaponUpgradeUIHelper>(builder, t, "Upgrade" + i);
-                    row.UpgradeName = StoreStart.Ui<Text>(builder, row.transform, "Name");
-                    row.UpgradeValue = StoreStart.Ui<Text>(builder, row.transform, "Level");
-                    row.SelectionImage = StoreStart.Ui<Image>(builder, row.transform, "Selected");
+                    var row = builder.Ui<WeaponUpgradeUIHelper>(t, "Upgrade" + i);
+                    row.UpgradeName = builder.Ui<Text>(row.transform, "Name");
+                    row.UpgradeValue = builder.Ui<Text>(row.transform, "Level");
+                    row.SelectionImage = builder.Ui<Image>(row.transform, "Selected");
                     return row;
                 }).ToArray());
                 SceneBuilder.Set(view, "stats", ((WeaponStatType[])Enum.GetValues(typeof(WeaponStatType))).Select(type =>
                 {
-                    var stat = StoreStart.Ui<WeaponStatUIHelper>(builder, t, type.ToString());
+                    var stat = builder.Ui<WeaponStatUIHelper>(t, type.ToString());
                     stat.Type = type;
                     stat.Value = builder.Add<Text>(stat.gameObject);
                     return stat;

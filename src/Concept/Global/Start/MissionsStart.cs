@@ -41,9 +41,9 @@ namespace Brarorix.Concept.Global.Start
             var loadout = builder.Object("LoadoutView", null, false, true);
             builder.Add<LoadoutView>(loadout, view => view.WeaponTexts = new[]
             {
-                Ui<Text>(builder, loadout.transform, "Weapon1"), Ui<Text>(builder, loadout.transform, "Weapon2")
+                builder.Ui<Text>(loadout.transform, "Weapon1"), builder.Ui<Text>(loadout.transform, "Weapon2")
             });
-            Ui<Button>(builder, loadout.transform, "StartButton");
+            builder.Ui<Button>(loadout.transform, "StartButton");
 
             builder.Add<WinView>(builder.Object("WinView", null, false, true), view => view.RewardText = view.gameObject.AddComponent<Text>());
             builder.Add<LoseView>(builder.Object("LoseView", null, false, true), view => view.RewardText = view.gameObject.AddComponent<Text>());
@@ -108,32 +108,32 @@ namespace Brarorix.Concept.Global.Start
             var t = root.transform;
             view.LinesPlace = (RectTransform) builder.Object("LinesPlace", t, true, true).transform;
             view.LineItemPrefab = BuildLineItem(builder);
-            view.MissionsCountInLineText = Ui<Text>(builder, t, "MissionsCount");
-            view.PrevMissionButton = Ui<Button>(builder, t, "PrevMissionButton");
-            view.NextMissionButton = Ui<Button>(builder, t, "NextMissionButton");
-            view.MissionPowerText = Ui<Text>(builder, t, "MissionPower");
-            view.MissionDescriptionText = Ui<Text>(builder, t, "MissionDescription");
-            view.RewardText = Ui<Text>(builder, t, "Reward");
-            view.EnergyBarImages = new[] { Ui<Image>(builder, t, "Energy1"), Ui<Image>(builder, t, "Energy2"), Ui<Image>(builder, t, "Energy3") };
-            view.StarsBarImages = new[] { Ui<Image>(builder, t, "Star1"), Ui<Image>(builder, t, "Star2"), Ui<Image>(builder, t, "Star3") };
+            view.MissionsCountInLineText = builder.Ui<Text>(t, "MissionsCount");
+            view.PrevMissionButton = builder.Ui<Button>(t, "PrevMissionButton");
+            view.NextMissionButton = builder.Ui<Button>(t, "NextMissionButton");
+            view.MissionPowerText = builder.Ui<Text>(t, "MissionPower");
+            view.MissionDescriptionText = builder.Ui<Text>(t, "MissionDescription");
+            view.RewardText = builder.Ui<Text>(t, "Reward");
+            view.EnergyBarImages = new[] { builder.Ui<Image>(t, "Energy1"), builder.Ui<Image>(t, "Energy2"), builder.Ui<Image>(t, "Energy3") };
+            view.StarsBarImages = new[] { builder.Ui<Image>(t, "Star1"), builder.Ui<Image>(t, "Star2"), builder.Ui<Image>(t, "Star3") };
 
             var panel = builder.Object("Weapon1Panel", t, true, true).transform;
             view.Weapon1InfoPanel = (RectTransform) panel;
-            view.Weapon1Icon = Ui<Image>(builder, panel, "Icon");
-            view.Weapon1PowerText = Ui<Text>(builder, panel, "Power");
-            view.Weapon1UpgradeButton = Ui<Button>(builder, panel, "UpgradeButton");
+            view.Weapon1Icon = builder.Ui<Image>(panel, "Icon");
+            view.Weapon1PowerText = builder.Ui<Text>(panel, "Power");
+            view.Weapon1UpgradeButton = builder.Ui<Button>(panel, "UpgradeButton");
             panel = builder.Object("Weapon2Panel", t, true, true).transform;
             view.Weapon2InfoPanel = (RectTransform) panel;
-            view.Weapon2Icon = Ui<Image>(builder, panel, "Icon");
-            view.Weapon2PowerText = Ui<Text>(builder, panel, "Power");
-            view.Weapon2UpgradeButton = Ui<Button>(builder, panel, "UpgradeButton");
+            view.Weapon2Icon = builder.Ui<Image>(panel, "Icon");
+            view.Weapon2PowerText = builder.Ui<Text>(panel, "Power");
+            view.Weapon2UpgradeButton = builder.Ui<Button>(panel, "UpgradeButton");
 
-            view.StartButton = Ui<Button>(builder, t, "StartButton");
-            view.StartTimerText = Ui<Text>(builder, t, "StartTimer");
-            view.DailyTasksButtonAnimator = Ui<Animator>(builder, t, "DailyTasksButton");
-            view.GemsForVideoButton = Ui<Button>(builder, t, "GemsForVideoButton");
-            view.WeaponEnoughPowerColor = Palette(Color.green);
-            view.WeaponNotEnoughPowerColor = Palette(Color.red);
+            view.StartButton = builder.Ui<Button>(t, "StartButton");
+            view.StartTimerText = builder.Ui<Text>(t, "StartTimer");
+            view.DailyTasksButtonAnimator = builder.Ui<Animator>(t, "DailyTasksButton");
+            view.GemsForVideoButton = builder.Ui<Button>(t, "GemsForVideoButton");
+            view.WeaponEnoughPowerColor = DailyRewardStart.Palette(Color.green);
+            view.WeaponNotEnoughPowerColor = DailyRewardStart.Palette(Color.red);
         }
 
         private static MissionsLineUIItem BuildLineItem(SceneBuilder builder)
@@ -142,26 +142,16 @@ namespace Brarorix.Concept.Global.Start
             var t = prefab.transform;
             var item = builder.Add<MissionsLineUIItem>(prefab);
             item.ColorsElement = builder.Add<CustomizableElement>(prefab);
-            item.NameText = Ui<Text>(builder, t, "Name");
-            item.IconImage = Ui<Image>(builder, t, "Icon");
+            item.NameText = builder.Ui<Text>(t, "Name");
+            item.IconImage = builder.Ui<Image>(t, "Icon");
             item.SelectedMark = builder.Object("Selected", t, false, true);
             item.HighlightMark = builder.Object("Highlight", t, false, true);
             item.DownloadPanel = builder.Object("DownloadPanel", t, false, true);
-            item.DownloadText = Ui<Text>(builder, item.DownloadPanel.transform, "DownloadText");
+            item.DownloadText = builder.Ui<Text>(item.DownloadPanel.transform, "DownloadText");
             item.ProgressBar = builder.Object("ProgressBar", t, true, true);
             item.ProgressSlider = builder.Add<Slider>(item.ProgressBar);
             item.ProgressText = builder.Add<Text>(item.ProgressBar);
             return item;
-        }
-
-        private static PaletteColor Palette(Color color)
-        {
-            return SceneBuilder.Set(ScriptableObject.CreateInstance<PaletteColor>(), "color", color);
-        }
-
-        private static T Ui<T>(SceneBuilder builder, Transform parent, string name) where T : Component
-        {
-            return builder.Add<T>(builder.Object(name, parent, true, true));
         }
     }
 }

@@ -49,11 +49,9 @@ namespace Brarorix.Concept.Global.Start
 
             var gameCamera = builder.Object("MainCamera");
             gameCamera.tag = "MainCamera";
-            var uiCamera = builder.Object("UICamera");
             builder.Add<CameraManager>(gameCamera, manager =>
             {
                 SceneBuilder.Set(manager, "gameCamera", builder.Add<UnityEngine.Camera>(gameCamera));
-                SceneBuilder.Set(manager, "uiCamera", builder.Add<UnityEngine.Camera>(uiCamera));
                 manager.SetMode(CameraBehaviourNames.HardControllThirdPersonCameraBehaviourName);
                 manager.SetFollowTarget(player.transform);
             });
@@ -85,8 +83,8 @@ namespace Brarorix.Concept.Global.Start
             builder.Add<GameUIController>(ui.gameObject, controller =>
             {
                 controller.CrosshairText = builder.Add<Text>(builder.Object("Crosshair", ui, true, true), text => text.text = "+");
-                controller.AmmoText = builder.Add<Text>(builder.Object("Ammo", ui, true, true));
-                controller.WaveText = builder.Add<Text>(builder.Object("Wave", ui, true, true));
+                controller.AmmoText = builder.Ui<Text>(ui, "Ammo");
+                controller.WaveText = builder.Ui<Text>(ui, "Wave");
                 controller.Blood = blood;
                 controller.BossHPDisplay = bossHP;
                 controller.BossHPText = builder.Add<Text>(bossHP);

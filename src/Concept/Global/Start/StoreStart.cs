@@ -27,28 +27,28 @@ namespace Brarorix.Concept.Global.Start
             var dialog = builder.Object("YesOrNoPopupView", null, false, true);
             builder.Add<YesOrNoPopupView>(dialog, view =>
             {
-                SceneBuilder.Set(view, "headerText", Ui<Text>(builder, dialog.transform, "Header"));
-                SceneBuilder.Set(view, "mainText", Ui<Text>(builder, dialog.transform, "Message"));
-                SceneBuilder.Set(view, "firstButtonText", Ui<Text>(builder, dialog.transform, "FirstButton"));
-                SceneBuilder.Set(view, "secondButtonText", Ui<Text>(builder, dialog.transform, "SecondButton"));
+                SceneBuilder.Set(view, "headerText", builder.Ui<Text>(dialog.transform, "Header"));
+                SceneBuilder.Set(view, "mainText", builder.Ui<Text>(dialog.transform, "Message"));
+                SceneBuilder.Set(view, "firstButtonText", builder.Ui<Text>(dialog.transform, "FirstButton"));
+                SceneBuilder.Set(view, "secondButtonText", builder.Ui<Text>(dialog.transform, "SecondButton"));
             });
 
             var offer = builder.Object("OneTimeOfferView", null, false, true);
             builder.Add<OneTimeOfferView>(offer, view =>
             {
                 SceneBuilder.Set(view, "gunPreviewRect", builder.Object("Preview", offer.transform, true, true).transform);
-                SceneBuilder.Set(view, "oldPriceText", Ui<Text>(builder, offer.transform, "OldPrice"));
-                SceneBuilder.Set(view, "newPriceText", Ui<Text>(builder, offer.transform, "NewPrice"));
-                SceneBuilder.Set(view, "discountText", Ui<Text>(builder, offer.transform, "Discount"));
-                SceneBuilder.Set(view, "powerText", Ui<Text>(builder, offer.transform, "Power"));
+                SceneBuilder.Set(view, "oldPriceText", builder.Ui<Text>(offer.transform, "OldPrice"));
+                SceneBuilder.Set(view, "newPriceText", builder.Ui<Text>(offer.transform, "NewPrice"));
+                SceneBuilder.Set(view, "discountText", builder.Ui<Text>(offer.transform, "Discount"));
+                SceneBuilder.Set(view, "powerText", builder.Ui<Text>(offer.transform, "Power"));
             });
 
             var gunShop = builder.Object("GunShopView", null, false, true);
             builder.Add<GunShopView>(gunShop, view =>
             {
                 SceneBuilder.Set(view, "gunPreviewRect", builder.Object("Preview", gunShop.transform, true, true).transform);
-                SceneBuilder.Set(view, "priceText", Ui<Text>(builder, gunShop.transform, "Price"));
-                SceneBuilder.Set(view, "powerText", Ui<Text>(builder, gunShop.transform, "Power"));
+                SceneBuilder.Set(view, "priceText", builder.Ui<Text>(gunShop.transform, "Price"));
+                SceneBuilder.Set(view, "powerText", builder.Ui<Text>(gunShop.transform, "Power"));
             });
         }
 
@@ -68,9 +68,9 @@ namespace Brarorix.Concept.Global.Start
                 SceneBuilder.Set(view, "iapItemPrefab", BuildItem(builder));
                 foreach (var field in new[] { "GreenSpecialOfferColorsPack", "BlueSpecialOfferColorsPack", "YellowSpecialOfferColorsPack", "SelectedButtonColorPack", "DeselectedButtonColorPack" })
                     SceneBuilder.Set(view, field, pack);
-                SceneBuilder.Set(view, "CreditsButton", Ui<CustomizableElement>(builder, t, "CreditsTab"));
-                SceneBuilder.Set(view, "GemsButton", Ui<CustomizableElement>(builder, t, "GemsTab"));
-                SceneBuilder.Set(view, "PackagesButton", Ui<CustomizableElement>(builder, t, "PackagesTab"));
+                SceneBuilder.Set(view, "CreditsButton", builder.Ui<CustomizableElement>(t, "CreditsTab"));
+                SceneBuilder.Set(view, "GemsButton", builder.Ui<CustomizableElement>(t, "GemsTab"));
+                SceneBuilder.Set(view, "PackagesButton", builder.Ui<CustomizableElement>(t, "PackagesTab"));
                 SceneBuilder.Set(view, "CreditsAdsItem", BuildAdsItem(builder, t, "CreditsAds", GoodsType.Money, 200));
                 SceneBuilder.Set(view, "GemsAdsItem", BuildAdsItem(builder, t, "GemsAds", GoodsType.Crystalls, 5));
             });
@@ -84,11 +84,11 @@ namespace Brarorix.Concept.Global.Start
             {
                 item.InAppImageComponent = builder.Add<Image>(prefab);
                 item.RecommendObject = builder.Object("Recommended", t, true, true);
-                item.SpecialOfferCustomizableElement = Ui<CustomizableElement>(builder, t, "SpecialOffer");
+                item.SpecialOfferCustomizableElement = builder.Ui<CustomizableElement>(t, "SpecialOffer");
                 item.SpecialOfferTextComponent = builder.Add<Text>(item.SpecialOfferCustomizableElement.gameObject);
-                item.TimerComponent = Ui<Text>(builder, t, "Timer");
+                item.TimerComponent = builder.Ui<Text>(t, "Timer");
                 item.PricePanel = builder.Object("PricePanel", t, true, true);
-                item.PriceComponent = Ui<Text>(builder, item.PricePanel.transform, "Price");
+                item.PriceComponent = builder.Ui<Text>(item.PricePanel.transform, "Price");
                 item.FreePanel = builder.Object("Free", t, true, true);
                 item.ActiveBackgroundPanel = builder.Object("Active", t, true, true);
                 item.DisactiveBackgroundPanel = builder.Object("Inactive", t, true, true);
@@ -101,16 +101,11 @@ namespace Brarorix.Concept.Global.Start
             return builder.Add<RewardAdsItem>(tile, item =>
             {
                 item.Rewards = new List<IAPReward> { new IAPReward { RewardType = rewardType, RewardCountOrId = count } };
-                item.TimerComponent = Ui<Text>(builder, tile.transform, "Timer");
+                item.TimerComponent = builder.Ui<Text>(tile.transform, "Timer");
                 item.ActiveBackgroundPanel = builder.Object("Active", tile.transform, true, true);
                 item.DisactiveBackgroundPanel = builder.Object("Inactive", tile.transform, true, true);
                 item.FreePanel = builder.Object("Free", tile.transform, true, true);
             });
-        }
-
-        internal static T Ui<T>(SceneBuilder builder, Transform parent, string name) where T : Component
-        {
-            return builder.Add<T>(builder.Object(name, parent, true, true));
         }
     }
 }

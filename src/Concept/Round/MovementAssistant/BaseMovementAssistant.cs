@@ -9,7 +9,6 @@ namespace Brarorix.Concept.Round.MovementAssistant
     /// </summary>
     public abstract class BaseMovementAssistant
     {
-        protected readonly InjectroContext Context;
         protected readonly Transform Target;
         protected readonly MovementAssistantSettings Settings;
 
@@ -20,7 +19,6 @@ namespace Brarorix.Concept.Round.MovementAssistant
 
         protected BaseMovementAssistant(InjectroContext context, Transform target, MovementAssistantSettings settings)
         {
-            Context = context;
             Target = target;
             Settings = settings;
         }
