@@ -49,9 +49,11 @@ namespace Brarorix.Concept.Global.Start
 
             var gameCamera = builder.Object("MainCamera");
             gameCamera.tag = "MainCamera";
+            var uiCamera = builder.Object("UICamera");
             builder.Add<CameraManager>(gameCamera, manager =>
             {
                 SceneBuilder.Set(manager, "gameCamera", builder.Add<UnityEngine.Camera>(gameCamera));
+                SceneBuilder.Set(manager, "uiCamera", builder.Add<UnityEngine.Camera>(uiCamera));
                 manager.SetMode(CameraBehaviourNames.HardControllThirdPersonCameraBehaviourName);
                 manager.SetFollowTarget(player.transform);
             });
