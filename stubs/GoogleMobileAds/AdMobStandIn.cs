@@ -8,13 +8,8 @@ namespace GoogleMobileAds.Api
     public static class AdMobStandIn
     {
         /// <summary>
-        /// Message carried by <see cref="AdFailedToLoadEventArgs"/> when a load is made to fail.
-        /// </summary>
-        public const string FailureMessage = "No fill (AdMob stand-in: loads set to fail)";
-
-        /// <summary>
         /// When true, the network has no ad to give: every LoadAd (banner, interstitial,
-        /// rewarded video) fails, raising OnAdFailedToLoad with <see cref="FailureMessage"/> and
+        /// rewarded video) fails, raising OnAdFailedToLoad and
         /// leaving the ad not loaded; and a Show of an interstitial or rewarded video that finds
         /// nothing loaded reports the same failure (OnAdFailedToLoad) instead of doing nothing.
         /// When false (the default), every LoadAd succeeds and raises OnAdLoaded, and a Show
@@ -64,7 +59,7 @@ namespace GoogleMobileAds.Api
 
         private static AdFailedToLoadEventArgs Failure()
         {
-            return new AdFailedToLoadEventArgs { Message = FailureMessage };
+            return new AdFailedToLoadEventArgs();
         }
     }
 }

@@ -5,7 +5,7 @@ namespace GoogleMobileAds.Api
 {
     /// <summary>
     /// A banner. LoadAd loads it and shows it (as the SDK does); Hide and Show switch its
-    /// visibility; Destroy ends it. Load results are raised inside LoadAd.
+    /// visibility. Load results are raised inside LoadAd.
     /// </summary>
     public class BannerView
     {
@@ -14,7 +14,6 @@ namespace GoogleMobileAds.Api
         private readonly AdPosition position;
         private bool loaded;
         private bool visible;
-        private bool destroyed;
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -28,8 +27,6 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            if (destroyed)
-                return;
             var failure = AdMobStandIn.TryLoad("banner", adUnitId);
             if (failure != null)
             {
@@ -44,7 +41,7 @@ namespace GoogleMobileAds.Api
 
         public void Show()
         {
-            if (destroyed || !loaded || visible)
+            if (!loaded || visible)
                 return;
             visible = true;
             UnityEngine.Debug.Log("AdMob: banner " + size + " shown at " + position);
@@ -56,13 +53,6 @@ namespace GoogleMobileAds.Api
                 return;
             visible = false;
             UnityEngine.Debug.Log("AdMob: banner hidden");
-        }
-
-        public void Destroy()
-        {
-            destroyed = true;
-            loaded = false;
-            visible = false;
         }
     }
 }

@@ -4,21 +4,17 @@ using System;
 namespace GoogleMobileAds.Api
 {
     /// <summary>
-    /// Raised with OnAdFailedToLoad; Message says why no ad came.
+    /// Raised with OnAdFailedToLoad.
     /// </summary>
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message { get; set; }
     }
 
     /// <summary>
-    /// Raised with OnAdRewarded of a rewarded video: the reward's type and amount.
+    /// Raised with OnAdRewarded of a rewarded video.
     /// </summary>
     public class Reward : EventArgs
     {
-        public string Type { get; set; }
-
-        public double Amount { get; set; }
     }
 
     /// <summary>

@@ -12,12 +12,6 @@ namespace GoogleMobileAds.Api
     /// </summary>
     public class RewardBasedVideoAd
     {
-        /// <summary>
-        /// What a finished view gives.
-        /// </summary>
-        public const string RewardType = "coins";
-        public const double RewardAmount = 1;
-
         private static RewardBasedVideoAd instance = new RewardBasedVideoAd();
 
         private string adUnitId;
@@ -72,7 +66,7 @@ namespace GoogleMobileAds.Api
             }
             loaded = false;
             UnityEngine.Debug.Log("AdMob: rewarded video " + adUnitId + " watched to the end");
-            OnAdRewarded?.Invoke(this, new Reward { Type = RewardType, Amount = RewardAmount });
+            OnAdRewarded?.Invoke(this, new Reward());
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }

@@ -8,8 +8,7 @@ namespace UnityEngine.Purchasing
     public enum ProductType
     {
         Consumable,
-        NonConsumable,
-        Subscription
+        NonConsumable
     }
 
     /// <summary>
@@ -68,11 +67,6 @@ namespace UnityEngine.Purchasing
         internal ProductCollection(Product[] products)
         {
             this.products = products;
-        }
-
-        public Product[] all
-        {
-            get { return (Product[])products.Clone(); }
         }
 
         /// <summary>

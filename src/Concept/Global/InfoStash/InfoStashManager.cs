@@ -10,11 +10,8 @@ namespace Brarorix.Concept.Global.InfoStash
     {
         private int roundId = -1;
         private int lineId = -1;
-        private MissionsLineType lineType;
         private RoundStatus roundStatus;
         private MissionReward reward;
-        private string roundTask;
-        private string roundDescription;
         private int roundPower;
         private OverridedWeaponInfo[] overridedWeapons;
 
@@ -24,8 +21,7 @@ namespace Brarorix.Concept.Global.InfoStash
         public int GetLineID() { return lineId; }
         public void SetLineID(int lineId) { this.lineId = lineId; }
 
-        public MissionsLineType GetLineType() { return lineType; }
-        public void SetLineType(MissionsLineType lineType) { this.lineType = lineType; }
+        public void SetLineType(MissionsLineType lineType) { }
 
         public RoundStatus GetRoundStatus() { return roundStatus; }
         public void SetRoundStatus(RoundStatus status) { roundStatus = status; }
@@ -33,11 +29,9 @@ namespace Brarorix.Concept.Global.InfoStash
         public MissionReward GetRewardForRound() { return reward; }
         public void SetRewardForRound(MissionReward reward) { this.reward = reward; }
 
-        public string GetRoundTask() { return roundTask; }
-        public void SetRoundTask(string task) { roundTask = task; }
+        public void SetRoundTask(string task) { }
 
-        public string GetRoundDescription() { return roundDescription; }
-        public void SetRoundDescription(string description) { roundDescription = description; }
+        public void SetRoundDescription(string description) { }
 
         public int GetRoundPower() { return roundPower; }
         public void SetRoundPower(int power) { roundPower = power; }
