@@ -14,6 +14,7 @@ namespace Brarorix.Concept.Global.InfoStash
         int GetLineID();
         void SetLineID(int lineId);
 
+        MissionsLineType GetLineType();
         void SetLineType(MissionsLineType lineType);
 
         RoundStatus GetRoundStatus();
@@ -22,7 +23,9 @@ namespace Brarorix.Concept.Global.InfoStash
         MissionReward GetRewardForRound();
         void SetRewardForRound(MissionReward reward);
 
+        string GetRoundTask();
         void SetRoundTask(string task);
+        string GetRoundDescription();
         void SetRoundDescription(string description);
 
         int GetRoundPower();

@@ -10,8 +10,11 @@ namespace Brarorix.Concept.Global.InfoStash
     {
         private int roundId = -1;
         private int lineId = -1;
+        private MissionsLineType lineType;
         private RoundStatus roundStatus;
         private MissionReward reward;
+        private string roundTask;
+        private string roundDescription;
         private int roundPower;
         private OverridedWeaponInfo[] overridedWeapons;
 
@@ -21,7 +24,8 @@ namespace Brarorix.Concept.Global.InfoStash
         public int GetLineID() { return lineId; }
         public void SetLineID(int lineId) { this.lineId = lineId; }
 
-        public void SetLineType(MissionsLineType lineType) { }
+        public MissionsLineType GetLineType() { return lineType; }
+        public void SetLineType(MissionsLineType lineType) { this.lineType = lineType; }
 
         public RoundStatus GetRoundStatus() { return roundStatus; }
         public void SetRoundStatus(RoundStatus status) { roundStatus = status; }
@@ -29,9 +33,11 @@ namespace Brarorix.Concept.Global.InfoStash
         public MissionReward GetRewardForRound() { return reward; }
         public void SetRewardForRound(MissionReward reward) { this.reward = reward; }
 
-        public void SetRoundTask(string task) { }
+        public string GetRoundTask() { return roundTask; }
+        public void SetRoundTask(string task) { roundTask = task; }
 
-        public void SetRoundDescription(string description) { }
+        public string GetRoundDescription() { return roundDescription; }
+        public void SetRoundDescription(string description) { roundDescription = description; }
 
         public int GetRoundPower() { return roundPower; }
         public void SetRoundPower(int power) { roundPower = power; }
