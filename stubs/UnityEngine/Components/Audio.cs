@@ -17,11 +17,6 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
-
-        /// <summary>The clip of the last PlayOneShot call, for tests.</summary>
-        public AudioClip lastOneShotClip { get; private set; }
 
         public bool isPlaying
         {
@@ -41,17 +36,5 @@ namespace UnityEngine
         }
 
         public void Stop() { playing = false; }
-
-        public void Pause() { playing = false; }
-
-        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
-
-        public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShotClip = clip; }
-    }
-
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 }

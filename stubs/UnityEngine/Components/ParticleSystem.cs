@@ -12,8 +12,6 @@ namespace UnityEngine
     {
         public bool isPlaying { get; private set; }
         public bool isPaused { get; private set; }
-        public bool isStopped => !isPlaying && !isPaused;
-        public bool isEmitting => isPlaying;
 
         /// <summary>Particles emitted since the last Clear (they never die here).</summary>
         public int particleCount { get; private set; }
@@ -43,20 +41,5 @@ namespace UnityEngine
             isPaused = false;
             if (stopBehavior == ParticleSystemStopBehavior.StopEmittingAndClear) particleCount = 0;
         }
-
-        public void Pause() => Pause(true);
-
-        public void Pause(bool withChildren)
-        {
-            if (isPlaying)
-            {
-                isPlaying = false;
-                isPaused = true;
-            }
-        }
-
-        public void Clear() => Clear(true);
-
-        public void Clear(bool withChildren) { particleCount = 0; }
     }
 }

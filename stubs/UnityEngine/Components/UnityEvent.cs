@@ -8,21 +8,12 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEventBase
     {
-        public abstract void RemoveAllListeners();
-
-        public int GetPersistentEventCount() => 0;
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         private UnityAction calls;
-
-        public void AddListener(UnityAction call) { calls += call; }
-
-        public void RemoveListener(UnityAction call) { calls -= call; }
-
-        public override void RemoveAllListeners() { calls = null; }
 
         /// <summary>Calls the listeners in the order they were added (those present when Invoke starts).</summary>
         public void Invoke() { calls?.Invoke(); }
@@ -32,12 +23,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         private UnityAction<T0> calls;
-
-        public void AddListener(UnityAction<T0> call) { calls += call; }
-
-        public void RemoveListener(UnityAction<T0> call) { calls -= call; }
-
-        public override void RemoveAllListeners() { calls = null; }
 
         public void Invoke(T0 arg0) { calls?.Invoke(arg0); }
     }

@@ -1,7 +1,5 @@
 // Part of the plain stand-in of the Unity engine: Component, Behaviour and MonoBehaviour.
 // Unity messages (Awake, Update, ...) are not members here: EngineHost finds them by reflection.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -12,20 +10,10 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go?.transformField;
 
-        public string tag
-        {
-            get => go?.tag;
-            set { if ((object)go != null) go.tag = value; }
-        }
-
-        public bool CompareTag(string value) => (object)go != null && go.CompareTag(value);
-
         public T GetComponent<T>() => (object)go != null ? go.GetComponent<T>() : default;
-        public Component GetComponent(Type type) => go?.GetComponent(type);
         public T[] GetComponents<T>() => (object)go != null ? go.GetComponents<T>() : new T[0];
         public T GetComponentInChildren<T>(bool includeInactive = false) => (object)go != null ? go.GetComponentInChildren<T>(includeInactive) : default;
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => (object)go != null ? go.GetComponentsInChildren<T>(includeInactive) : new T[0];
-        public T GetComponentInParent<T>(bool includeInactive = false) => (object)go != null ? go.GetComponentInParent<T>(includeInactive) : default;
     }
 
     public class Behaviour : Component

@@ -225,9 +225,6 @@ namespace UnityEngine
         public static float time => (float)now;
         public static float deltaTime { get; internal set; } = EngineHost.FrameTime;
         public static float fixedDeltaTime { get; set; } = EngineHost.FrameTime;
-        public static float unscaledTime => (float)unscaledNow;
-        public static float unscaledDeltaTime => EngineHost.FrameTime;
-        public static float realtimeSinceStartup => (float)unscaledNow;
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
 

@@ -51,10 +51,6 @@ namespace UnityEngine
             }
         }
 
-        public Scene scene => new Scene(transformField.root.go.sceneData);
-
-        public bool CompareTag(string value) => tag == value;
-
         public void SetActive(bool value)
         {
             if (active == value || destroyed) return;
@@ -196,17 +192,6 @@ namespace UnityEngine
             foreach (var child in t.children)
                 if (CollectInChildren(child, list, includeInactive, isActive && child.go.active, firstOnly)) return true;
             return false;
-        }
-
-        public T GetComponentInParent<T>(bool includeInactive = false)
-        {
-            for (var t = transformField; (object)t != null; t = t.parentField)
-            {
-                if (!includeInactive && !t.go.activeInHierarchy) continue;
-                foreach (var c in t.go.components)
-                    if (c is T x) return x;
-            }
-            return default;
         }
 
         /// <summary>An active object by name; a name with '/' is a path (a leading '/' means a root).</summary>

@@ -29,8 +29,6 @@ namespace UnityEngine
             }
         }
 
-        public int GetInstanceID() => instanceId;
-
         internal static bool Alive(Object o) => (object)o != null && !o.destroyed;
 
         public static bool operator ==(Object a, Object b)
@@ -59,10 +57,6 @@ namespace UnityEngine
             if (t > 0f) EngineHost.DestroyLater(obj, t);
             else DestroyNow(obj, true);
         }
-
-        public static void DestroyImmediate(Object obj) => Destroy(obj, 0f);
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Destroy(obj, 0f);
 
         internal static void DestroyNow(Object obj, bool messages)
         {
@@ -99,14 +93,6 @@ namespace UnityEngine
             for (var i = 0; i < result.Length; i++) result[i] = (T)all[i];
             return result;
         }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            var all = FindAll(type, true);
-            return all.Count > 0 ? all[0] : null;
-        }
-
-        public static Object[] FindObjectsOfType(Type type) => FindAll(type, false).ToArray();
 
         /// <summary>Live objects of the type: GameObjects active in hierarchy and their components, and ScriptableObjects.</summary>
         private static List<Object> FindAll(Type type, bool firstOnly)

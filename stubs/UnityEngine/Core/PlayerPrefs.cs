@@ -70,12 +70,6 @@ namespace UnityEngine
 
         private static void Set(string key, object value) { lock (sync) Values[key] = value; }
 
-        public static int GetInt(string key) => Get(key, 0);
-        public static int GetInt(string key, int defaultValue) => Get(key, defaultValue);
-        public static void SetInt(string key, int value) => Set(key, value);
-        public static float GetFloat(string key) => Get(key, 0f);
-        public static float GetFloat(string key, float defaultValue) => Get(key, defaultValue);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static string GetString(string key) => Get(key, "");
         public static string GetString(string key, string defaultValue) => Get(key, defaultValue);
         public static void SetString(string key, string value) => Set(key, value ?? "");
@@ -83,11 +77,6 @@ namespace UnityEngine
         public static bool HasKey(string key) { lock (sync) return Values.ContainsKey(key); }
 
         public static void DeleteKey(string key) { lock (sync) Values.Remove(key); }
-
-        public static void DeleteAll()
-        {
-            lock (sync) Values.Clear();
-        }
 
         public static void Save()
         {

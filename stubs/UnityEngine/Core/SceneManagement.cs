@@ -31,8 +31,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(SceneData data) => this.data = data;
 
         public string name => data?.name;
-        public bool isLoaded => data != null && data.loaded;
-        public bool IsValid() => data != null;
 
         /// <summary>Every root GameObject of the scene, active or not, in creation order.</summary>
         public GameObject[] GetRootGameObjects()
@@ -44,8 +42,6 @@ namespace UnityEngine.SceneManagement
             return roots.ToArray();
         }
 
-        public static bool operator ==(Scene a, Scene b) => a.data == b.data;
-        public static bool operator !=(Scene a, Scene b) => a.data != b.data;
         public bool Equals(Scene other) => data == other.data;
         public override bool Equals(object obj) => obj is Scene s && Equals(s);
         public override int GetHashCode() => data?.GetHashCode() ?? 0;
@@ -54,8 +50,7 @@ namespace UnityEngine.SceneManagement
 
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 
     public static class SceneManager

@@ -35,7 +35,6 @@ namespace UnityEngine
         }
 
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
 
         /// <summary>Exact without rotation under non-uniform scale; an approximation otherwise (as Unity's).</summary>
         public Vector3 lossyScale => (object)parentField == null ? ls : Vector3.Scale(parentField.lossyScale, ls);
@@ -43,7 +42,6 @@ namespace UnityEngine
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 
         public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 point)
         {
@@ -58,22 +56,15 @@ namespace UnityEngine
         }
 
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-        public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
 
         internal static Vector3 Divide(Vector3 v, Vector3 by) =>
             new Vector3(by.x == 0f ? 0f : v.x / by.x, by.y == 0f ? 0f : v.y / by.y, by.z == 0f ? 0f : v.z / by.z);
-
-        public void LookAt(Transform target) => LookAt(target.position);
 
         public void LookAt(Vector3 worldPosition)
         {
             var direction = worldPosition - position;
             if (direction.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(direction, Vector3.up);
         }
-
-        public void Rotate(Vector3 eulers) => lr = lr * Quaternion.Euler(eulers);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-        public void Translate(Vector3 translation) => position = position + TransformDirection(translation);
 
         public Transform parent { get => parentField; set => SetParent(value); }
 
@@ -123,8 +114,6 @@ namespace UnityEngine
             return t;
         }
 
-        public int GetSiblingIndex() => (object)parentField == null ? 0 : parentField.children.IndexOf(this);
-
         public void SetSiblingIndex(int index)
         {
             if ((object)parentField == null) return;
@@ -134,7 +123,6 @@ namespace UnityEngine
         }
 
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
     }
 
     public class RectTransform : Transform
@@ -150,8 +138,6 @@ namespace UnityEngine
 
         public Vector2 anchorMin { get => min; set => min = value; }
         public Vector2 anchorMax { get => max; set => max = value; }
-        public Vector2 sizeDelta { get => size; set => size = value; }
-        public Vector2 pivot { get => pivotValue; set => pivotValue = value; }
 
         /// <summary>The local x/y position (the anchors' reference point is taken as the parent's pivot).</summary>
         public Vector2 anchoredPosition

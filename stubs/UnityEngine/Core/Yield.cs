@@ -2,7 +2,6 @@
 // values; nothing drives coroutines here) and UnityEngine.TestTools.UnityTestAttribute (a plain marker, not
 // NUnit's: the play-mode tests that carry it are built, not run).
 using System;
-using System.Collections;
 
 namespace UnityEngine
 {
@@ -16,16 +15,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
-    }
 }
 
 namespace UnityEngine.TestTools

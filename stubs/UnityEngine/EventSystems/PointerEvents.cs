@@ -13,10 +13,5 @@ namespace UnityEngine.EventSystems
     public class PointerEventData
     {
         public PointerEventData() { }
-
-        public Vector2 position { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public Vector2 delta { get; set; }
-        public int clickCount { get; set; } = 1;
     }
 }

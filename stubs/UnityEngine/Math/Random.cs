@@ -1,6 +1,4 @@
 // Part of the plain stand-in of the Unity engine: the engine's random number source.
-using System;
-
 namespace UnityEngine
 {
     public static class Random
@@ -35,32 +33,5 @@ namespace UnityEngine
                 }
             }
         }
-
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector3 v = insideUnitSphere;
-                    float sqr = v.sqrMagnitude;
-                    if (sqr > 1E-06f) return v / (float)Math.Sqrt(sqr);
-                }
-            }
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.sqrMagnitude <= 1f) return v;
-                }
-            }
-        }
-
-        public static Quaternion rotation => Quaternion.Normalize(new Quaternion(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)));
     }
 }

@@ -12,9 +12,7 @@ namespace UnityEngine.Playables
 
     public enum DirectorUpdateMode
     {
-        DSPClock = 0,
         GameTime = 1,
-        UnscaledGameTime = 2,
         Manual = 3,
     }
 
@@ -22,7 +20,6 @@ namespace UnityEngine.Playables
     {
         Hold = 0,
         Loop = 1,
-        None = 2,
     }
 
     public class PlayableDirector : Behaviour
@@ -40,33 +37,7 @@ namespace UnityEngine.Playables
         public double duration { get; set; } = 1.0;
 
         public event Action<PlayableDirector> played;
-        public event Action<PlayableDirector> paused;
         public event Action<PlayableDirector> stopped;
-
-        public PlayState state
-        {
-            get
-            {
-                Advance();
-                return m_State;
-            }
-        }
-
-        /// <summary>Playback time in seconds (initialTime while stopped).</summary>
-        public double time
-        {
-            get
-            {
-                Advance();
-                return m_Rewound ? initialTime : m_Time;
-            }
-            set
-            {
-                m_Time = value;
-                m_Rewound = false;
-                m_ClockStart = Time.time;
-            }
-        }
 
         /// <summary>Starts playing: from initialTime after Stop (or the first time), else where it was paused.</summary>
         public void Play()
@@ -80,16 +51,6 @@ namespace UnityEngine.Playables
             played?.Invoke(this);
         }
 
-        public void Pause()
-        {
-            Advance();
-            if (m_State != PlayState.Playing) return;
-            m_State = PlayState.Paused;
-            paused?.Invoke(this);
-        }
-
-        public void Resume() => Play();
-
         public void Stop()
         {
             bool wasPlaying = m_State == PlayState.Playing;
@@ -97,8 +58,6 @@ namespace UnityEngine.Playables
             m_Rewound = true;
             if (wasPlaying) stopped?.Invoke(this);
         }
-
-        public void Evaluate() { }
 
         private void Advance()
         {

@@ -5,14 +5,10 @@ namespace UnityEngine.UI
     public abstract class Graphic : Behaviour
     {
         public virtual Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
-
-        public RectTransform rectTransform => transform as RectTransform;
     }
 
     public abstract class MaskableGraphic : Graphic
     {
-        public bool maskable { get; set; } = true;
     }
 
     public class Image : MaskableGraphic
@@ -20,8 +16,6 @@ namespace UnityEngine.UI
         private float m_FillAmount = 1f;
 
         public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get; set; }
-        public bool preserveAspect { get; set; }
 
         /// <summary>Clamped to [0, 1].</summary>
         public float fillAmount
@@ -43,7 +37,5 @@ namespace UnityEngine.UI
         }
 
         public Font font { get; set; }
-        public int fontSize { get; set; } = 14;
-        public bool supportRichText { get; set; } = true;
     }
 }
