@@ -1,5 +1,5 @@
 // Part of the plain stand-in of the Unity engine: runtime-listener events (UnityEvent, UnityEvent<T0>).
-// Only listeners added from code exist here; there are no persistent (inspector) listeners.
+// No listener is added by the game's code, and there are no persistent (inspector) listeners.
 // Listeners are kept in a delegate field, so Instantiate does not copy them into a clone (as in Unity).
 using System;
 

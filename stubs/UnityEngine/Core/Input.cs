@@ -1,5 +1,5 @@
 // Part of the plain stand-in of the Unity engine: Input and KeyCode. No device: a host or a test presses
-// keys and sets axes with the stand-in's own SetKey and SetAxis.
+// keys with the stand-in's own SetKey.
 using System.Collections.Generic;
 
 namespace UnityEngine

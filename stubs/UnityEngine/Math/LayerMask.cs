@@ -1,4 +1,4 @@
-// Part of the plain stand-in of the Unity engine: layer masks and the table of layer names.
+// Part of the plain stand-in of the Unity engine: layer masks.
 using System;
 
 namespace UnityEngine

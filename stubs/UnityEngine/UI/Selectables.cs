@@ -1,5 +1,5 @@
 // Part of the plain stand-in of the Unity engine: selectable UI controls (UnityEngine.UI):
-// Button, Toggle and Slider keep their values and raise their events; nothing is drawn.
+// Button and Slider keep their values and raise their events; nothing is drawn.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
