@@ -3,14 +3,17 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using Brarorix.Concept.Global.Start;
+using Brarorix.Concept.Round.Swarm;
 using UnityEngine;
 using UnityEngine.UI;
 
 // The engine host's part: starts the engine stand-in (which runs the game's start), then reads
 // commands from standard input until it ends:
 //   click <Component>.<Method> [args]   invoke a public method, as a button bound to it would
+//   click <Component>#<N>.<Method> ...  the same on the N-th of that type on active objects
 //   wait <seconds>                      run frames
-//   show                                print the active UI as a tree of names and texts
+//   show                                print the active UI as a tree of names and texts, then
+//                                       what the game camera sees of the hittable colliders
 internal static class Program
 {
     private static void Main()
@@ -44,12 +47,17 @@ internal static class Program
         var dot = target.LastIndexOf('.');
         var typeName = target.Substring(0, dot);
         var methodName = target.Substring(dot + 1);
-        var component = GameStart.LoadedRoots()
+        var hash = typeName.IndexOf('#');
+        var index = hash < 0 ? 0 : int.Parse(typeName.Substring(hash + 1), CultureInfo.InvariantCulture) - 1;
+        typeName = hash < 0 ? typeName : typeName.Substring(0, hash);
+        var all = GameStart.LoadedRoots()
             .SelectMany(root => root.GetComponentsInChildren<Component>(true))
-            .FirstOrDefault(c => c.GetType().Name == typeName);
+            .Where(c => c.GetType().Name == typeName).ToList();
+        var active = all.Where(c => c.gameObject.activeInHierarchy).ToList();
+        var component = index < active.Count ? active[index] : hash < 0 ? all.FirstOrDefault() : null;
         if (component == null)
         {
-            Console.WriteLine("No component " + typeName);
+            Console.WriteLine("No component " + target.Substring(0, dot));
             return;
         }
         var method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
@@ -73,6 +81,24 @@ internal static class Program
     {
         foreach (var root in GameStart.LoadedRoots())
             Show(root.transform, 0);
+        var camera = Camera.main;
+        if (camera == null)
+            return;
+        var hittables = GameStart.LoadedRoots().SelectMany(root => root.GetComponentsInChildren<Hittable>());
+        foreach (var collider in hittables.Select(h => h.HittableCollider).Where(c => c != null && c.enabled && c.gameObject.activeInHierarchy))
+        {
+            var center = collider.transform.TransformPoint(collider is SphereCollider sphere ? sphere.center
+                : collider is BoxCollider box ? box.center : Vector3.zero);
+            var point = camera.WorldToViewportPoint(center);
+            if (point.z <= 0f)
+                continue;
+            var owner = collider.transform;
+            while (owner != null && owner.GetComponent<Animator>() == null)
+                owner = owner.parent;
+            Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "Seen: {0} {1} at ({2:0.000}, {3:0.000}) {4:0.0} m",
+                (owner ?? collider.transform).name, collider.name, point.x, point.y,
+                Vector3.Distance(camera.transform.position, center)));
+        }
     }
 
     private static void Show(Transform transform, int depth)
