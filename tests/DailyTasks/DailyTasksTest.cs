@@ -82,12 +82,16 @@ namespace Brarorix.Tests.DailyTasks
             SceneContext.Instance.GetBean<IPreferenceManager>().EmergencySave();
             Restart();
             manager = Find<DailyTasksManager>();
+            (view = Find<DailyTasksView>()).Open();
             Assert.That(Task(DailyTaskType.KillMobs).CurrentCount, Is.EqualTo(1));
 
             var clock = Substitute.For<ITimeManager>();
             clock.GetCurrentDateTime().Returns(DateTime.Now.AddDays(1));
             SceneBuilder.Set(manager, "timeManager", clock);
-            Assert.That(manager.GetCurrentTasks().Select(task => task.CurrentCount), Is.All.Zero);
+            // The first progress event past midnight, with the list open, redraws it with the new day's tasks.
+            manager.EnergySpend(2);
+            Assert.That(manager.GetCurrentTasks().Select(task => task.CurrentCount), Is.EqualTo(new[] { 0, 2, 0, 0 }));
+            Assert.That(Text(Row(Task(DailyTaskType.KillMobs)), "Percents"), Is.EqualTo("0%"));
             Assert.That(manager.GetCurrentTasks().Length, Is.EqualTo(4));
         }
     }

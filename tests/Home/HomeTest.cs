@@ -65,6 +65,10 @@ namespace Brarorix.Tests.Home
             Find<HomeView>().OptionsClick();
             var items = Find<OptionsView>().GetComponentsInChildren<LanguageItem>();
             Assert.AreEqual(new[] { "English", "Español" }, items.Select(item => item.LanguageNameText.text));
+            Find<OptionsView>().Close();
+            Find<HomeView>().OptionsClick();
+            items = Find<OptionsView>().GetComponentsInChildren<LanguageItem>();
+            Assert.AreEqual(new[] { "English", "Español" }, items.Select(item => item.LanguageNameText.text), "drawn again from the pool");
             Assert.IsTrue(items[0].SelectedLanguageImage.gameObject.activeSelf);
 
             items[1].ItemClick();

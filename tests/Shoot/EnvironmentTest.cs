@@ -31,11 +31,13 @@ namespace Brarorix.Tests.Shoot
             swarm.Received(1).TransmitHit(near, 100f, Arg.Any<Vector3>(), false);
             swarm.DidNotReceive().TransmitHit(far, Arg.Any<float>(), Arg.Any<Vector3>(), Arg.Any<bool>());
 
-            // The fire hurts what stands in its radius: the enemies every half second, the player each frame.
+            // The fire hurts what stands in its radius: the enemies a half second's damage every half
+            // second, the first one in after a long wait too, the player each frame.
+            EngineHost.RunSeconds(30f);
             far.transform.position = fire.transform.position;
             var player = Find<PlayerManager>();
             EngineHost.RunSeconds(1f);
-            swarm.Received(2).TransmitHit(far, Arg.Is<float>(damage => damage > 4f), Arg.Any<Vector3>(), false);
+            swarm.Received(2).TransmitHit(far, 5f, Arg.Any<Vector3>(), false);
             Assert.IsTrue(player.IsPlayerAlive());
             player.transform.position = fire.transform.position + Vector3.left;
             EngineHost.RunSeconds(11f);

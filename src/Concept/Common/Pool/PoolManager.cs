@@ -5,7 +5,8 @@ namespace Brarorix.Concept.Common.Pool
 {
     /// <summary>
     /// Keeps returned instances, inactive, per prefab and hands them out again before cloning the
-    /// prefab. Instances live in the loaded scene, so a scene load destroys them; those are skipped.
+    /// prefab. A reused instance comes back unparented, as a clone would, so a list parenting it draws
+    /// it last. Instances live in the loaded scene, so a scene load destroys them; those are skipped.
     /// </summary>
     public class PoolManager : MonoBehaviour, IPoolManager
     {
@@ -44,6 +45,7 @@ namespace Brarorix.Concept.Common.Pool
 
             var reused = instances[instances.Count - 1];
             instances.RemoveAt(instances.Count - 1);
+            reused.transform.SetParent(null);
             reused.SetActive(true);
             return reused;
         }

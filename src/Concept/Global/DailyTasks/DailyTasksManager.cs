@@ -86,6 +86,11 @@ namespace Brarorix.Concept.Global.DailyTasks
 
         private void Advance(DailyTaskType taskType, int count)
         {
+            var lastTasks = currentTasks;
+            // On a new day an open list still shows the last day's tasks: a change of one of those
+            // redraws it with the new ones before their own changes come.
+            if (GetCurrentTasks() != lastTasks && lastTasks.Length > 0)
+                Changed(lastTasks[0]);
             foreach (var task in GetCurrentTasks())
             {
                 if (task.TaskType != taskType || task.IsComplete)

@@ -40,7 +40,6 @@ namespace Brarorix.Concept.Menu.DailyReward {
                 }).ToList();
                 var tile = poolManager.GetFromPool(tilePrefab);
                 tile.transform.SetParent(tilesPlace);
-                tile.transform.SetAsLastSibling();
                 tile.SetItem(rewards, i < currentDay, i + 1, i == currentDay && isCurrentAvailable);
                 drawnItems.AddRange(rewards);
                 drawnItems.Add(tile);

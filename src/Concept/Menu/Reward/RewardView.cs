@@ -30,7 +30,6 @@ namespace Brarorix.Concept.Menu.Reward {
             foreach (var reward in rewards) {
                 var item = poolManager.GetFromPool(rewardItemPrefab);
                 item.transform.SetParent(rewardsPlace);
-                item.transform.SetAsLastSibling();
                 item.SetReward(new RewardInfo { Image = itemManager.GetItemConfig(reward.Key).Icon, Count = reward.Value });
                 items.Add(item);
             }

@@ -173,9 +173,9 @@ namespace Brarorix.Concept.Round.Environment
                 return;
             }
 
-            // Batch damage is elapsed time times damage per second, e.g. 0.6 s at 5 per second
-            // gives 3.
-            damage = (Time.time - lastTicObjectsUpdateTime) * environmentObject.GetDamagePerSecond();
+            // Batch damage is elapsed time, at most one tick's (the timer runs on while nothing is in
+            // reach), times damage per second, e.g. 0.6 s at 5 per second gives 2.5.
+            damage = Mathf.Min(Time.time - lastTicObjectsUpdateTime, UpdateTicObjectsDeltaTime) * environmentObject.GetDamagePerSecond();
             // UpdateTic at least every 0.5 sec
             Collider[] colliders = Physics.OverlapSphere(position, distance, (int)shootManager.GetShootLayerMaslk());
             foreach (var col in colliders)
