@@ -156,9 +156,6 @@ namespace Brarorix.Tests.Home
         public void EmptyViewOpensWithoutTakingTheFocus()
         {
             var shop = Find<GunShopView>();
-            var weapons = Substitute.For<IWeaponManager>();
-            weapons.GetWeapon(2, Arg.Any<int[]>()).Returns(new WeaponConfig { ID = 2, PreviewModel = new GameObject("Gun"), Stats = new WeaponStat[0] });
-            SceneBuilder.Set(shop, "weaponManager", weapons);
             shop.OpenOnWeapon(2);
             var preview = shop.transform.Find("Preview");
             Assert.AreEqual(1, preview.childCount);

@@ -10,9 +10,12 @@ using Brarorix.Concept.Global.Start;
 using Brarorix.Concept.Global.TimeManager;
 using Brarorix.Concept.Menu.GunShop;
 using Brarorix.Concept.Menu.IAP;
+using Brarorix.Concept.Menu.Missions;
 using Brarorix.Concept.Menu.OneTimeOffer;
 using Brarorix.Concept.Menu.Reward;
+using Brarorix.Concept.Menu.Upgrade;
 using Brarorix.Concept.Menu.YesOrNoDialog;
+using Brarorix.Concept.Round.Inventory;
 using NSubstitute;
 using NUnit.Framework;
 using UnityEngine;
@@ -96,6 +99,11 @@ namespace Brarorix.Tests.Store
             Assert.AreEqual(money + 10000, Goods.Money);
             Assert.IsTrue(Find<IRewardView>().GetGameObject().activeSelf);
             CollectionAssert.AreEqual(new[] { "$3.99" }, Prices(), "the starter pack gone, the gun offer opened");
+            Find<IRewardView>().Close();
+            Store.GetComponentsInChildren<IAPItem>().Single().OnPointerClick(null);
+            EngineHost.RunFrames(1);
+            Assert.IsTrue(Goods.GetBoughtWeapons().Any(w => w.ID == 3));
+            Assert.IsTrue(Find<IRewardView>().GetGameObject().activeSelf);
         }
 
         [Test]
@@ -160,20 +168,37 @@ namespace Brarorix.Tests.Store
         }
 
         [Test]
-        public void GunShopSellsForThePriceOrOffersTheStore()
+        public void GunShopFromTheMissionsScreenSellsAWeaponEquippedThenInTheSecondSlot()
         {
+            var missions = Find<MissionsView>();
+            missions.Open();
+            missions.TutorialShopButtonClick();
             var shop = Find<GunShopView>();
-            shop.OpenOnWeapon(2);
-            Goods.Crystalls = 149;
+            Assert.AreEqual("20", shop.transform.Find("Price").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.IsNotNull(shop.transform.Find("Preview/WeaponModel4 (Clone)"));
+            Goods.Crystalls = 19;
             shop.BuyClick();
             Assert.IsTrue(Dialog.gameObject.activeSelf);
             Dialog.SecondButtonClicked();
 
-            Goods.Crystalls = 150;
+            Goods.Crystalls = 20;
             shop.BuyClick();
             Assert.AreEqual(0, Goods.Crystalls);
-            Assert.IsTrue(Goods.GetBoughtWeapons().Any(w => w.ID == 2));
             Assert.IsFalse(shop.gameObject.activeSelf);
+
+            missions.Open();
+            missions.UpgradeWeapon2Click();
+            var weapons = Find<UpgradeView>().GetComponentsInChildren<WeaponUIItem>();
+            Assert.IsFalse(weapons.Any(w => w.SelectionIcon.activeSelf), "the second slot is empty");
+            weapons[1].Select();
+            Assert.AreEqual(4, Goods.GetEquippedWeapons()[1].ID);
+            Find<UpgradeView>().Close();
+            Assert.IsTrue(missions.Weapon2InfoPanel.gameObject.activeSelf);
+
+            missions.StartButtonClick();
+            EngineHost.RunFrames(3);
+            Find<InventoryManager>().ChooseWeapon(1);
+            Assert.AreEqual(4, Find<InventoryManager>().GetCurrentWeaponConfig().ID);
         }
     }
 }

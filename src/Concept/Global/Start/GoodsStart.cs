@@ -24,7 +24,9 @@ namespace Brarorix.Concept.Global.Start
 
         public static void BuildInit(SceneBuilder builder)
         {
-            builder.Add<WeaponManager>(builder.Global("WeaponManager"), m => SceneBuilder.Set(m, "weapons", Weapons()));
+            var weaponManager = builder.Global("WeaponManager");
+            var previewModels = builder.Object("PreviewModels", weaponManager.transform, false, true).transform;
+            builder.Add<WeaponManager>(weaponManager, m => SceneBuilder.Set(m, "weapons", Weapons(builder, previewModels)));
             builder.Add<ItemManager>(builder.Global("ItemManager"), m => SceneBuilder.Set(m, "items", Items()));
             builder.Add<GoodsManager>(builder.Global("GoodsManager"), m => SceneBuilder.Set(m, "startWeaponId", StartWeaponId));
             var database = ScriptableObject.CreateInstance<IAPDatabase>();
@@ -39,16 +41,21 @@ namespace Brarorix.Concept.Global.Start
 
         /// <summary>
         /// Stats in the order Power, Damage, FireRate, Range, Stability; Power first, as the offer
-        /// shows Stats[0].
+        /// shows Stats[0]. Weapon 4 is the one the missions screen's shop button sells. Each has a
+        /// blank preview model under the inactive holder.
         /// </summary>
-        private static WeaponConfig[] Weapons()
+        private static WeaponConfig[] Weapons(SceneBuilder builder, Transform previewModels)
         {
-            return new[]
+            var weapons = new[]
             {
                 Weapon(1, 0, 1, "Shot tracer/Bullet/Light", "Weapon/ShootPistolSmall", 10, 20, 2, 15, 20),
                 Weapon(2, 150, 1, "Shot tracer/Bullet/Ray", "Weapon/ShootM4", 20, 15, 8, 30, 15),
-                Weapon(3, 200, 6, "Shot tracer/Bullet/MultipleRays", "Weapon/ShootShortgun", 25, 60, 1.2f, 10, 8)
+                Weapon(3, 200, 6, "Shot tracer/Bullet/MultipleRays", "Weapon/ShootShortgun", 25, 60, 1.2f, 10, 8),
+                Weapon(4, 20, 1, "Shot tracer/Bullet/Ray", "Weapon/ShootM4", 30, 25, 4, 25, 18)
             };
+            foreach (var weapon in weapons)
+                weapon.PreviewModel = builder.Object("WeaponModel" + weapon.ID, previewModels, true, true);
+            return weapons;
         }
 
         /// <summary>
@@ -75,7 +82,7 @@ namespace Brarorix.Concept.Global.Start
             {
                 GoodsType.Money, GoodsType.Crystalls, GoodsType.HealthPacks, GoodsType.BronzeCrate, GoodsType.SilverCrate,
                 GoodsType.GoldCrate, GoodsType.AmmoBag, GoodsType.Grenades, GoodsType.SmallBattery, GoodsType.BigBattery,
-                GoodsType.Adrenalin, GoodsType.QuadDamage
+                GoodsType.Adrenalin, GoodsType.QuadDamage, GoodsType.BoughtWeapons
             }.Select(type => new ItemConfig {Type = type, Icon = new Sprite()}).ToArray();
         }
 

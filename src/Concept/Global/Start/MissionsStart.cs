@@ -121,12 +121,12 @@ namespace Brarorix.Concept.Global.Start
             view.Weapon1InfoPanel = (RectTransform) panel;
             view.Weapon1Icon = builder.Ui<Image>(panel, "Icon");
             view.Weapon1PowerText = builder.Ui<Text>(panel, "Power");
-            view.Weapon1UpgradeButton = builder.Ui<Button>(panel, "UpgradeButton");
+            view.Weapon1UpgradeButton = builder.Ui<Button>(t, "Weapon1UpgradeButton");
             panel = builder.Object("Weapon2Panel", t, true, true).transform;
             view.Weapon2InfoPanel = (RectTransform) panel;
             view.Weapon2Icon = builder.Ui<Image>(panel, "Icon");
             view.Weapon2PowerText = builder.Ui<Text>(panel, "Power");
-            view.Weapon2UpgradeButton = builder.Ui<Button>(panel, "UpgradeButton");
+            view.Weapon2UpgradeButton = builder.Ui<Button>(t, "Weapon2UpgradeButton");
 
             view.StartButton = builder.Ui<Button>(t, "StartButton");
             view.StartTimerText = builder.Ui<Text>(t, "StartTimer");

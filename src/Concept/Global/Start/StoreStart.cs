@@ -91,7 +91,7 @@ namespace Brarorix.Concept.Global.Start
                 item.PriceComponent = builder.Ui<Text>(item.PricePanel.transform, "Price");
                 item.FreePanel = builder.Object("Free", t, true, true);
                 item.ActiveBackgroundPanel = builder.Object("Active", t, true, true);
-                item.DisactiveBackgroundPanel = builder.Object("Inactive", t, true, true);
+                item.DisactiveBackgroundPanel = builder.Object("Inactive", t, false, true);
             });
         }
 

@@ -100,6 +100,9 @@ namespace Brarorix.Concept.Menu.Missions
 		{
 			base.OnFocus();
 			currentView.SetHighlightDailyTasksButton(dailyTasksManager.IsHaveUntakedReward());
+			// Back from the upgrade screen, the slots show what it equipped.
+			if (currentLine != null)
+				RepaintEquippedWeaponsInfo(currentLine, currentMissionIndex);
 		}
 
 		#region Private Methods

@@ -11,7 +11,8 @@ namespace Brarorix.Concept.Menu.Upgrade
 
     /// <summary>
     /// Lists the bought weapons, the selected weapon's upgrades (upgrade i raises stat i) and its
-    /// stats with the gain the selected upgrade's next level would bring.
+    /// stats with the gain the selected upgrade's next level would bring. Opened on an equipped
+    /// slot, a selected weapon is equipped in that slot; on an empty slot none is selected.
     /// </summary>
     public class UpgradeView : BaseView, IUpgradeView
     {
@@ -27,6 +28,7 @@ namespace Brarorix.Concept.Menu.Upgrade
         private readonly List<WeaponUIItem> weaponItems = new List<WeaponUIItem>();
         private List<WeaponConfig> weapons;
         private int selectedWeapon;
+        private int slot;
 
         public override IUIController GetCurrrentController()
         {
@@ -48,6 +50,7 @@ namespace Brarorix.Concept.Menu.Upgrade
         public void OpenOnEquipedSlot(int slotIndex)
         {
             Open();
+            slot = slotIndex;
             weapons = goodsManager.GetBoughtWeapons();
             foreach (var weapon in weapons)
             {
@@ -55,11 +58,17 @@ namespace Brarorix.Concept.Menu.Upgrade
                 item.transform.SetParent(weaponsPlace);
                 weaponItems.Add(item);
             }
-            var equipedId = goodsManager.GetEquippedWeapons()[slotIndex].ID;
-            SelectWeapon(weapons.FindIndex(weapon => weapon.ID == equipedId));
+            var equiped = goodsManager.GetEquippedWeapons()[slotIndex];
+            DrawWeapons(equiped == null ? -1 : weapons.FindIndex(weapon => weapon.ID == equiped.ID));
         }
 
         public void SelectWeapon(int index)
+        {
+            goodsManager.ChangeEquipedWeapons(weapons[index].ID, slot);
+            DrawWeapons(index);
+        }
+
+        private void DrawWeapons(int index)
         {
             selectedWeapon = index;
             var equiped = goodsManager.GetEquippedWeapons().Where(w => w != null).Select(w => w.ID).ToList();
@@ -67,7 +76,8 @@ namespace Brarorix.Concept.Menu.Upgrade
             {
                 weaponItems[i].InitItem(this, i, weapons[i].MonochromeSprite, equiped.Contains(weapons[i].ID), i == index, false);
             }
-            SelectUpgrade(0);
+            if (index >= 0)
+                SelectUpgrade(0);
         }
 
         public void SelectUpgrade(int index)

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Brarorix.Concept.Global.Goods;
 using Brarorix.Concept.Global.InfoStash;
@@ -36,7 +37,7 @@ namespace Brarorix.Concept.Round.Inventory
 
         /// <summary>
         /// In Start, after every bean's PostResolved, so that the shoot manager takes the first
-        /// slot's weapon.
+        /// equipped slot's weapon.
         /// </summary>
         private void Start()
         {
@@ -45,7 +46,7 @@ namespace Brarorix.Concept.Round.Inventory
                 ? overrides.Select(info => weaponManager.GetWeapon(info.WeaponID, info.WeaponUpgrades)).ToArray()
                 : goodsManager.GetEquippedWeapons();
             ammo = weapons.Select(weapon => ClipSize).ToArray();
-            ChooseWeapon(0);
+            ChooseWeapon(Array.FindIndex(weapons, weapon => weapon != null));
         }
 
         /// <summary>
