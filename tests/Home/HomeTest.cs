@@ -138,18 +138,18 @@ namespace Brarorix.Tests.Home
             var upgrades = view.GetComponentsInChildren<WeaponUpgradeUIHelper>();
             Assert.AreEqual(new[] { "MAX!", "Lv. 1", "Lv. 0" }, upgrades.Take(3).Select(u => u.UpgradeValue.text));
             string Stat(WeaponStatType type) => view.GetComponentsInChildren<WeaponStatUIHelper>().Single(s => s.Type == type).Value.text;
-            Assert.AreEqual("15.0", Stat(WeaponStatType.Power), "no next level past the top");
+            Assert.AreEqual("75.0", Stat(WeaponStatType.Power), "no next level past the top");
 
             upgrades[1].Select();
             Assert.AreEqual("22.0+2.0", Stat(WeaponStatType.Damage));
-            Assert.AreEqual("15.0", Stat(WeaponStatType.Power));
+            Assert.AreEqual("75.0", Stat(WeaponStatType.Power));
             Assert.IsTrue(upgrades[1].UpgradeName.gameObject.activeSelf);
             Assert.IsFalse(upgrades[0].UpgradeName.gameObject.activeSelf);
 
             weapons[1].Select();
             Assert.IsTrue(weapons[1].SelectionIcon.activeSelf);
             Assert.IsFalse(weapons[0].SelectionIcon.activeSelf);
-            Assert.AreEqual("20.0+2.0", Stat(WeaponStatType.Power));
+            Assert.AreEqual("100.0+10.0", Stat(WeaponStatType.Power));
         }
 
         [Test]

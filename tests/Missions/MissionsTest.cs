@@ -76,7 +76,7 @@ namespace Brarorix.Tests.Missions
             Assert.AreEqual(energy - 1, Bean<IEnergyManager>().GetEnergyCount());
             Assert.AreEqual(1, Bean<IInfoStashManager>().GetRoundID());
             Assert.AreEqual(0, Bean<IInfoStashManager>().GetLineID());
-            Assert.AreEqual(10, Bean<IInfoStashManager>().GetRoundPower());
+            Assert.AreEqual(50, Bean<IInfoStashManager>().GetRoundPower());
         }
 
         [Test]
@@ -90,11 +90,19 @@ namespace Brarorix.Tests.Missions
             Assert.IsTrue(Bean<IEnergyView>().GetGameObject().activeSelf);
 
             energyManager.ChangeEnergy(energy);
-            Item(view, "Boss").ItemClick();
+            SavePassedRounds(1, 2, 3);
+            view = OpenMissions();
             view.StartButtonClick();
-            Assert.IsTrue(Bean<ILowPowerView>().GetGameObject().activeSelf);
+            EngineHost.RunFrames(2);
+            Assert.IsTrue(Bean<ILowPowerView>().GetGameObject().activeSelf, "the starting weapon is too weak for the fourth");
             Assert.AreEqual(energy, energyManager.GetEnergyCount());
             Assert.AreEqual("Menu", SceneManager.GetActiveScene().name);
+
+            Bean<IGoodsManager>().AddBoughtWeapon(4);
+            Bean<IGoodsManager>().ChangeEquipedWeapons(4, 1);
+            view.StartButtonClick();
+            EngineHost.RunFrames(2);
+            Assert.AreEqual("RoundMainT1_4", SceneManager.GetActiveScene().name);
         }
 
         [Test]
@@ -190,8 +198,11 @@ namespace Brarorix.Tests.Missions
         }
 
         [Test]
-        public void RemoteLocationIsDownloadedBeforeItsRoundCanStart()
+        public void RemoteLocationIsDownloadedBeforeTheBossLinesRoundsCanStart()
         {
+            SavePassedRounds(21);
+            Bean<IGoodsManager>().AddBoughtWeapon(4);
+            Bean<IGoodsManager>().ChangeEquipedWeapons(4, 1);
             var view = OpenMissions();
             var boss = Item(view, "Boss");
             Assert.IsTrue(boss.DownloadPanel.activeSelf);
@@ -203,6 +214,10 @@ namespace Brarorix.Tests.Missions
             EngineHost.RunSeconds(10);
             Assert.IsFalse(boss.DownloadPanel.activeSelf);
             Assert.IsTrue(view.StartButton.interactable);
+            Assert.AreEqual("2/2", view.MissionsCountInLineText.text);
+            view.StartButtonClick();
+            EngineHost.RunFrames(2);
+            Assert.AreEqual("RoundMainT1_24", SceneManager.GetActiveScene().name);
         }
     }
 }

@@ -26,7 +26,7 @@ namespace Brarorix.Tests.Shoot
             Assert.IsFalse(crate.gameObject.activeSelf);
 
             var near = Target<SwarmHittable>(barrel.transform.position + Vector3.right * 3f);
-            var far = Target<SwarmHittable>(barrel.transform.position + Vector3.right * 6f);
+            var far = Target<SwarmHittable>(barrel.transform.position + Vector3.left * 6f);
             environment.TransmitHit(barrel, 20f, barrel.transform.position);
             swarm.Received(1).TransmitHit(near, 100f, Arg.Any<Vector3>(), false);
             swarm.DidNotReceive().TransmitHit(far, Arg.Any<float>(), Arg.Any<Vector3>(), Arg.Any<bool>());

@@ -41,17 +41,18 @@ namespace Brarorix.Concept.Global.Start
 
         /// <summary>
         /// Stats in the order Power, Damage, FireRate, Range, Stability; Power first, as the offer
-        /// shows Stats[0]. Weapon 4 is the one the missions screen's shop button sells. Each has a
-        /// blank preview model under the inactive holder.
+        /// shows Stats[0]. Powers are on the scale of the support line (its first round asks 100):
+        /// the starting weapon meets the first main rounds only. Weapon 4 is the one the missions
+        /// screen's shop button sells. Each has a blank preview model under the inactive holder.
         /// </summary>
         private static WeaponConfig[] Weapons(SceneBuilder builder, Transform previewModels)
         {
             var weapons = new[]
             {
-                Weapon(1, 0, 1, "Shot tracer/Bullet/Light", "Weapon/ShootPistolSmall", 10, 20, 2, 15, 20),
-                Weapon(2, 150, 1, "Shot tracer/Bullet/Ray", "Weapon/ShootM4", 20, 15, 8, 30, 15),
-                Weapon(3, 200, 6, "Shot tracer/Bullet/MultipleRays", "Weapon/ShootShortgun", 25, 60, 1.2f, 10, 8),
-                Weapon(4, 20, 1, "Shot tracer/Bullet/Ray", "Weapon/ShootM4", 30, 25, 4, 25, 18)
+                Weapon(1, 0, 1, "Shot tracer/Bullet/Light", "Weapon/ShootPistolSmall", 50, 20, 2, 15, 20),
+                Weapon(2, 150, 1, "Shot tracer/Bullet/Ray", "Weapon/ShootM4", 100, 15, 8, 30, 15),
+                Weapon(3, 200, 6, "Shot tracer/Bullet/MultipleRays", "Weapon/ShootShortgun", 125, 60, 1.2f, 10, 8),
+                Weapon(4, 20, 1, "Shot tracer/Bullet/Ray", "Weapon/ShootM4", 110, 25, 4, 25, 18)
             };
             foreach (var weapon in weapons)
                 weapon.PreviewModel = builder.Object("WeaponModel" + weapon.ID, previewModels, true, true);

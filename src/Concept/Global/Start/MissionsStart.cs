@@ -50,8 +50,10 @@ namespace Brarorix.Concept.Global.Start
         }
 
         /// <summary>
-        /// Six main rounds (five passed open the support line), one challenge, one boss round on a
-        /// remote location, two support rounds and a tournament round.
+        /// Six main rounds (five passed open the support line), one challenge, two boss rounds on a
+        /// remote location, two support rounds and a tournament round. The starting weapon (power 50)
+        /// meets the first three main rounds and the tournament; the others need a bought weapon
+        /// (the gun shop's weapon 4 has 110).
         /// </summary>
         public static MissionsDatabase CreateDatabase()
         {
@@ -59,23 +61,24 @@ namespace Brarorix.Concept.Global.Start
             var main = new MissionRound[6];
             for (var i = 0; i < main.Length; i++)
             {
-                main[i] = NewRound(i + 1, "RoundMainT1_" + (i + 1), 10 * (i + 1), 1, 100 * (i + 1), 1 + i / 2);
+                main[i] = NewRound(i + 1, "RoundMainT1_" + (i + 1), i < 3 ? 50 : 100, 1, 100 * (i + 1), 1 + i / 2);
             }
 
             var challenge = NewRound(11, "ChallengeScenario", 0, 1, 300, 2);
             challenge.OverridedWeapons = new[] { new OverridedWeaponInfo { WeaponID = 2, WeaponUpgrades = new int[0] } };
-            var boss = NewRound(21, "RoundMainT1_Boss", 500, 2, 1000, 3);
-            boss.LocationScene = CommonRuntimeStart.RemoteScenes[0];
+            var boss = NewRound(21, "RoundMainT1_Boss", 110, 2, 1000, 3);
+            var simpleBoss = NewRound(22, "RoundMainT1_24", 110, 2, 1200, 3);
+            boss.LocationScene = simpleBoss.LocationScene = CommonRuntimeStart.RemoteScenes[0];
 
             database.Lines = new[]
             {
                 Line(0, MissionsLineType.Main, "Main", new Vector2(0.2f, 0.3f), main),
                 Line(1, MissionsLineType.Challenge, "Challenge", new Vector2(0.5f, 0.7f), challenge),
-                Line(2, MissionsLineType.Boss, "Boss", new Vector2(0.8f, 0.3f), boss),
+                Line(2, MissionsLineType.Boss, "Boss", new Vector2(0.8f, 0.3f), boss, simpleBoss),
                 Line(3, MissionsLineType.Support, "Support", new Vector2(0.3f, 0.8f),
-                    NewRound(31, "RoundSupportT1_1", 10, 1, 0, 1), NewRound(32, "RoundSupportT1_2", 10, 1, 0, 1)),
+                    NewRound(31, "RoundSupportT1_1", 100, 1, 0, 1), NewRound(32, "RoundSupportT1_2", 110, 1, 0, 1)),
                 Line(4, MissionsLineType.Tournament, "Tournament", new Vector2(0.7f, 0.8f),
-                    NewRound(41, "RoundMainT1_7", 10, 1, 200, 2))
+                    NewRound(41, "RoundMainT1_7", 50, 1, 200, 2))
             };
             database.Lines[4].TournamentId = 1;
             return database;

@@ -31,6 +31,8 @@ namespace Brarorix.Concept.Global.Start
             builder.Add<EnvironmentManager>(shoot);
             builder.Add<AvaliableAreaManager>(shoot, manager => SceneBuilder.Set(manager, "dataBase", AreaData(builder)));
 
+            // The barrel in sight of the player, beside the path the left spawn point's enemies walk;
+            // the fire on that path, on their side of the barrel.
             var content = builder.Add<LocationContent>(builder.Object("LocationContent"));
             content.EnvironmentObjects = new BaseEnvironmentObject[]
             {
@@ -40,7 +42,7 @@ namespace Brarorix.Concept.Global.Start
                     crate.DestroySoundType = "Hit/MeeleHit";
                     crate.DestroyVisualEffect = "Explosion/Dust";
                 }),
-                EnvironmentObject<DetonateEnvironmentObject>(builder, content, "Barrel", new Vector3(-3f, 0.5f, 5f), barrel =>
+                EnvironmentObject<DetonateEnvironmentObject>(builder, content, "Barrel", new Vector3(-4.5f, 0.5f, 2.5f), barrel =>
                 {
                     barrel.MaxHP = 20f;
                     barrel.DestroySoundType = "Item/Grenade";
@@ -48,7 +50,7 @@ namespace Brarorix.Concept.Global.Start
                     barrel.ExplosionRadius = 4f;
                     barrel.ExplosionDamage = 100f;
                 }),
-                EnvironmentObject<KillerEnvironmentObject>(builder, content, "Fire", new Vector3(8.5f, 0.5f, 0f), fire =>
+                EnvironmentObject<KillerEnvironmentObject>(builder, content, "Fire", new Vector3(-6.8f, 0.5f, 2.2f), fire =>
                     SceneBuilder.Set(SceneBuilder.Set(fire, "killRadius", 1.5f), "damagePerSecond", 10f))
             };
 
