@@ -1,10 +1,14 @@
 using System;
 using System.IO;
+using System.Reflection;
+using Brarorix.Concept.Global.IAPManager;
 using Brarorix.Concept.Global.PrivacyPolicy;
 using Brarorix.Concept.Global.Start;
 using Brarorix.Injectro.Core;
+using NSubstitute;
 using NUnit.Framework;
 using UnityEngine;
+using UnityEngine.Purchasing;
 
 namespace Brarorix.Tests
 {
@@ -54,6 +58,20 @@ namespace Brarorix.Tests
         {
             EngineHost.Start();
             EngineHost.RunFrames(3);
+        }
+
+        /// <summary>
+        /// The store pays: each purchase the game starts is answered by ProcessPurchase with the product.
+        /// </summary>
+        protected static void MakeStorePay()
+        {
+            var iap = Find<IAPManager>();
+            var field = typeof(IAPManager).GetField("storeController", BindingFlags.Instance | BindingFlags.NonPublic);
+            var store = (IStoreController) field.GetValue(iap);
+            var paying = Substitute.For<IStoreController>();
+            paying.When(s => s.InitiatePurchase(Arg.Any<string>()))
+                .Do(call => iap.ProcessPurchase(new PurchaseEventArgs(store.products.WithID(call.Arg<string>()))));
+            field.SetValue(iap, paying);
         }
     }
 }

@@ -11,7 +11,6 @@ using Brarorix.Concept.Global;
 using Brarorix.Concept.Global.InfoStash;
 using Brarorix.Concept.Global.LoadScene;
 using Brarorix.Concept.Global.MainThread;
-using Brarorix.Concept.Global.NetworkResources;
 using Brarorix.Concept.Global.Start;
 using Brarorix.Concept.Global.TimeManager;
 using Brarorix.Concept.Round.UIPanel;
@@ -144,27 +143,6 @@ namespace Brarorix.Tests.Common
             for (var i = 0; i < 11; i++)
                 proc.ProceedOnFixedUpdate();
             Assert.AreEqual(2, calls);
-        }
-
-        [Test]
-        public void RemoteLocationIsReadyOnceDownloaded()
-        {
-            var loader = Find<ILoadSceneManager>();
-            float progress;
-            Assert.IsTrue(loader.SceneIsReady("RoundMainT1_1", false));
-            Assert.IsFalse(loader.SceneIsReady("OutdoorLocation", out progress, false));
-            Assert.AreEqual(0f, progress);
-            Assert.IsFalse(loader.SceneIsReady("OutdoorLocation", out progress, true));
-            EngineHost.RunSeconds(1.5f);
-            Assert.IsFalse(loader.SceneIsReady("OutdoorLocation", out progress, true));
-            Assert.AreEqual(0.5f, progress, 0.05f);
-            EngineHost.RunSeconds(1.6f);
-            Assert.IsTrue(loader.SceneIsReady("OutdoorLocation", out progress, false));
-            Assert.AreEqual(1f, progress);
-            Assert.IsTrue(loader.SceneIsReady("OutdoorLocation", false));
-
-            SceneBuilder.Set(loader, "remoteScenes", new[] { "Nowhere" });
-            Assert.Throws<DownloadErrorException>(() => loader.SceneIsReady("Nowhere", true));
         }
 
         [Test]

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using Brarorix.Concept.Global.DailyTasks;
-using Brarorix.Concept.Global.IAPManager;
 using Brarorix.Concept.Global.KeysContainer;
 using Brarorix.Concept.Global.Preference;
 using Brarorix.Concept.Global.Start;
@@ -12,7 +10,6 @@ using Brarorix.Injectro.Core;
 using NSubstitute;
 using NUnit.Framework;
 using UnityEngine;
-using UnityEngine.Purchasing;
 
 namespace Brarorix.Tests.Energy
 {
@@ -69,26 +66,6 @@ namespace Brarorix.Tests.Energy
 
             manager.ChangeEnergy(5);
             Assert.That(manager.GetEnergyCount(), Is.EqualTo(10));
-        }
-    
-        [Test]
-        public void PaidPurchaseRaisesTheMaximumForGood()
-        {
-            var iap = Find<IAPManager>();
-            iap.Buy("gems", result => { });
-            EngineHost.RunFrames(1);
-            manager.ChangeEnergy(5);
-            Assert.That(manager.GetEnergyCount(), Is.EqualTo(10));
-
-            var store = (IStoreController) typeof(IAPManager).GetField("storeController", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(iap);
-            iap.ProcessPurchase(new PurchaseEventArgs(store.products.WithID("gems")));
-            EngineHost.RunFrames(1);
-            manager.ChangeEnergy(5);
-            Assert.That(manager.GetEnergyCount(), Is.EqualTo(12));
-
-            preferences.EmergencySave();
-            Restart();
-            Assert.That(Find<EnergyManager>().GetEnergyMaxCount(), Is.EqualTo(12));
         }
     }
 }

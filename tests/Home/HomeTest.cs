@@ -75,9 +75,10 @@ namespace Brarorix.Tests.Home
             Assert.IsFalse(items[0].SelectedLanguageImage.gameObject.activeSelf);
             Assert.IsTrue(items[1].SelectedLanguageImage.gameObject.activeSelf);
             Assert.AreEqual("ATAQUE AUTOMÁTICO", Find<OptionsView>().transform.Find("AutoAttack").GetComponent<Text>().text);
+            Assert.AreEqual("no such key", Find<ILocalizationManager>().Translate("no such key"));
             Find<IPreferenceManager>().EmergencySave();
             Restart();
-            Assert.AreEqual("Español", Find<ILocalizationManager>().CurrentLanguage);
+            Assert.AreEqual("SÍ", Find<ILocalizationManager>().Translate("YES"));
         }
 
         [Test]

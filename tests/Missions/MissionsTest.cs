@@ -4,7 +4,10 @@ using System.Linq;
 using Brarorix.Concept.Global.Goods;
 using Brarorix.Concept.Global.InfoStash;
 using Brarorix.Concept.Global.KeysContainer;
+using Brarorix.Concept.Global.LoadScene;
+using Brarorix.Concept.Global.NetworkResources;
 using Brarorix.Concept.Global.Preference;
+using Brarorix.Concept.Global.Start;
 using Brarorix.Concept.Menu.Energy;
 using Brarorix.Concept.Menu.Level;
 using Brarorix.Concept.Menu.LowPower;
@@ -218,6 +221,10 @@ namespace Brarorix.Tests.Missions
             view.StartButtonClick();
             EngineHost.RunFrames(2);
             Assert.AreEqual("RoundMainT1_24", SceneManager.GetActiveScene().name);
+
+            var loader = Bean<ILoadSceneManager>();
+            SceneBuilder.Set(loader, "remoteScenes", new[] { "Nowhere" });
+            Assert.Throws<DownloadErrorException>(() => loader.SceneIsReady("Nowhere", true), "a scene the server does not hold");
         }
     }
 }

@@ -1,13 +1,15 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using Brarorix.Concept.Global.DailyTasks;
 using Brarorix.Concept.Global.Goods;
 using Brarorix.Concept.Global.IAPManager;
 using Brarorix.Concept.Global.InfoStash;
 using Brarorix.Concept.Global.LoadScene;
+using Brarorix.Concept.Global.Preference;
 using Brarorix.Concept.Global.Start;
 using Brarorix.Concept.Global.TimeManager;
+using Brarorix.Concept.Menu.DailyReward;
+using Brarorix.Concept.Menu.Energy;
 using Brarorix.Concept.Menu.GunShop;
 using Brarorix.Concept.Menu.IAP;
 using Brarorix.Concept.Menu.Missions;
@@ -16,10 +18,10 @@ using Brarorix.Concept.Menu.Reward;
 using Brarorix.Concept.Menu.Upgrade;
 using Brarorix.Concept.Menu.YesOrNoDialog;
 using Brarorix.Concept.Round.Inventory;
+using Firebase.Analytics;
 using NSubstitute;
 using NUnit.Framework;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 
 namespace Brarorix.Tests.Store
@@ -55,10 +57,15 @@ namespace Brarorix.Tests.Store
         {
             var stash = Find<IInfoStashManager>();
             stash.SetRoundID(GoodsStart.LevelRewardRoundId);
-            stash.SetRoundStatus(RoundStatus.Win);
             UseClock();
-            Find<ILoadSceneManager>().LoadSceneAsync(GameStart.MenuSceneName, LoadSceneMode.Single, false);
-            EngineHost.RunFrames(2);
+            foreach (var status in new[] { RoundStatus.Lose, RoundStatus.Win })
+            {
+                CollectionAssert.IsEmpty(Find<IIAPManager>().GetNewAvailableRewards(), "opened by a won round only");
+                stash.SetRoundStatus(status);
+                Find<ILoadSceneManager>().LoadSceneAsync(GameStart.MenuSceneName, LoadSceneMode.Single, false);
+                EngineHost.RunFrames(2);
+            }
+            Assert.AreEqual("lvl_reward", Find<IIAPManager>().GetNewAvailableRewards().Single().Id);
             UseClock();
             UnityEngine.Object.FindObjectOfType<IAPDatabase>().GetIAPById("lvl_reward").Weight = 0;
 
@@ -86,24 +93,37 @@ namespace Brarorix.Tests.Store
             EngineHost.RunFrames(1);
             Assert.AreEqual(money, Goods.Money);
             Assert.IsFalse(Find<IRewardView>().GetGameObject().activeSelf);
+            Assert.IsFalse(Find<IPreferenceManager>().LoadValue("IsAdsFree", false));
+            Assert.AreEqual(10, Find<IEnergyManager>().GetEnergyMaxCount());
 
-            var iap = Find<IAPManager>();
-            var field = typeof(IAPManager).GetField("storeController", BindingFlags.Instance | BindingFlags.NonPublic);
-            var store = (IStoreController)field.GetValue(iap);
-            var paying = Substitute.For<IStoreController>();
-            paying.When(s => s.InitiatePurchase(Arg.Any<string>()))
-                .Do(call => iap.ProcessPurchase(new PurchaseEventArgs(store.products.WithID(call.Arg<string>()))));
-            field.SetValue(iap, paying);
+            MakeStorePay();
             Store.GetComponentsInChildren<IAPItem>().Single().OnPointerClick(null);
             EngineHost.RunFrames(1);
             Assert.AreEqual(money + 10000, Goods.Money);
-            Assert.IsTrue(Find<IRewardView>().GetGameObject().activeSelf);
+            Assert.AreEqual(3, Find<RewardView>().GetComponentsInChildren<RewardUIInfo>().Length, "the popup shows the three rewards");
+            Assert.IsTrue(Find<IPreferenceManager>().LoadValue("IsAdsFree", false));
+            Assert.AreEqual(12, Find<IEnergyManager>().GetEnergyMaxCount());
+            CollectionAssert.Contains(FirebaseAnalytics.LoggedEvents, "ia_buy_starter");
             CollectionAssert.AreEqual(new[] { "$3.99" }, Prices(), "the starter pack gone, the gun offer opened");
             Find<IRewardView>().Close();
             Store.GetComponentsInChildren<IAPItem>().Single().OnPointerClick(null);
             EngineHost.RunFrames(1);
             Assert.IsTrue(Goods.GetBoughtWeapons().Any(w => w.ID == 3));
             Assert.IsTrue(Find<IRewardView>().GetGameObject().activeSelf);
+
+            EngineHost.RunSeconds(5);
+            Restart();
+            Assert.AreEqual(12, Find<IEnergyManager>().GetEnergyMaxCount());
+            Store.Open(IAPViewTab.Packages);
+            CollectionAssert.IsEmpty(Prices());
+            MakeStorePay();
+            Find<IIAPManager>().Buy("starter", e => { });
+            Store.Open(IAPViewTab.Credits);
+            Store.GetComponentInChildren<IAPItem>().OnPointerClick(null);
+            EngineHost.RunFrames(1);
+            Store.GetComponentInChildren<IAPItem>().OnPointerClick(null);
+            EngineHost.RunFrames(1);
+            Assert.AreEqual(money + 20000, Goods.Money, "the money kept, the starter pack not sold again, credits sold twice");
         }
 
         [Test]

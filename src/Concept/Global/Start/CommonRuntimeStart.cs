@@ -35,7 +35,6 @@ namespace Brarorix.Concept.Global.Start
             builder.Add<LoadSceneManager>(builder.Global("LoadSceneManager"), m => SceneBuilder.Set(m, "remoteScenes", RemoteScenes));
             builder.Add<InfoStashManager>(builder.Global("InfoStashManager"));
             BuildEffects(builder, builder.Global("VFXManager"));
-            Debug.Log("Common runtime beans: " + string.Join(", ", builder.Kept.Select(kept => kept.name)));
         }
 
         private static void BuildEffects(SceneBuilder builder, GameObject host)

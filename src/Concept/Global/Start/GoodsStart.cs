@@ -36,7 +36,6 @@ namespace Brarorix.Concept.Global.Start
                 SceneBuilder.Set(m, "menuSceneName", GameStart.MenuSceneName);
                 SceneBuilder.Set(m, "iapDatabase", database);
             });
-            Debug.Log("Goods beans: GoodsManager, WeaponManager, ItemManager, IAPManager");
         }
 
         /// <summary>
