@@ -1,13 +1,11 @@
 using System.Linq;
 using Brarorix.Concept.Global.InfoStash;
 using Brarorix.Concept.Global.Start;
-using Brarorix.Concept.Menu.Options;
 using Brarorix.Concept.Round.Boss;
 using Brarorix.Concept.Round.GameUI;
 using Brarorix.Concept.Round.Player;
 using Brarorix.Concept.Round.Swarm;
-using Brarorix.Tests.Shoot;
-using NSubstitute;
+using Brarorix.Tests.Round;
 using NUnit.Framework;
 using UnityEngine;
 
@@ -17,32 +15,38 @@ namespace Brarorix.Tests.Boss
     {
         private static readonly int AnimationState = Animator.StringToHash("AnimationState");
 
+        /// <summary>
+        /// Clears the round's two waves, the player walking to the next route point between them,
+        /// until the boss comes.
+        /// </summary>
+        private static GameUIController ClearWaves(string scene)
+        {
+            LoadRound(scene);
+            var player = Find<PlayerManager>().transform;
+            var ui = Find<GameUIController>();
+            EngineHost.RunSeconds(2.1f);
+            Assert.AreEqual(4, KillEnemies());
+            RunUntil(() => player.position == ShootStart.RoutePoints[1], 8f);
+            Assert.AreEqual(0, KillEnemies());
+            RunUntil(() => KillEnemies() == 3, 5f);
+            RunUntil(() => ui.BossHPDisplay.activeSelf, 3f);
+            return ui;
+        }
+
         [Test]
         public void SimpleBossWalksItsRouteActsAndCelebrates()
         {
-            LoadRound("RoundMainT1_24");
-            var stage = Find<BossStage>();
-            var won = false;
-            Assert.IsFalse(stage.WaveCleared(false, () => won = true));
-            Assert.IsTrue(stage.WaveCleared(true, () => won = true));
-            var ui = Find<GameUIController>();
-            Assert.IsTrue(ui.BossHPDisplay.activeSelf);
+            var ui = ClearWaves("RoundMainT1_24");
             Assert.AreEqual("Brute 300/300", ui.BossHPText.text);
 
             var boss = Object.FindObjectOfType<SimpleBoss>().GetBossTransform();
             var animator = boss.GetComponent<Animator>();
-            var events = scenario.GetEventsProcessor();
             RunUntil(() => boss.position == BossStart.Route[1], 10f);
-            events.Received(1).BossReachedFinalRoutePoint();
-            // Its first action, summoning once, is counted out once it stands.
-            EngineHost.RunFrames(2);
-            events.Received(1).BossFinishActions();
-
-            // The events processor hands it on: the melee attack, with no end.
-            stage.BossFinishActions();
-            var health = PlayerHealth();
-            EngineHost.RunFrames(1);
+            // Its first action, summoning once, is counted out once it stands; then the melee
+            // attack, with no end.
+            EngineHost.RunFrames(3);
             Assert.AreEqual((int) BossAnimationState.Action, animator.GetInteger(AnimationState));
+            var health = PlayerHealth();
             EngineHost.RunSeconds(0.5f);
             Assert.AreEqual(health, PlayerHealth());
             EngineHost.RunSeconds(0.2f);
@@ -50,33 +54,22 @@ namespace Brarorix.Tests.Boss
 
             Find<PlayerManager>().HitPlayer(1000f, Vector3.zero);
             Assert.AreEqual((int) BossAnimationState.Celebrate, animator.GetInteger(AnimationState));
-            Assert.IsFalse(won);
+            Assert.AreEqual(RoundStatus.Lose, Find<IInfoStashManager>().GetRoundStatus());
         }
 
         [Test]
         public void PencilBossComesAfterTheWavesSummonsAttacksAndDiesWinningTheRound()
         {
-            LoadRound("RoundMainT1_Boss", false);
-            optionChanged(new OptionsChengedEvent { IsAutoAttack = false });
-            var player = Find<PlayerManager>().transform;
-            var ui = Find<GameUIController>();
-            EngineHost.RunSeconds(2.1f);
-            Assert.AreEqual(4, KillEnemies());
-            // The player walks to the next route point before the next wave comes.
-            RunUntil(() => player.position == ShootStart.RoutePoints[1], 8f);
-            Assert.AreEqual(0, KillEnemies());
-            RunUntil(() => KillEnemies() == 3, 5f);
-            RunUntil(() => ui.BossHPDisplay.activeSelf, 3f);
+            var ui = ClearWaves("RoundMainT1_Boss");
             Assert.AreEqual("Pencil 500/500", ui.BossHPText.text);
 
             // At its route's end it cycles its pattern: a wave of minions around itself, then the
             // area attack hitting the player after its swing, then the next wave.
             var boss = Object.FindObjectOfType<PencilBoss>().GetBossTransform();
-            var swarmManager = Find<SwarmManager>();
-            RunUntil(() => swarmManager.GetEnemyContainerInfoByID(7).ID == 7, 12f);
+            RunUntil(() => Swarm.GetEnemyContainerInfoByID(7).ID == 7, 12f);
             Assert.AreEqual(BossStart.Route[1], boss.position);
             foreach (var id in new[] { 7, 8 })
-                Assert.Less(Vector3.Distance(boss.position, swarmManager.GetEnemyContainerInfoByID(id).Position), 3f);
+                Assert.Less(Vector3.Distance(boss.position, Swarm.GetEnemyContainerInfoByID(id).Position), 3f);
             Assert.AreEqual(2, KillEnemies());
             var health = PlayerHealth();
             RunUntil(() => PlayerHealth() < health, 6f);

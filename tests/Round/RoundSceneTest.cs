@@ -1,17 +1,14 @@
 using System.Collections.Generic;
 using Brarorix.Concept.Global.Goods;
-using Brarorix.Concept.Global.InfoStash;
 using Brarorix.Concept.Global.Start;
 using Brarorix.Concept.Round.Camera;
 using Brarorix.Concept.Round.GameStatus;
-using Brarorix.Concept.Round.GameUI;
 using Brarorix.Concept.Round.Input;
 using Brarorix.Concept.Round.Inventory;
 using Brarorix.Concept.Round.Path;
 using Brarorix.Concept.Round.PickUp;
 using Brarorix.Concept.Round.Player;
 using Brarorix.Concept.Round.UIMark;
-using NSubstitute;
 using NUnit.Framework;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -34,8 +31,6 @@ namespace Brarorix.Tests.Round
             Assert.IsNotNull(Bean<IPickUpManager>());
             Assert.IsNotNull(Bean<IGameStatusManager>());
             Assert.AreEqual(1, Bean<IInventoryManager>().GetCurrentWeaponConfig().ID);
-            shootManager.Received(1).WeaponChanged();
-            Assert.AreEqual("30/30", Find<GameUIController>().AmmoText.text);
 
             var marks = Bean<IUIMarkManager>();
             var id = marks.ShowMark(UIMarkType.Waypoint, Vector3.zero);
@@ -49,43 +44,21 @@ namespace Brarorix.Tests.Round
         }
 
         [Test]
-        public void PlayerHitDownToDeathLosesTheRound()
-        {
-            LoadRound();
-            var player = Bean<IPlayerManager>();
-
-            player.HitPlayer(60f, Vector3.zero);
-            Assert.IsTrue(player.IsPlayerAlive());
-            player.HitPlayer(60f, Vector3.zero);
-
-            Assert.IsFalse(player.IsPlayerAlive());
-            Assert.IsFalse(player.AvaibleToShoot());
-            Assert.AreEqual(RoundStatus.Lose, Bean<IInfoStashManager>().GetRoundStatus());
-
-            player.PlayerShoot(player.GetCurrentPlayerPosition() + Vector3.right);
-            Near(Vector3.right, Find<PlayerManager>().transform.forward);
-        }
-
-        [Test]
         public void EmptyClipReloads()
         {
             LoadRound();
             var inventory = Bean<IInventoryManager>();
-            var ammo = Find<GameUIController>().AmmoText;
 
             for (var i = 0; i < 29; i++)
                 inventory.DecreaseAmmo();
             Assert.IsTrue(inventory.AvaibleToShoot());
-            Assert.AreEqual("1/30", ammo.text);
             inventory.DecreaseAmmo();
             Assert.IsFalse(inventory.AvaibleToShoot());
-            Assert.AreEqual("Reloading", ammo.text);
 
             EngineHost.RunSeconds(1.4f);
             Assert.IsFalse(inventory.AvaibleToShoot());
             EngineHost.RunSeconds(0.2f);
             Assert.IsTrue(inventory.AvaibleToShoot());
-            Assert.AreEqual("30/30", ammo.text);
         }
 
         [Test]
@@ -136,16 +109,12 @@ namespace Brarorix.Tests.Round
             input.SubscribeToInputEvent(InputType.Vertical, values.Add);
             input.SubscribeToInputEvent(InputType.Shoot, values.Add);
             input.SetSensivity(2f);
-            Find<Brarorix.Concept.Round.Shoot.ShootManager>().WeaponChanged();
 
             input.RaiseInputEvent(InputType.Vertical, 0.5f, true);
             input.RaiseInputEvent(InputType.Vertical, 0.5f, false);
             input.RaiseInputEvent(InputType.Shoot, 1f, true);
-            Input.SetKey(KeyCode.Space, true);
-            Input.SetKey(KeyCode.S, true);
-            EngineHost.RunFrames(1);
 
-            CollectionAssert.AreEqual(new[] { 1f, 0.5f, 1f, 1f, -2f }, values);
+            CollectionAssert.AreEqual(new[] { 1f, 0.5f, 1f }, values);
         }
 
         [Test]

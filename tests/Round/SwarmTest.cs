@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Brarorix.Concept.Global.DailyTasks;
 using Brarorix.Concept.Global.Goods;
 using Brarorix.Concept.Global.InfoStash;
@@ -10,7 +9,6 @@ using Brarorix.Concept.Round.GameStatus;
 using Brarorix.Concept.Round.GameUI;
 using Brarorix.Concept.Round.Player;
 using Brarorix.Concept.Round.Swarm;
-using Brarorix.Injectro.Core;
 using NSubstitute;
 using NUnit.Framework;
 using UnityEngine;
@@ -20,24 +18,6 @@ namespace Brarorix.Tests.Round
 {
     public class SwarmTest : RoundTest
     {
-        private static SwarmManager Swarm => Find<SwarmManager>();
-
-        private static SwarmHittable Part(int enemyId, HittableType type)
-        {
-            return Object.FindObjectsOfType<SwarmHittable>().First(part => part.EnemyID == enemyId && part.HittableType == type);
-        }
-
-        private static void Kill(int enemyId, HittableType type = HittableType.Body)
-        {
-            var part = Part(enemyId, type);
-            Swarm.TransmitHit(part, 1000f, part.transform.position);
-        }
-
-        private static float PlayerHealth()
-        {
-            return (float) typeof(PlayerManager).GetField("health", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Find<PlayerManager>());
-        }
-
         [Test]
         public void WaveWalksAroundAttacksAndDiesByHeadshot()
         {
@@ -95,7 +75,6 @@ namespace Brarorix.Tests.Round
             Kill(3);
             EngineHost.RunSeconds(1.6f + 2.1f);
             Assert.AreEqual(SwarmStart.TrooperName, Swarm.GetEnemyContainerInfoByID(6).EnemyType);
-            Assert.AreEqual("Wave 2/2", Find<GameUIController>().WaveText.text);
             Assert.IsTrue(Object.FindObjectsOfType<Cloth>().Single().enabled);
             EngineHost.RunSeconds(6f);
             Assert.LessOrEqual(Vector3.Distance(Swarm.GetEnemyContainerInfoByID(6).Position, RoundStart.PlayerPosition), 8f);
@@ -126,10 +105,19 @@ namespace Brarorix.Tests.Round
         public void RoundIsLostWhenThePlayerDies()
         {
             LoadRound();
-            EngineHost.RunSeconds(25f);
+            var player = Bean<IPlayerManager>();
+            player.HitPlayer(60f, Vector3.zero);
+            Assert.IsTrue(player.IsPlayerAlive());
+            player.HitPlayer(60f, Vector3.zero);
 
-            Assert.AreEqual("Menu", SceneManager.GetActiveScene().name);
+            Assert.IsFalse(player.IsPlayerAlive());
+            Assert.IsFalse(player.AvaibleToShoot());
             Assert.AreEqual(RoundStatus.Lose, Bean<IInfoStashManager>().GetRoundStatus());
+            player.PlayerShoot(player.GetCurrentPlayerPosition() + Vector3.right);
+            Near(Vector3.right, Find<PlayerManager>().transform.forward);
+
+            EngineHost.RunSeconds(2.1f);
+            Assert.AreEqual("Menu", SceneManager.GetActiveScene().name);
             Assert.AreEqual(0, Bean<IInfoStashManager>().GetRewardForRound().BonusPoints);
             Assert.IsTrue(Find<LoseView>().gameObject.activeSelf);
         }
@@ -140,7 +128,7 @@ namespace Brarorix.Tests.Round
             var remote = Substitute.For<IRemoteConfigManager>();
             remote.GetDoubleValue(RemoteConfigParameterName.MobHealth).Returns(1.5);
             remote.GetDoubleValue(RemoteConfigParameterName.MobDamage).Returns(2.0);
-            LoadRound(remote);
+            LoadRound(null, remote);
             EngineHost.RunSeconds(2.1f);
 
             Assert.AreEqual(150f, Swarm.GetEnemyContainerInfoByID(0).MaxHP);

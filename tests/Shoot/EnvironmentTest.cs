@@ -1,8 +1,7 @@
 using Brarorix.Concept.Round.AvaliableArea;
 using Brarorix.Concept.Round.Environment;
 using Brarorix.Concept.Round.Player;
-using Brarorix.Concept.Round.Swarm;
-using NSubstitute;
+using Brarorix.Tests.Round;
 using NUnit.Framework;
 using UnityEngine;
 
@@ -13,8 +12,8 @@ namespace Brarorix.Tests.Shoot
         [Test]
         public void LocationObjectsBreakDetonateAndHurt()
         {
-            LoadRound("RoundMainT1_1");
-            var environment = Find<IEnvironmentManager>();
+            LoadRound();
+            var environment = Bean<IEnvironmentManager>();
             var objects = Find<LocationContent>().EnvironmentObjects;
             var crate = objects[0];
             var barrel = objects[1];
@@ -25,23 +24,24 @@ namespace Brarorix.Tests.Shoot
             environment.TransmitHit(crate, 30f, crate.transform.position);
             Assert.IsFalse(crate.gameObject.activeSelf);
 
-            var near = Target<SwarmHittable>(barrel.transform.position + Vector3.right * 3f);
-            var far = Target<SwarmHittable>(barrel.transform.position + Vector3.left * 6f);
+            EngineHost.RunSeconds(2.1f);
+            Part(0).transform.parent.position = barrel.transform.position + Vector3.right * 3f;
             environment.TransmitHit(barrel, 20f, barrel.transform.position);
-            swarm.Received(1).TransmitHit(near, 100f, Arg.Any<Vector3>(), false);
-            swarm.DidNotReceive().TransmitHit(far, Arg.Any<float>(), Arg.Any<Vector3>(), Arg.Any<bool>());
+            Assert.IsTrue(Swarm.GetEnemyContainerInfoByID(0).IsDead);
+            Assert.AreEqual(100f, Swarm.GetEnemyContainerInfoByID(1).CurrentHP);
 
             // The fire hurts what stands in its radius: the enemies a half second's damage every half
-            // second, the first one in after a long wait too, the player each frame.
-            EngineHost.RunSeconds(30f);
-            far.transform.position = fire.transform.position;
-            var player = Find<PlayerManager>();
+            // second (body and head), the first one in after a long wait too, the player each frame.
+            for (var i = 0; i < 50; i++)
+            {
+                Part(1).transform.parent.position = fire.transform.position;
+                EngineHost.RunFrames(1);
+            }
+            Assert.AreEqual(80f, Swarm.GetEnemyContainerInfoByID(1).CurrentHP);
+            Kill(1);
+            Find<PlayerManager>().transform.position = fire.transform.position + Vector3.left;
             EngineHost.RunSeconds(1f);
-            swarm.Received(2).TransmitHit(far, 5f, Arg.Any<Vector3>(), false);
-            Assert.IsTrue(player.IsPlayerAlive());
-            player.transform.position = fire.transform.position + Vector3.left;
-            EngineHost.RunSeconds(11f);
-            Assert.IsFalse(player.IsPlayerAlive());
+            Assert.AreEqual(90f, PlayerHealth(), 0.1f);
         }
 
         [Test]
@@ -61,26 +61,27 @@ namespace Brarorix.Tests.Shoot
             EngineHost.RunFrames(1);
             Assert.IsFalse(wall.GetComponent<Animator>().GetBool(show));
 
-            // A cleared wave: the area reaches the next point, marked, and the player walks there.
+            // A cleared wave but the last: the area reaches the next point, marked, and the player
+            // walks there before the next wave comes.
             var route = Find<PlayerRouteManager>();
-            var arrived = 0;
-            Assert.IsFalse(route.WaveCleared(true, () => arrived++));
-            Assert.IsTrue(route.WaveCleared(false, () => arrived++));
+            Assert.IsFalse(route.WaveCleared(true, null));
+            EngineHost.RunSeconds(2.1f);
+            Assert.AreEqual(4, KillEnemies());
+            EngineHost.RunSeconds(1.6f);
             var next = route.RoutePoints[1].position;
             var marker = GameObject.Find("NextPointMarker (Clone)");
             Assert.AreEqual(next, marker.transform.position);
             Assert.IsTrue(marker.activeSelf);
             Assert.AreEqual(Vector3.one * (10f + Vector3.Distance(route.RoutePoints[0].position, next)), wall.transform.localScale);
             EngineHost.RunSeconds(1f);
-            Assert.AreEqual(0, arrived);
-            scenario.GetEventsProcessor().DidNotReceive().PlayerReachedFinalRoutePoint();
+            Assert.AreNotEqual(next, player.position);
+            Assert.AreEqual(0, KillEnemies());
 
             EngineHost.RunSeconds(5f);
             Assert.AreEqual(next, player.position);
-            Assert.AreEqual(1, arrived);
             Assert.IsFalse(marker.activeSelf);
-            scenario.GetEventsProcessor().Received(1).PlayerReachedFinalRoutePoint();
-            Assert.IsFalse(route.WaveCleared(false, () => arrived++));
+            RunUntil(() => KillEnemies() == 3, 3f);
+            Assert.IsFalse(route.WaveCleared(false, null));
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Linq;
 using Brarorix.Concept.Global.Weapons;
 using Brarorix.Concept.Menu.Options;
 using Brarorix.Concept.Round.Environment;
@@ -6,7 +5,7 @@ using Brarorix.Concept.Round.GameUI;
 using Brarorix.Concept.Round.Input;
 using Brarorix.Concept.Round.Inventory;
 using Brarorix.Concept.Round.Swarm;
-using NSubstitute;
+using Brarorix.Tests.Round;
 using NUnit.Framework;
 using UnityEngine;
 
@@ -15,68 +14,76 @@ namespace Brarorix.Tests.Shoot
     public class ShootTest : RoundTest
     {
         /// <summary>
-        /// The crosshair looks along +z at the height of the player's shoulder camera.
+        /// Puts the first enemy's part under the crosshair, which looks along +z at the height of the
+        /// player's shoulder camera.
         /// </summary>
-        private static Vector3 Crosshair(float z) => new Vector3(0.6f, 1.7f, z);
+        private static void Aim(HittableType type, float z)
+        {
+            Part(0).transform.parent.position += new Vector3(0.6f, 1.7f, z) - Part(0, type).transform.position;
+        }
+
+        private static float Health() => Swarm.GetEnemyContainerInfoByID(0).CurrentHP;
 
         [Test]
         public void ShotThroughTheCrosshairHitsAnEnemyWithTheWeaponsDamage()
         {
-            LoadRound("RoundMainT1_1");
-            var input = Find<IInputManager>();
-            var weapon = Find<IInventoryManager>().GetCurrentWeaponConfig();
+            LoadRound();
+            EngineHost.RunSeconds(2.1f);
+            var input = Bean<IInputManager>();
+            var weapon = Bean<IInventoryManager>().GetCurrentWeaponConfig();
             var damage = weapon[WeaponStatType.Damage] / weapon.BulletsCount;
-            var enemy = Target<SwarmHittable>(Crosshair(-2f));
-            optionChanged(new OptionsChengedEvent { IsAutoAttack = false });
 
+            Aim(HittableType.Body, -2f);
             input.RaiseInputEvent(InputType.Shoot, 1f, true);
             input.RaiseInputEvent(InputType.Shoot, 1f, true);
-            swarm.Received(1).TransmitHit(enemy, damage, Arg.Any<Vector3>(), false);
-            Assert.AreEqual("29/30", Find<GameUIController>().AmmoText.text);
+            Assert.AreEqual(100f - damage, Health());
 
             EngineHost.RunSeconds(1f);
-            var head = Target<SwarmHittable>(Crosshair(-3f), HittableType.Head);
+            Aim(HittableType.Head, -3f);
             input.RaiseInputEvent(InputType.Shoot, 1f, true);
-            swarm.Received(1).TransmitHit(head, damage * 2f, Arg.Any<Vector3>(), false);
+            Assert.AreEqual(100f - damage * 3f, Health());
 
             // Behind the wall in front of the player.
-            head.transform.position = enemy.transform.position = Crosshair(4f);
-            swarm.ClearReceivedCalls();
             EngineHost.RunSeconds(1f);
+            Aim(HittableType.Body, 4f);
             input.RaiseInputEvent(InputType.Shoot, 1f, true);
-            swarm.DidNotReceiveWithAnyArgs().TransmitHit(null, 0f, Vector3.zero);
+            Assert.AreEqual(100f - damage * 3f, Health());
 
             // Beyond the weapon's range, with the wall gone.
             GameObject.Find("Wall").SetActive(false);
-            Object.Destroy(head.gameObject);
-            enemy.transform.position = Crosshair(14f);
             EngineHost.RunSeconds(1f);
+            Aim(HittableType.Body, 14f);
             input.RaiseInputEvent(InputType.Shoot, 1f, true);
-            var far = (float) swarm.ReceivedCalls().Single(call => call.GetMethodInfo().Name == "TransmitHit").GetArguments()[1];
-            Assert.That(far, Is.LessThanOrEqualTo(damage * weapon.RangeModifier));
+            Assert.That(100f - damage * 3f - Health(), Is.GreaterThan(0f).And.LessThanOrEqualTo(damage * weapon.RangeModifier));
         }
 
         [Test]
         public void AutoAttackFiresAtEnemiesUnderTheCrosshairWhenSwitchedOn()
         {
-            LoadRound("RoundMainT1_1");
-            var enemy = Target<SwarmHittable>(Crosshair(-2f));
-            optionChanged(new OptionsChengedEvent { IsAutoAttack = false });
-            EngineHost.RunSeconds(1f);
-            swarm.DidNotReceiveWithAnyArgs().TransmitHit(null, 0f, Vector3.zero);
+            LoadRound();
+            EngineHost.RunSeconds(2.1f);
+            for (var i = 0; i < 50; i++)
+            {
+                Aim(HittableType.Body, -2f);
+                EngineHost.RunFrames(1);
+            }
+            Assert.AreEqual(100f, Health());
             StringAssert.StartsWith("(+)", Find<GameUIController>().CrosshairText.text);
 
-            optionChanged(new OptionsChengedEvent { IsAutoAttack = true });
-            EngineHost.RunSeconds(1f);
-            swarm.ReceivedWithAnyArgs().TransmitHit(enemy, 0f, Vector3.zero);
+            Find<OptionsUIController>().SwitchAutoAttack();
+            for (var i = 0; i < 50; i++)
+            {
+                Aim(HittableType.Body, -2f);
+                EngineHost.RunFrames(1);
+            }
+            Assert.Less(Health(), 100f);
 
-            // Scenery under the crosshair lights it but is not fired at.
-            Object.Destroy(enemy.gameObject);
-            Find<LocationContent>().EnvironmentObjects[0].transform.position = Crosshair(-2f);
-            EngineHost.RunSeconds(1f);
-            var ammo = Find<GameUIController>().AmmoText.text;
-            EngineHost.RunSeconds(1f);
-            Assert.AreEqual(ammo, Find<GameUIController>().AmmoText.text);
+            // Scenery under the crosshair lights it but is not fired at: the crate would break.
+            Kill(0);
+            var crate = Find<LocationContent>().EnvironmentObjects[0];
+            crate.transform.position = new Vector3(0.6f, 1.7f, -2f);
+            EngineHost.RunSeconds(2f);
+            Assert.IsTrue(crate.gameObject.activeSelf);
             StringAssert.StartsWith("(+)", Find<GameUIController>().CrosshairText.text);
         }
     }

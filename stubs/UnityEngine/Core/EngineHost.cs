@@ -61,7 +61,6 @@ namespace UnityEngine
             PlayerPrefs.Reload();
             Application.quitRequested = false;
             Application.lastOpenedURL = null;
-            Input.Clear();
         }
 
         public static void RunFrames(int n)

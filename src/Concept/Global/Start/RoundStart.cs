@@ -85,8 +85,6 @@ namespace Brarorix.Concept.Global.Start
             builder.Add<GameUIController>(ui.gameObject, controller =>
             {
                 controller.CrosshairText = builder.Add<Text>(builder.Object("Crosshair", ui, true, true), text => text.text = "+");
-                controller.AmmoText = builder.Ui<Text>(ui, "Ammo");
-                controller.WaveText = builder.Ui<Text>(ui, "Wave");
                 controller.Blood = blood;
                 controller.BossHPDisplay = bossHP;
                 controller.BossHPText = builder.Add<Text>(bossHP);

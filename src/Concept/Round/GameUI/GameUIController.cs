@@ -5,8 +5,8 @@ using UnityEngine.UI;
 namespace Brarorix.Concept.Round.GameUI
 {
     /// <summary>
-    /// The round's screen: the crosshair with its scatter and target state, the ammo, the wave, the
-    /// blood flash of a hit and the boss's HP bar with its name.
+    /// The round's screen: the crosshair with its scatter and target state, the blood flash of a hit
+    /// and the boss's HP bar with its name.
     /// </summary>
     [Singleton]
     public class GameUIController : MonoBehaviour, IGameUIController
@@ -14,8 +14,6 @@ namespace Brarorix.Concept.Round.GameUI
         private const float BloodTime = 0.3f;
 
         public Text CrosshairText;
-        public Text AmmoText;
-        public Text WaveText;
         public GameObject Blood;
         public GameObject BossHPDisplay;
         public Text BossHPText;
@@ -62,16 +60,6 @@ namespace Brarorix.Concept.Round.GameUI
         {
             this.hasTarget = hasTarget;
             UpdateCrosshair();
-        }
-
-        public void SetAmmo(int ammo, int clipSize)
-        {
-            AmmoText.text = ammo > 0 ? ammo + "/" + clipSize : "Reloading";
-        }
-
-        public void SetWave(int wave, int wavesCount)
-        {
-            WaveText.text = "Wave " + wave + "/" + wavesCount;
         }
 
         private void UpdateCrosshair()

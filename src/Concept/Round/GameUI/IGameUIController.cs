@@ -15,12 +15,5 @@ namespace Brarorix.Concept.Round.GameUI
 
         void SetCrosshairScatter(float scatter);
         void SetCrosshairState(bool hasTarget);
-
-        /// <summary>
-        /// The current clip's ammo; an empty clip shows the reload.
-        /// </summary>
-        void SetAmmo(int ammo, int clipSize);
-
-        void SetWave(int wave, int wavesCount);
     }
 }

@@ -4,7 +4,6 @@ using Brarorix.Concept.Global.Goods;
 using Brarorix.Concept.Global.InfoStash;
 using Brarorix.Concept.Global.Sound;
 using Brarorix.Concept.Global.Weapons;
-using Brarorix.Concept.Round.GameUI;
 using Brarorix.Concept.Round.Player;
 using Brarorix.Concept.Round.Shoot;
 using Brarorix.Injectro.Core;
@@ -26,7 +25,6 @@ namespace Brarorix.Concept.Round.Inventory
         [Inject] private IWeaponManager weaponManager;
         [Inject] private IInfoStashManager infoStashManager;
         [Inject] private IShootManager shootManager;
-        [Inject] private IGameUIController gameUIController;
         [Inject] private ISoundManager soundManager;
         [Inject] private IPlayerManager playerManager;
 
@@ -60,7 +58,6 @@ namespace Brarorix.Concept.Round.Inventory
             currentSlot = slot;
             if (ammo[slot] == 0)
                 reloadEndTime = Time.time + ReloadTime;
-            gameUIController.SetAmmo(ammo[slot], ClipSize);
             soundManager.Play("Weapon/Change", playerManager.GetCurrentPlayerPosition());
             shootManager.WeaponChanged();
         }
@@ -81,7 +78,6 @@ namespace Brarorix.Concept.Round.Inventory
                 return;
 
             ammo[currentSlot]--;
-            gameUIController.SetAmmo(ammo[currentSlot], ClipSize);
             if (ammo[currentSlot] > 0)
                 return;
             reloadEndTime = Time.time + ReloadTime;
@@ -93,7 +89,6 @@ namespace Brarorix.Concept.Round.Inventory
             if (ammo[currentSlot] > 0 || Time.time < reloadEndTime)
                 return;
             ammo[currentSlot] = ClipSize;
-            gameUIController.SetAmmo(ClipSize, ClipSize);
         }
     }
 }

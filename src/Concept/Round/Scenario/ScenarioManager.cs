@@ -5,7 +5,6 @@ using Brarorix.Concept.Global.InfoStash;
 using Brarorix.Concept.Global.LoadScene;
 using Brarorix.Concept.Menu.Missions;
 using Brarorix.Concept.Round.GameStatus;
-using Brarorix.Concept.Round.GameUI;
 using Brarorix.Concept.Round.Player;
 using Brarorix.Concept.Round.Swarm;
 using Brarorix.Injectro.Core;
@@ -41,7 +40,6 @@ namespace Brarorix.Concept.Round.Scenario
         [Inject] private IInfoStashManager infoStashManager;
         [Inject] private ILoadSceneManager loadSceneManager;
         [Inject] private IDailyTasksManager dailyTasksManager;
-        [Inject] private IGameUIController gameUIController;
         [Inject] private IGameplayEvents[] gameplayEvents;
         [Inject] private IScenarioStage[] stages;
 
@@ -106,7 +104,6 @@ namespace Brarorix.Concept.Round.Scenario
         {
             nextWaveTime = -1f;
             waveKills = waveEnemies = 0;
-            gameUIController.SetWave(index + 1, Waves.Length);
             foreach (var spawn in Waves[index].Spawns)
             {
                 var point = SpawnPoints[spawn.SpawnPoint];
