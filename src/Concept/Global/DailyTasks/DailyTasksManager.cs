@@ -89,7 +89,7 @@ namespace Brarorix.Concept.Global.DailyTasks
             var lastTasks = currentTasks;
             // On a new day an open list still shows the last day's tasks: a change of one of those
             // redraws it with the new ones before their own changes come.
-            if (GetCurrentTasks() != lastTasks && lastTasks.Length > 0)
+            if (GetCurrentTasks() != lastTasks)
                 Changed(lastTasks[0]);
             foreach (var task in GetCurrentTasks())
             {
