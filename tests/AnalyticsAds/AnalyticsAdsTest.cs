@@ -44,9 +44,9 @@ namespace Brarorix.Tests.AnalyticsAds
             analytics.SendEvent(AnalyticsEventType.InAppBuy, "gems_100");
             analytics.SendEvent(AnalyticsEventType.InAppOpen);
 
-            Assert.AreEqual(1, Count("ia, buy, gems_100"));
+            Assert.AreEqual(1, Count("inapp, buy, gems_100"));
             Assert.AreEqual(1, Count("inapp_open"));
-            CollectionAssert.IsSubsetOf(new[] { "ia_buy_gems_100", "inapp_open" }, FirebaseAnalytics.LoggedEvents);
+            CollectionAssert.IsSubsetOf(new[] { "inapp_buy_gems_100", "inapp_open" }, FirebaseAnalytics.LoggedEvents);
         }
 
         [Test]
@@ -105,6 +105,27 @@ namespace Brarorix.Tests.AnalyticsAds
             ads.ShowInterstitial();
             Assert.AreEqual(1, Count("ad, fs_start, 1002"));
             Assert.AreEqual(1, Count("ad, fs_start, 4567"));
+        }
+
+        [Test]
+        public void AdMobInterstitialThatFailedToLoadGivesWayToTheLoadedBackgroundOne()
+        {
+            // The first show's background request fails; the second show makes that ad the current one.
+            EngineHost.RunSeconds(121);
+            AdMobStandIn.FailLoads = true;
+            ads.ShowInterstitial();
+            AdMobStandIn.FailLoads = false;
+            EngineHost.RunSeconds(121);
+            ads.ShowInterstitial();
+            EngineHost.RunSeconds(121);
+            Assert.IsFalse(ads.IsInterstitialReady());
+
+            // Its failure, reported when a show finds no ad, rotates it out.
+            AdMobStandIn.FailLoads = true;
+            ads.ShowInterstitial();
+            AdMobStandIn.FailLoads = false;
+            EngineHost.RunSeconds(121);
+            Assert.IsTrue(ads.IsInterstitialReady());
         }
 
         [Test]

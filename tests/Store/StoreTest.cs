@@ -103,7 +103,7 @@ namespace Brarorix.Tests.Store
             Assert.AreEqual(3, Find<RewardView>().GetComponentsInChildren<RewardUIInfo>().Length, "the popup shows the three rewards");
             Assert.IsTrue(Find<IPreferenceManager>().LoadValue("IsAdsFree", false));
             Assert.AreEqual(12, Find<IEnergyManager>().GetEnergyMaxCount());
-            CollectionAssert.Contains(FirebaseAnalytics.LoggedEvents, "ia_buy_starter");
+            CollectionAssert.Contains(FirebaseAnalytics.LoggedEvents, "inapp_buy_starter");
             CollectionAssert.AreEqual(new[] { "$3.99" }, Prices(), "the starter pack gone, the gun offer opened");
             Find<IRewardView>().Close();
             Store.GetComponentsInChildren<IAPItem>().Single().OnPointerClick(null);

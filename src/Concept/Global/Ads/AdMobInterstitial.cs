@@ -69,7 +69,13 @@ namespace Brarorix.Concept.Global.Ads
         {
             InterstitialAd ret = new InterstitialAd(id);
             ret.OnAdLoaded += (sender, args) => ResetFailCount();
-            ret.OnAdFailedToLoad += (sender, args) => InceaseFailCount();
+            ret.OnAdFailedToLoad += (sender, args) =>
+            {
+                InceaseFailCount();
+                // A current ad that failed to load never closes: it is rotated out as a closed one is.
+                if (sender == interstitial)
+                    onAdClosed(sender, args);
+            };
             // Closing any ad triggers the next rotation.
             ret.OnAdClosed += onAdClosed;
             ret.LoadAd(CreateAdRequest());

@@ -172,7 +172,8 @@ namespace Brarorix.Concept.Global.Ads {
             catch (Exception ex) {
                 // Only an exception reports Failed to the caller; a silent no-show gives no
                 // result.
-                callback(AdsResult.Failed);
+                if (callback != null)
+                    callback(AdsResult.Failed);
             }
         }
 

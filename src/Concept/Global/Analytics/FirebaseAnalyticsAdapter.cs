@@ -11,10 +11,11 @@ namespace Brarorix.Concept.Global.Analytics {
     public class FirebaseAnalyticsAdapter : MonoBehaviour, IAnalyticsAdapter {
 
         /// <summary>
-        /// Parts are capped at 2, 10 and 10 characters, e.g. "Level" + "Result" + "Win" becomes
-        /// "Le_Result_Win".
+        /// Parts are capped at 18, 10 and 10 characters, so the whole name with its two
+        /// underscores stays within Firebase's 40, e.g. "Level" + "Result" + "Win" becomes
+        /// "Level_Result_Win".
         /// </summary>
-        private const int EventNameMaxLength = 2;
+        private const int EventNameMaxLength = 18;
         private const int ValueNameMaxLength = 10;
         private const int ValueMaxLength = 10;
 
@@ -54,7 +55,7 @@ namespace Brarorix.Concept.Global.Analytics {
         }
 
         public void SendEvent(string eventName) {
-            // A name-only event may use the combined budget of 22 characters.
+            // A name-only event may use the combined budget of 38 characters.
             FirebaseAnalytics.LogEvent(FixValue(eventName, EventNameMaxLength + ValueNameMaxLength + ValueMaxLength));
         }
 

@@ -23,17 +23,16 @@ namespace Brarorix.Concept.Global.Start
             {
                 manager.RelibleAnalyticsSendDeltaTime = 30;
                 manager.AnalyticsReliableSendCount = 3;
-                // Name-only events keep the whole name; with a value name the event name is a short code.
                 manager.Events = new[]
                 {
                     Event(AnalyticsEventType.PayingUser, "paying_user"),
                     Event(AnalyticsEventType.InAppOpen, "inapp_open"),
-                    Event(AnalyticsEventType.InAppBuy, "ia", "buy"),
+                    Event(AnalyticsEventType.InAppBuy, "inapp", "buy"),
                     Event(AnalyticsEventType.AdsFSStart, "ad", "fs_start"),
                     Event(AnalyticsEventType.AdsRWStart, "ad", "rw_start"),
                     Event(AnalyticsEventType.AdsRWCallback, "ad", "rw_result"),
-                    Event(AnalyticsEventType.LevelStarted, "lv", "started"),
-                    Event(AnalyticsEventType.LevelComplited, "lv", "completed")
+                    Event(AnalyticsEventType.LevelStarted, "level", "started"),
+                    Event(AnalyticsEventType.LevelComplited, "level", "completed")
                 }.Concat(Enum.GetValues<AnalyticsEventType>().Where(type => type.ToString().StartsWith("TimeInGame"))
                     .Select(type => Event(type, "time_in_game_" + type.ToString().Substring(10)))).ToArray();
                 SceneBuilder.Set(manager, "timeTrackingHelper", timeTracking);
