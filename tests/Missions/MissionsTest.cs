@@ -8,6 +8,7 @@ using Brarorix.Concept.Global.LoadScene;
 using Brarorix.Concept.Global.NetworkResources;
 using Brarorix.Concept.Global.Preference;
 using Brarorix.Concept.Global.Start;
+using Brarorix.Concept.Global.TimeManager;
 using Brarorix.Concept.Menu.Energy;
 using Brarorix.Concept.Menu.Level;
 using Brarorix.Concept.Menu.LowPower;
@@ -15,6 +16,7 @@ using Brarorix.Concept.Menu.Missions;
 using Brarorix.Concept.Menu.OneTimeOffer;
 using Brarorix.Concept.Menu.Result;
 using Brarorix.Injectro.Core;
+using NSubstitute;
 using NUnit.Framework;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -178,6 +180,36 @@ namespace Brarorix.Tests.Missions
             Assert.AreEqual(money + 150, Bean<IGoodsManager>().Money);
             EndRound(3, 31, RoundStatus.Win);
             Assert.AreEqual(money + 305, Bean<IGoodsManager>().Money);
+
+            // Two wins ask 120, more than weapon 4's 110, whichever support round comes next.
+            Bean<IGoodsManager>().AddBoughtWeapon(4);
+            Bean<IGoodsManager>().ChangeEquipedWeapons(4, 1);
+            var view = OpenMissions();
+            Item(view, "Support").ItemClick();
+            view.StartButtonClick();
+            EngineHost.RunFrames(2);
+            Assert.IsTrue(Bean<ILowPowerView>().GetGameObject().activeSelf);
+            Assert.AreEqual("Menu", SceneManager.GetActiveScene().name);
+        }
+
+        [Test]
+        public void LinesOpenFromTheirUnlockDayByTheTimeManager()
+        {
+            var clock = Substitute.For<ITimeManager>();
+            clock.GetCurrentDateTime().Returns(new DateTime(2030, 4, 5));
+            var manager = Find<MissionsManager>();
+            SceneBuilder.Set(manager, "timeManager", clock);
+            Func<int, int, bool> challengeOpens = (day, month) =>
+            {
+                manager.Database.Lines[1].UnlockDay = day;
+                manager.Database.Lines[1].UnlockMonth = month;
+                SceneBuilder.Set(manager, "avaibleLines", null);
+                return manager.GetAvaibleMissionsLines().Contains(manager.Database.Lines[1]);
+            };
+            Assert.IsTrue(challengeOpens(20, 3));
+            Assert.IsTrue(challengeOpens(5, 4));
+            Assert.IsFalse(challengeOpens(6, 4));
+            Assert.IsFalse(challengeOpens(1, 12));
         }
 
         [Test]

@@ -162,9 +162,8 @@ namespace Brarorix.Concept.Menu.Missions
                         break;
                 }
                 
-                // LevelComplited is sent only when the round is in passedRounds, which holds for a
-                // win or for any earlier pass of that round.
-                if (passedRounds.Contains(lastRoundId))
+                // LevelComplited is sent only for a won round that is in passedRounds.
+                if (infoStashManager.GetRoundStatus() == RoundStatus.Win && passedRounds.Contains(lastRoundId))
                 {
                     Round lastRound = Database.GetRoundByID(lastRoundId);
                     if (lastRound != null && lastRound.AnalyticsKey != String.Empty)
@@ -321,13 +320,12 @@ namespace Brarorix.Concept.Menu.Missions
                     case MissionsLineType.Main:
                     case MissionsLineType.Challenge:
                     case MissionsLineType.Boss:
-                        // Compares day and month separately against the local clock. Example:
-                        // UnlockDay 20 with UnlockMonth 3 stays locked on the 5th of April,
-                        // because 5 is less than 20.
-                        DateTime date1 = DateTime.Now;
-                        if (date1.Day >= line.UnlockDay)
+                        // Opens from its day and month of the time manager's year. Example:
+                        // UnlockDay 20 with UnlockMonth 3 is open on the 5th of April.
+                        DateTime date1 = timeManager.GetCurrentDateTime();
+                        if (date1.Month > line.UnlockMonth || date1.Month == line.UnlockMonth && date1.Day >= line.UnlockDay)
                         {
-                            if (DateTime.Now.Month >= line.UnlockMonth && IsRoundPassed(line.UnlockRoundID))
+                            if (IsRoundPassed(line.UnlockRoundID))
                             {
                                 avaibleLines.Add(line);    
                             }

@@ -227,7 +227,7 @@ namespace Brarorix.Concept.Menu.Missions
 				return;
 			}
 			
-			if (!IsEnoughPowerForRound(round))
+			if (!IsEnoughPowerForRound(currentLine, currentMissionIndex))
 			{
 				lowPowerView.Open();
 				return;
@@ -314,7 +314,7 @@ namespace Brarorix.Concept.Menu.Missions
 		/// <summary>
 		/// True when any one equipped weapon meets the round's power; empty slots are skipped.
 		/// </summary>
-		private bool IsEnoughPowerForRound(Round round)
+		private bool IsEnoughPowerForRound(MissionsLine line, int missionIndex)
 		{
 			var equippedWeapons = goodsManager.GetEquippedWeapons();
 			var resultFlag = false;
@@ -327,7 +327,7 @@ namespace Brarorix.Concept.Menu.Missions
 					continue;
 				}
 
-				if (!IsWeaponEnoughPower(weapon, round))
+				if (!IsWeaponEnoughPower(weapon, line, missionIndex))
 				{
 					continue;
 				}
@@ -380,8 +380,7 @@ namespace Brarorix.Concept.Menu.Missions
 				currentView.RepaintInfoPanel(line, missionIndex1, reward, power);
 				currentView.SetPrevMissionButtonStatus(false);
 				currentView.SetNextMissionButtonStatus(false);
-				// Receives the missionIndex argument, not the support round index.
-				RepaintEquippedWeaponsInfo(line, missionIndex);
+				RepaintEquippedWeaponsInfo(line, missionIndex1);
 				ControllStartButton(line, missionIndex1);
 				return;
 			}
@@ -449,6 +448,14 @@ namespace Brarorix.Concept.Menu.Missions
 		private bool IsWeaponEnoughPower(WeaponConfig config, MissionsLine line, int missionIndex)
 		{
 			var round = line.Rounds[missionIndex];
+			// A support round needs the scaled support power that StartCurrentRound sets for it.
+			if (line.LineType == MissionsLineType.Support)
+			{
+				int _;
+				float _1, power;
+				missionsManager.GetCurrentSupportLineInfo(out _, out _1, out power);
+				return config[WeaponStatType.Power] >= power;
+			}
 			
 			return IsWeaponEnoughPower(config, round);
 		}
@@ -499,7 +506,8 @@ namespace Brarorix.Concept.Menu.Missions
 
 		private bool ControllRoundDownload(MissionsLine line, bool startDownload)
 		{
-			var missionIndex = GetLastAvaibleLineRound(line);
+			// The shown line downloads the round that is shown and started.
+			var missionIndex = line == currentLine ? currentMissionIndex : GetLastAvaibleLineRound(line);
 			var round = line.Rounds[missionIndex];
 
 			float progress;
