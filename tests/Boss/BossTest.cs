@@ -1,4 +1,5 @@
 using System.Linq;
+using Brarorix.Concept.Common.Pool;
 using Brarorix.Concept.Global.InfoStash;
 using Brarorix.Concept.Global.Start;
 using Brarorix.Concept.Round.Boss;
@@ -55,6 +56,23 @@ namespace Brarorix.Tests.Boss
             Find<PlayerManager>().HitPlayer(1000f, Vector3.zero);
             Assert.AreEqual((int) BossAnimationState.Celebrate, animator.GetInteger(AnimationState));
             Assert.AreEqual(RoundStatus.Lose, Find<IInfoStashManager>().GetRoundStatus());
+
+            // Banished, it keeps no hold on its pooled model, which the pool may hand to another.
+            var simple = Object.FindObjectOfType<SimpleBoss>();
+            Find<BossManager>().BanishCurrentBoss();
+            var pool = Bean<IPoolManager>();
+            var model = pool.GetFromPool(pool.PrefabOf(boss.gameObject));
+            simple.Deinit();
+            Assert.IsTrue(model.activeSelf);
+        }
+
+        [Test]
+        public void AMeleeSwingPlayedFasterLandsItsHitSooner()
+        {
+            var swing = new MeleeAttakStuff.MeleeAttakAnimationStuff { MeleeAttakAnimationClip = new AnimationClip { length = 2f }, MeleeAttakAnimationSpeed = 2f };
+            var melee = new MeleeAttakStuff { MeleeAttakAnimationClips = new[] { swing } };
+            melee.StartAttackHit();
+            Assert.AreEqual(Time.time + 0.5f, melee.HitConfirmeTime, 0.001f);
         }
 
         [Test]
@@ -65,7 +83,8 @@ namespace Brarorix.Tests.Boss
 
             // At its route's end it cycles its pattern: a wave of minions around itself, then the
             // area attack hitting the player after its swing, then the next wave.
-            var boss = Object.FindObjectOfType<PencilBoss>().GetBossTransform();
+            var pencil = Object.FindObjectOfType<PencilBoss>();
+            var boss = pencil.GetBossTransform();
             RunUntil(() => Swarm.GetEnemyContainerInfoByID(7).ID == 7, 12f);
             Assert.AreEqual(BossStart.Route[1], boss.position);
             foreach (var id in new[] { 7, 8 })
@@ -95,6 +114,10 @@ namespace Brarorix.Tests.Boss
             EngineHost.RunSeconds(0.2f);
             Assert.IsFalse(ui.BossHPDisplay.activeSelf);
             Assert.AreEqual(RoundStatus.Win, Find<IInfoStashManager>().GetRoundStatus());
+            var pool = Bean<IPoolManager>();
+            var model = pool.GetFromPool(pool.PrefabOf(boss.gameObject));
+            pencil.Deinit();
+            Assert.IsTrue(model.activeSelf);
         }
     }
 }

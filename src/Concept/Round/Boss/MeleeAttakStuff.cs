@@ -65,10 +65,10 @@ namespace Brarorix.Concept.Round.Boss {
                 return null;
             }
 
-            // Playback time of the clip: length multiplied by the configured speed, e.g. a 2 s
-            // clip at speed 1.5 gives 3 s.
-            var length = meleeAttack.MeleeAttakAnimationClip.length * meleeAttack.MeleeAttakAnimationSpeed;
-            // The hit lands partway through the swing: 3 s at NormalizedHitTime 0.5 lands 1.5 s
+            // Playback time of the clip: length divided by the configured speed, e.g. a 3 s
+            // clip at speed 1.5 gives 2 s.
+            var length = meleeAttack.MeleeAttakAnimationClip.length / meleeAttack.MeleeAttakAnimationSpeed;
+            // The hit lands partway through the swing: 2 s at NormalizedHitTime 0.5 lands 1 s
             // after the start.
             HitConfirmeTime = Time.time + length * meleeAttack.NormalizedHitTime;
             // The cooldown is never shorter than the swing itself, so a new attack cannot begin

@@ -198,6 +198,7 @@ namespace Brarorix.Concept.Round.Boss {
                 return;
 
             poolManager.ReturnToPool(currentBossTransform);
+            currentBossTransform = null;
         }
 
         private void Update()

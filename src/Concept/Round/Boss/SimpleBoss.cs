@@ -163,6 +163,7 @@ namespace Brarorix.Concept.Round.Boss {
                 return;
 
             poolManager.ReturnToPool(currentBossTransform);
+            currentBossTransform = null;
         }
 
         private void Update()
