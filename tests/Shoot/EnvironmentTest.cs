@@ -18,6 +18,11 @@ namespace Brarorix.Tests.Shoot
             var crate = objects[0];
             var barrel = objects[1];
             var fire = objects[2];
+            // A second fire, far off: each fire hurts the enemies in its own radius.
+            var fire2 = Object.Instantiate(fire);
+            fire2.transform.position += Vector3.left * 20f;
+            Find<LocationContent>().EnvironmentObjects = new[] { crate, barrel, fire, fire2 };
+            environment.InitEnvironmentObjects();
 
             environment.TransmitHit(crate, 30f, crate.transform.position);
             Assert.IsTrue(crate.gameObject.activeSelf);
@@ -35,9 +40,11 @@ namespace Brarorix.Tests.Shoot
             for (var i = 0; i < 50; i++)
             {
                 Part(1).transform.parent.position = fire.transform.position;
+                Part(2).transform.parent.position = fire2.transform.position;
                 EngineHost.RunFrames(1);
             }
             Assert.AreEqual(80f, Swarm.GetEnemyContainerInfoByID(1).CurrentHP);
+            Assert.AreEqual(80f, Swarm.GetEnemyContainerInfoByID(2).CurrentHP);
             Kill(1);
             Find<PlayerManager>().transform.position = fire.transform.position + Vector3.left;
             EngineHost.RunSeconds(1f);

@@ -117,7 +117,8 @@ namespace Brarorix.Concept.Round.AvaliableArea
 
         /// <summary>
         /// The old wall is returned to the pool before the new one is taken. The stored position
-        /// and radius are reapplied, and the animator is refetched for the new instance.
+        /// and radius are reapplied, and the animator is refetched for the new instance and told
+        /// whether the player is near the wall.
         /// </summary>
         public void SwapSphereAreaType(InvisibleWallType type)
         {
@@ -137,6 +138,7 @@ namespace Brarorix.Concept.Round.AvaliableArea
             sphereAreaInstance = poolManager.GetFromPool(sphereAreaPrefab);
             SetSphereArea(currentSpherePosition, currentSphereRadius);
             wallAnimator = sphereAreaInstance.GetComponent<Animator>();
+            wallAnimator.SetBool(ShowWallAnimatorHash, visualEffectEnabled);
         }
 
         public float GetAreaRadius()

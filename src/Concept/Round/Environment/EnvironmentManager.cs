@@ -37,6 +37,7 @@ namespace Brarorix.Concept.Round.Environment
 
         private List<EnvironmentObjectContainer> ticObjects = null;
         private float lastTicObjectsUpdateTime = 0.0f;
+        private bool ticObjectsHit;
         /// <summary>
         /// Enemies near killer objects are damaged in batches at most every half second, while the
         /// player takes damage every frame.
@@ -133,7 +134,7 @@ namespace Brarorix.Concept.Round.Environment
             }
             else
             {
-                HitEffect(entity);
+                HitEffect(entity, silent);
             }
         }
 
@@ -151,6 +152,12 @@ namespace Brarorix.Concept.Round.Environment
                 {
                     KillerEnvironmentObjectUpdate(Environment);
                 }
+            }
+            // The batch timer is reset once all killer objects have had their batch.
+            if (ticObjectsHit)
+            {
+                ticObjectsHit = false;
+                lastTicObjectsUpdateTime = Time.time;
             }
         }
 
@@ -200,7 +207,7 @@ namespace Brarorix.Concept.Round.Environment
             }
 
             affectedEntities.Clear();
-            lastTicObjectsUpdateTime = Time.time;
+            ticObjectsHit = true;
 
         }
 

@@ -312,9 +312,9 @@ namespace Brarorix.Concept.Round.Shoot
             var xScatter = UnityEngine.Random.Range(-scatterValue, scatterValue);
             var yScatter = UnityEngine.Random.Range(-scatterValue, scatterValue);
             var camForward = cameraManager.GetGameCameraForward();
-            // Both axes are taken perpendicular to the camera forward. Looking straight along
-            // world right or up makes one cross product zero, which removes that axis.
-            var rightScatterVector =Vector3.Cross(camForward, Vector3.right).normalized * xScatter;
+            // Both axes are taken perpendicular to the camera forward and to each other: one in the
+            // forward's vertical plane, one level. Looking straight up or down would make both zero.
+            var rightScatterVector =Vector3.Cross(Vector3.Cross(camForward, Vector3.up), camForward).normalized * xScatter;
             var topScatterVector = Vector3.Cross(camForward, Vector3.up).normalized * yScatter;
             return rightScatterVector + topScatterVector;
         }

@@ -723,7 +723,7 @@ namespace Brarorix.Concept.Round.Swarm
 				Vector3 dirX = x.Position - MainPosition;
 				Vector3 dirY = y.Position - MainPosition;
 
-				return (int) Mathf.Sign(Vector3.Angle(MoveDirection, dirX) - Vector3.Angle(MoveDirection, dirY));
+				return Math.Sign(Vector3.Angle(MoveDirection, dirX) - Vector3.Angle(MoveDirection, dirY));
 			}
 		}
 	}

@@ -5,6 +5,7 @@ using Brarorix.Concept.Global.Sound;
 using Brarorix.Concept.Round.Swarm;
 using Brarorix.Injectro.Test.Integration;
 using NSubstitute;
+using NUnit.Framework;
 using UnityEngine;
 using UnityEngine.TestTools;
 
@@ -50,8 +51,12 @@ namespace Brarorix.Concept.Round.Environment.Test
             // Check we can hit envatiroment and not hit it
             ((IHitTransmitter)environmentManager).TransmitHit(content.EnvironmentObjects[0], 1, Vector3.zero, false);
             var breakingEnvironmentObject = content.EnvironmentObjects[0] as BreakingEnvironmentObject;
+            Assert.AreEqual(breakingEnvironmentObject.HitSoundType, soundType);
+            Assert.AreEqual(breakingEnvironmentObject.HitVisualEffect, vfxType);
 
             ((IHitTransmitter)environmentManager).TransmitHit(content.EnvironmentObjects[0], 1000, Vector3.zero, false);
+            Assert.AreEqual(breakingEnvironmentObject.DestroySoundType, soundType);
+            Assert.AreEqual(breakingEnvironmentObject.DestroyVisualEffect, vfxType);
         }
 
     }
