@@ -27,7 +27,7 @@ namespace Brarorix.Tests.Common
         public bool Overlap = true;
         public List<string> Log;
 
-        public override IUIController GetCurrrentController() { return null; }
+        public override IUIController GetCurrentController() { return null; }
         public override ViewType GetViewType() { return Type; }
         public override bool IsOverlapFocus() { return Overlap; }
         public override void OnFocus() { Log.Add(name + "+"); }

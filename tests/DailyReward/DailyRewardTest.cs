@@ -34,10 +34,10 @@ namespace Brarorix.Tests.DailyReward
             Assert.That(Find<RewardView>().GetComponentsInChildren<Text>().Single().text, Is.EqualTo("100"));
             controller.GetRewardButtonPressed();
             Assert.That(goods.Money, Is.EqualTo(money + 100));
-            Assert.That(manager.RewardAvalible(), Is.False);
+            Assert.That(manager.RewardAvailable(), Is.False);
 
             now = now.AddDays(1);
-            Assert.That(manager.RewardAvalible(), Is.True);
+            Assert.That(manager.RewardAvailable(), Is.True);
             controller.GetRewardButtonPressed();
             Assert.That(goods.Money, Is.EqualTo(money + 300));
 

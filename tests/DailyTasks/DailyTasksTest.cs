@@ -49,13 +49,13 @@ namespace Brarorix.Tests.DailyTasks
             manager.EnergySpend(9);
             Assert.That(task.IsComplete && task.CurrentCount == task.CountTarget && changed == 2, Is.True);
             Assert.That(Text(Row(task), "Percents"), Is.EqualTo("100%"));
-            Assert.That(manager.IsHaveUntakedReward(), Is.True);
+            Assert.That(manager.IsHaveUntakenReward(), Is.True);
 
             var money = goods.Money;
             view.TaskActionClicked(task);
             manager.TakeTaskReward(task);
             Assert.That(goods.Money, Is.EqualTo(money + task.RewardCount));
-            Assert.That(task.IsRewardTaken && !manager.IsHaveUntakedReward(), Is.True);
+            Assert.That(task.IsRewardTaken && !manager.IsHaveUntakenReward(), Is.True);
             Assert.That(Find<RewardView>().gameObject.activeSelf, Is.True);
         }
 

@@ -39,7 +39,7 @@ namespace Brarorix.Tests.Goods
 
             Goods.ChangeWeaponUpgrades(GoodsStart.StartWeaponId, new[] {2, 0, 0, 0, 0});
             Goods.GiveUniversalReward(GoodsType.BoughtWeapons, 2);
-            Goods.ChangeEquipedWeapons(2, 1);
+            Goods.ChangeEquippedWeapons(2, 1);
 
             Assert.AreEqual(power.Value + 2 * power.UpgradeStep, Goods.GetEquippedWeapons()[0][WeaponStatType.Power], 1e-4);
             Assert.AreEqual(power.Value + power.MaxUpgradeLevel * power.UpgradeStep,

@@ -104,7 +104,7 @@ namespace Brarorix.Tests.Missions
             Assert.AreEqual("Menu", SceneManager.GetActiveScene().name);
 
             Bean<IGoodsManager>().AddBoughtWeapon(4);
-            Bean<IGoodsManager>().ChangeEquipedWeapons(4, 1);
+            Bean<IGoodsManager>().ChangeEquippedWeapons(4, 1);
             view.StartButtonClick();
             EngineHost.RunFrames(2);
             Assert.AreEqual("RoundMainT1_4", SceneManager.GetActiveScene().name);
@@ -168,7 +168,7 @@ namespace Brarorix.Tests.Missions
         [Test]
         public void SupportLineOpensAfterFiveMainRoundsAndPaysMoreForEachWin()
         {
-            Func<bool> supportShown = () => Bean<IMissionsManager>().GetAvaibleMissionsLines()
+            Func<bool> supportShown = () => Bean<IMissionsManager>().GetAvailableMissionsLines()
                 .Any(line => line.LineType == MissionsLineType.Support);
             SavePassedRounds(1, 2, 3, 4);
             Assert.IsFalse(supportShown());
@@ -183,7 +183,7 @@ namespace Brarorix.Tests.Missions
 
             // Two wins ask 120, more than weapon 4's 110, whichever support round comes next.
             Bean<IGoodsManager>().AddBoughtWeapon(4);
-            Bean<IGoodsManager>().ChangeEquipedWeapons(4, 1);
+            Bean<IGoodsManager>().ChangeEquippedWeapons(4, 1);
             var view = OpenMissions();
             Item(view, "Support").ItemClick();
             view.StartButtonClick();
@@ -204,7 +204,7 @@ namespace Brarorix.Tests.Missions
                 manager.Database.Lines[1].UnlockDay = day;
                 manager.Database.Lines[1].UnlockMonth = month;
                 SceneBuilder.Set(manager, "avaibleLines", null);
-                return manager.GetAvaibleMissionsLines().Contains(manager.Database.Lines[1]);
+                return manager.GetAvailableMissionsLines().Contains(manager.Database.Lines[1]);
             };
             Assert.IsTrue(challengeOpens(20, 3));
             Assert.IsTrue(challengeOpens(5, 4));
@@ -237,7 +237,7 @@ namespace Brarorix.Tests.Missions
         {
             SavePassedRounds(21);
             Bean<IGoodsManager>().AddBoughtWeapon(4);
-            Bean<IGoodsManager>().ChangeEquipedWeapons(4, 1);
+            Bean<IGoodsManager>().ChangeEquippedWeapons(4, 1);
             var view = OpenMissions();
             var boss = Item(view, "Boss");
             Assert.IsTrue(boss.DownloadPanel.activeSelf);

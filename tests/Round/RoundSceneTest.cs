@@ -51,14 +51,14 @@ namespace Brarorix.Tests.Round
 
             for (var i = 0; i < 29; i++)
                 inventory.DecreaseAmmo();
-            Assert.IsTrue(inventory.AvaibleToShoot());
+            Assert.IsTrue(inventory.AvailableToShoot());
             inventory.DecreaseAmmo();
-            Assert.IsFalse(inventory.AvaibleToShoot());
+            Assert.IsFalse(inventory.AvailableToShoot());
 
             EngineHost.RunSeconds(1.4f);
-            Assert.IsFalse(inventory.AvaibleToShoot());
+            Assert.IsFalse(inventory.AvailableToShoot());
             EngineHost.RunSeconds(0.2f);
-            Assert.IsTrue(inventory.AvaibleToShoot());
+            Assert.IsTrue(inventory.AvailableToShoot());
         }
 
         [Test]

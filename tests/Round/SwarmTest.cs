@@ -111,7 +111,7 @@ namespace Brarorix.Tests.Round
             player.HitPlayer(60f, Vector3.zero);
 
             Assert.IsFalse(player.IsPlayerAlive());
-            Assert.IsFalse(player.AvaibleToShoot());
+            Assert.IsFalse(player.AvailableToShoot());
             Assert.AreEqual(RoundStatus.Lose, Bean<IInfoStashManager>().GetRoundStatus());
             player.PlayerShoot(player.GetCurrentPlayerPosition() + Vector3.right);
             Near(Vector3.right, Find<PlayerManager>().transform.forward);

@@ -34,16 +34,16 @@ namespace Brarorix.Concept.Common.BaseUIClasses
             // controller told.
             this.IsOpened = true;
             this.panelManager.OpenPanel(this);
-            if(this.GetCurrrentController() != null)
-                this.GetCurrrentController().OnOpen();
+            if(this.GetCurrentController() != null)
+                this.GetCurrentController().OnOpen();
         }
 
         public virtual void Close()
         {
             // The controller hears OnClose before the panel manager removes the view.
             this.IsOpened = false;
-            if(this.GetCurrrentController() != null)
-                this.GetCurrrentController().OnClose();
+            if(this.GetCurrentController() != null)
+                this.GetCurrentController().OnClose();
 
             this.panelManager.ClosePanel(this);
         }
@@ -51,8 +51,8 @@ namespace Brarorix.Concept.Common.BaseUIClasses
         public virtual void OnFocus()
         {
             // The controller is notified first, then every child focus handler in order.
-            if(this.GetCurrrentController() != null)
-                this.GetCurrrentController().OnFocus();
+            if(this.GetCurrentController() != null)
+                this.GetCurrentController().OnFocus();
 
             // This is null if PostResolved has not run yet, so no handlers are called.
             if(this.focusHandlers == null || this.focusHandlers.Length <= 0)
@@ -68,8 +68,8 @@ namespace Brarorix.Concept.Common.BaseUIClasses
         public virtual void OnFocusLost()
         {
             // Same order as OnFocus: controller first, then the child handlers.
-            if(this.GetCurrrentController() != null)
-                this.GetCurrrentController().OnFocusLost();
+            if(this.GetCurrentController() != null)
+                this.GetCurrentController().OnFocusLost();
 
             if(this.focusHandlers == null || this.focusHandlers.Length <= 0)
                 return;
@@ -81,7 +81,7 @@ namespace Brarorix.Concept.Common.BaseUIClasses
             }
         }
 
-        public abstract IUIController GetCurrrentController();
+        public abstract IUIController GetCurrentController();
 
         public abstract ViewType GetViewType();
 

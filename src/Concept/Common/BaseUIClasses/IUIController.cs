@@ -14,7 +14,7 @@ namespace Brarorix.Concept.Common.BaseUIClasses
     }
 
     /// <summary>
-    /// IView is the shown object, and GetCurrrentController returns the IUIController that drives
+    /// IView is the shown object, and GetCurrentController returns the IUIController that drives
     /// it.
     /// </summary>
     public interface IView : IBean
@@ -23,7 +23,7 @@ namespace Brarorix.Concept.Common.BaseUIClasses
         void Close();
         void OnFocus();
         void OnFocusLost();
-        IUIController GetCurrrentController();
+        IUIController GetCurrentController();
         GameObject GetGameObject();
         ViewType GetViewType();
         bool IsOverlapFocus();

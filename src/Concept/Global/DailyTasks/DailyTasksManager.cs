@@ -49,7 +49,7 @@ namespace Brarorix.Concept.Global.DailyTasks
             Changed(task);
         }
 
-        public bool IsHaveUntakedReward()
+        public bool IsHaveUntakenReward()
         {
             return GetCurrentTasks().Any(task => task.IsComplete && !task.IsRewardTaken);
         }

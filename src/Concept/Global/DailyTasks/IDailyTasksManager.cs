@@ -19,7 +19,7 @@ namespace Brarorix.Concept.Global.DailyTasks
     {
         DailyTask[] GetCurrentTasks();
         void TakeTaskReward(DailyTask task);
-        bool IsHaveUntakedReward();
+        bool IsHaveUntakenReward();
         void VideoWatched();
         void EnergySpend(int count);
         void EnemyKilled();

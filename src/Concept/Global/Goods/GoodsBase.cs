@@ -111,11 +111,11 @@ namespace Brarorix.Concept.Global.Goods
         HashSet<UpgradeProgressInfo> GetUpgradesInProgress();
         void RemoveUpgradeFromProgressList(UpgradeProgressInfo progressInfo);
 
-        void ChangeEquipedWeapons(int weaponId, int slotIndex);
+        void ChangeEquippedWeapons(int weaponId, int slotIndex);
 
         // Items
-        Items.ItemConfig[] GetEquipedConsumables();
-        void ChangeEquipedConsumable(GoodsType consumableType, int slotIndex);
+        Items.ItemConfig[] GetEquippedConsumables();
+        void ChangeEquippedConsumable(GoodsType consumableType, int slotIndex);
 
         /// <summary>
         /// Generic like the other value calls, with T as the goods item's value type.

@@ -245,7 +245,7 @@ namespace Brarorix.Concept.Global.Goods
         /// <summary>
         /// A weapon already in the other slot moves there the weapon it replaces.
         /// </summary>
-        public void ChangeEquipedWeapons(int weaponId, int slotIndex)
+        public void ChangeEquippedWeapons(int weaponId, int slotIndex)
         {
             var slots = (int[]) GetGoodsValue<int[]>(GoodsType.EquipedWeapons).Clone();
             var other = Array.IndexOf(slots, weaponId);
@@ -258,13 +258,13 @@ namespace Brarorix.Concept.Global.Goods
         /// <summary>
         /// Null in an empty slot.
         /// </summary>
-        public ItemConfig[] GetEquipedConsumables()
+        public ItemConfig[] GetEquippedConsumables()
         {
             return GetGoodsValue<GoodsType[]>(GoodsType.EquipedConsumables)
                 .Select(type => type == GoodsType.None ? null : itemManager.GetItemConfig(type)).ToArray();
         }
 
-        public void ChangeEquipedConsumable(GoodsType consumableType, int slotIndex)
+        public void ChangeEquippedConsumable(GoodsType consumableType, int slotIndex)
         {
             var slots = (GoodsType[]) GetGoodsValue<GoodsType[]>(GoodsType.EquipedConsumables).Clone();
             slots[slotIndex] = consumableType;

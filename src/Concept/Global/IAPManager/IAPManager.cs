@@ -107,14 +107,14 @@ namespace Brarorix.Concept.Global.IAPManager
             storeController.InitiatePurchase(id);
         }
 
-        public List<IAPInfo> GetInAppsOfType(IAPViewTab vewTab)
+        public List<IAPInfo> GetInAppsOfType(IAPViewTab viewTab)
         {
             if (!IsInitialized())
             {
                 if (iapGroups == null || allIAPs == null) LoadDefaultIAPs();
             }
             UpdateInApps();
-            return iapGroups[vewTab].Where(i => i.Avaliable).ToList();
+            return iapGroups[viewTab].Where(i => i.Avaliable).ToList();
         }
 
         public void SetMissionCompliteAction(Action action)

@@ -19,7 +19,7 @@ namespace Brarorix.Concept.Global.IAPManager
         /// controller raises.
         /// </summary>
         void Buy(string id, Action<IAPResultEvent> callback);
-        List<IAPInfo> GetInAppsOfType(IAPViewTab vewTab);
+        List<IAPInfo> GetInAppsOfType(IAPViewTab viewTab);
         void SetMissionCompliteAction(Action action);
         List<IAPInfo> GetNewAvailableRewards();
         void RemoveRewardFromNewList(IAPInfo rewardInfo);

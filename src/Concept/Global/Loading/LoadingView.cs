@@ -39,7 +39,7 @@ namespace Brarorix.Concept.Global.Loading
             Open();
         }
 
-        public override IUIController GetCurrrentController()
+        public override IUIController GetCurrentController()
         {
             return null;
         }

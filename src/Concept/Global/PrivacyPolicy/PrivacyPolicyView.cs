@@ -51,7 +51,7 @@ namespace Brarorix.Concept.Global.PrivacyPolicy
         public void OnFocusLost()
         { }
 
-        public IUIController GetCurrrentController() => null;
+        public IUIController GetCurrentController() => null;
 
         public GameObject GetGameObject() => gameObject;
 

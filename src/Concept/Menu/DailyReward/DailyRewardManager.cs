@@ -30,7 +30,7 @@ namespace Brarorix.Concept.Menu.DailyReward {
             weekIndex = Mathf.Max(0, preferenceManager.LoadValue(DailyRewardKeys.CurrentWeekIndexKey, 0));
         }
 
-        public bool RewardAvalible() {
+        public bool RewardAvailable() {
             return timeManager.GetCurrentDateTime() >= lastRewardTime.AddDays(1);
         }
 

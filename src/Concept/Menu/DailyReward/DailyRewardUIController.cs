@@ -31,7 +31,7 @@ namespace Brarorix.Concept.Menu.DailyReward {
         }
 
         public void GetRewardButtonPressed() {
-            if (!dailyRewardManager.RewardAvalible())
+            if (!dailyRewardManager.RewardAvailable())
                 return;
             var rewards = GetWeek()[dailyRewardManager.GetCurrentDayIndex()].Rewards;
             foreach (var reward in rewards)
@@ -53,7 +53,7 @@ namespace Brarorix.Concept.Menu.DailyReward {
                 Image = itemManager.GetItemConfig(reward.Type).Icon,
                 Count = reward.Count,
             }).ToArray()).ToArray();
-            view.DrawWeek(days, dailyRewardManager.GetCurrentDayIndex(), dailyRewardManager.RewardAvalible());
+            view.DrawWeek(days, dailyRewardManager.GetCurrentDayIndex(), dailyRewardManager.RewardAvailable());
         }
     }
 }

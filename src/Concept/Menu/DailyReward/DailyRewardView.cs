@@ -21,7 +21,7 @@ namespace Brarorix.Concept.Menu.DailyReward {
         private readonly List<Component> drawnItems = new List<Component>();
 
 
-        public override IUIController GetCurrrentController() {
+        public override IUIController GetCurrentController() {
             return controller;
         }
 

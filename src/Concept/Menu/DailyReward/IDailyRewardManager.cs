@@ -4,7 +4,7 @@ namespace Brarorix.Concept.Menu.DailyReward {
 
     public interface IDailyRewardManager : IBean {
 
-        bool RewardAvalible();
+        bool RewardAvailable();
         /// <summary>
         /// The day to claim next in its week, from 0 to 6.
         /// </summary>

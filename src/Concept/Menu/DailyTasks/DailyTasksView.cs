@@ -31,7 +31,7 @@ namespace Brarorix.Concept.Menu.DailyTasks {
             DeInitTasks();
         }
 
-        public override IUIController GetCurrrentController() {
+        public override IUIController GetCurrentController() {
             return controller;
         }
 

@@ -8,7 +8,7 @@ namespace Brarorix.Concept.Menu.Empty {
         /// <summary>
         /// A placeholder popup with no controller that does not take focus.
         /// </summary>
-        public override IUIController GetCurrrentController() {
+        public override IUIController GetCurrentController() {
             return null;
         }
 

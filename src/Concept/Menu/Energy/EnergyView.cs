@@ -19,7 +19,7 @@ namespace Brarorix.Concept.Menu.Energy {
             base.Open();
         }
 
-        public override IUIController GetCurrrentController() {
+        public override IUIController GetCurrentController() {
             return null;
         }
 

@@ -23,7 +23,7 @@ namespace Brarorix.Concept.Menu.GunShop
 
         private WeaponConfig currentConfig;
 
-        public override IUIController GetCurrrentController()
+        public override IUIController GetCurrentController()
         {
             return controller;
         }

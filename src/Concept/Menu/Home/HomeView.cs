@@ -68,7 +68,7 @@ namespace Brarorix.Concept.Menu.Home
             base.Close();
         }
 
-        public override IUIController GetCurrrentController()
+        public override IUIController GetCurrentController()
         {
             return controller;
         }

@@ -128,14 +128,14 @@ namespace Brarorix.Concept.Menu.IAP
             LoadTab(IAPViewTab.Packages);
         }
         
-        private void LoadTab(IAPViewTab vewTab)
+        private void LoadTab(IAPViewTab viewTab)
         {
-            var infoList = new List<IAPInfo>(iapManager.GetInAppsOfType(vewTab));
+            var infoList = new List<IAPInfo>(iapManager.GetInAppsOfType(viewTab));
             // Only offers with a real expiry get countdowns; DateTime.MaxValue means no end.
             iapsWithTimer = infoList.Where(item => item.ExpireTime != DateTime.MaxValue).ToList();
             iapView.SetIAPs(infoList.OrderBy(i => i.Weight).ToList());
-            iapView.SetSelectedTab(vewTab);
-            currentTab = vewTab;
+            iapView.SetSelectedTab(viewTab);
+            currentTab = viewTab;
             // Runs at once so the timers show right away, not one second later.
             UpdateTimers();
         }

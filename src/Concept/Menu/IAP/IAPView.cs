@@ -48,7 +48,7 @@ namespace Brarorix.Concept.Menu.IAP
         [Inject] private ILocalizationManager localizationManager;
         [Inject] private IAnalyticsManager analyticsManager;
         
-        public override IUIController GetCurrrentController()
+        public override IUIController GetCurrentController()
         {
             return iapUIController;
         }
@@ -92,26 +92,26 @@ namespace Brarorix.Concept.Menu.IAP
             analyticsManager.SendEventReliable(AnalyticsEventType.InAppOpen);
         }
 
-        public void SetAdsItem(IAPViewTab vewTab, Action<IAPViewTab, List<IAPReward>> onClick)
+        public void SetAdsItem(IAPViewTab viewTab, Action<IAPViewTab, List<IAPReward>> onClick)
         {
-            switch (vewTab)
+            switch (viewTab)
             {
                 case IAPViewTab.Credits:
-                    CreditsAdsItem.RegisterRewardAds(vewTab, onClick);
+                    CreditsAdsItem.RegisterRewardAds(viewTab, onClick);
                     break;
                 case IAPViewTab.Gems:
-                    GemsAdsItem.RegisterRewardAds(vewTab, onClick);
+                    GemsAdsItem.RegisterRewardAds(viewTab, onClick);
                     break;
                 case IAPViewTab.Packages:
                     break;
                 default:
-                    throw new ArgumentOutOfRangeException(nameof(vewTab), vewTab, null);
+                    throw new ArgumentOutOfRangeException(nameof(viewTab), viewTab, null);
             }
         }
 
-        public void SetAdsTimer(IAPViewTab vewTab, TimeSpan time)
+        public void SetAdsTimer(IAPViewTab viewTab, TimeSpan time)
         {
-            switch (vewTab)
+            switch (viewTab)
             {
                 case IAPViewTab.Credits:
                     CreditsAdsItem.SetTimer(time);
@@ -122,7 +122,7 @@ namespace Brarorix.Concept.Menu.IAP
                 case IAPViewTab.Packages:
                     break;
                 default:
-                    throw new ArgumentOutOfRangeException(nameof(vewTab), vewTab, null);
+                    throw new ArgumentOutOfRangeException(nameof(viewTab), viewTab, null);
             }
         }
 
@@ -195,9 +195,9 @@ namespace Brarorix.Concept.Menu.IAP
         /// <summary>
         /// Only the current tab's ad tile is shown; Packages has none.
         /// </summary>
-        public void SetSelectedTab(IAPViewTab vewTab)
+        public void SetSelectedTab(IAPViewTab viewTab)
         {
-            switch (vewTab)
+            switch (viewTab)
             {
                 case IAPViewTab.Credits:
                     CreditsButton.Colors = SelectedButtonColorPack;
@@ -221,7 +221,7 @@ namespace Brarorix.Concept.Menu.IAP
                     GemsAdsItem.gameObject.SetActive(false);
                     break;
                 default:
-                    throw new ArgumentOutOfRangeException(nameof(vewTab), vewTab, null);
+                    throw new ArgumentOutOfRangeException(nameof(viewTab), viewTab, null);
             }
         }
 

@@ -8,11 +8,11 @@ namespace Brarorix.Concept.Menu.IAP
     public interface IIAPView : IView
     {
         void Open(IAPViewTab tab);
-        void SetAdsItem(IAPViewTab vewTab, Action<IAPViewTab, List<IAPReward>> onClick);
+        void SetAdsItem(IAPViewTab viewTab, Action<IAPViewTab, List<IAPReward>> onClick);
         void SetIAPs(IList<IAPInfo> inappList);
-        void SetSelectedTab(IAPViewTab vewTab);
+        void SetSelectedTab(IAPViewTab viewTab);
         void SetTimer(string id, TimeSpan time);
         void SetAdsReady(IAPViewTab viewTab, bool isReady);
-        void SetAdsTimer(IAPViewTab vewTab, TimeSpan time);
+        void SetAdsTimer(IAPViewTab viewTab, TimeSpan time);
     }
 }

@@ -35,7 +35,7 @@ namespace Brarorix.Concept.Menu.Loadout
             missionsView.Open();
         }
 
-        public override IUIController GetCurrrentController()
+        public override IUIController GetCurrentController()
         {
             return null;
         }

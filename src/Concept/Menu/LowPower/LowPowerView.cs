@@ -9,7 +9,7 @@ namespace Brarorix.Concept.Menu.LowPower
     /// </summary>
     public class LowPowerView : BaseView, ILowPowerView, IBean
     {
-        public override IUIController GetCurrrentController()
+        public override IUIController GetCurrentController()
         {
             return null;
         }

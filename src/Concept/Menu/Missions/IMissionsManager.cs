@@ -5,7 +5,7 @@ namespace Brarorix.Concept.Menu.Missions
 {
     public interface IMissionsManager : IBean
     {
-        List<MissionsLine> GetAvaibleMissionsLines();
+        List<MissionsLine> GetAvailableMissionsLines();
         bool IsRoundPassed(int id);
         /// <summary>
         /// Whole seconds until the next challenge; zero or less once it is open.

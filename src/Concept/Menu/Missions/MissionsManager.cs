@@ -68,7 +68,7 @@ namespace Brarorix.Concept.Menu.Missions
 
         // Built once and cached, so lines unlocked later in the same session show up only after
         // this object is created again.
-        public List<MissionsLine> GetAvaibleMissionsLines()
+        public List<MissionsLine> GetAvailableMissionsLines()
         {
             if (avaibleLines == null)
             {

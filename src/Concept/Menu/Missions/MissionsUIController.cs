@@ -66,7 +66,7 @@ namespace Brarorix.Concept.Menu.Missions
 		public override void OnOpen()
 		{
 			base.OnOpen();
-			avaibleLines = missionsManager.GetAvaibleMissionsLines().ToArray();
+			avaibleLines = missionsManager.GetAvailableMissionsLines().ToArray();
 			currentView.InitLines(avaibleLines);
 
 			for (var i = 0; i < avaibleLines.Length; i++)
@@ -99,7 +99,7 @@ namespace Brarorix.Concept.Menu.Missions
 		public override void OnFocus()
 		{
 			base.OnFocus();
-			currentView.SetHighlightDailyTasksButton(dailyTasksManager.IsHaveUntakedReward());
+			currentView.SetHighlightDailyTasksButton(dailyTasksManager.IsHaveUntakenReward());
 			// Back from the upgrade screen, the slots show what it equipped.
 			if (currentLine != null)
 				RepaintEquippedWeaponsInfo(currentLine, currentMissionIndex);

@@ -106,7 +106,7 @@ namespace Brarorix.Concept.Menu.Missions
             DeInit();
         }
 
-        public override IUIController GetCurrrentController()
+        public override IUIController GetCurrentController()
         {
             return controller;
         }

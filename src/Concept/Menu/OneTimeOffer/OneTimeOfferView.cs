@@ -79,7 +79,7 @@ namespace Brarorix.Concept.Menu.OneTimeOffer
             modelPreviewManager.StopShow();
         }
 
-        public override IUIController GetCurrrentController()
+        public override IUIController GetCurrentController()
         {
             return null;
         }

@@ -25,7 +25,7 @@ namespace Brarorix.Concept.Menu.Options
 
         private readonly List<LanguageItem> languageItems = new List<LanguageItem>();
 
-        public override IUIController GetCurrrentController()
+        public override IUIController GetCurrentController()
         {
             return controller;
         }

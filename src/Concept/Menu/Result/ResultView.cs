@@ -18,7 +18,7 @@ namespace Brarorix.Concept.Menu.Result
             Open();
         }
 
-        public override IUIController GetCurrrentController()
+        public override IUIController GetCurrentController()
         {
             return null;
         }

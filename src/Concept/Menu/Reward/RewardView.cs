@@ -42,7 +42,7 @@ namespace Brarorix.Concept.Menu.Reward {
             ReturnItems();
         }
 
-        public override IUIController GetCurrrentController() {
+        public override IUIController GetCurrentController() {
             return null;
         }
 

@@ -30,7 +30,7 @@ namespace Brarorix.Concept.Menu.Upgrade
         private int selectedWeapon;
         private int slot;
 
-        public override IUIController GetCurrrentController()
+        public override IUIController GetCurrentController()
         {
             return null;
         }
@@ -64,7 +64,7 @@ namespace Brarorix.Concept.Menu.Upgrade
 
         public void SelectWeapon(int index)
         {
-            goodsManager.ChangeEquipedWeapons(weapons[index].ID, slot);
+            goodsManager.ChangeEquippedWeapons(weapons[index].ID, slot);
             DrawWeapons(index);
         }
 

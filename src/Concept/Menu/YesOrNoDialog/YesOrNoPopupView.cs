@@ -37,7 +37,7 @@ namespace Brarorix.Concept.Menu.YesOrNoDialog
 
         private Action storedOnNoAction;
 
-        public override IUIController GetCurrrentController()
+        public override IUIController GetCurrentController()
         {
             return null;
         }

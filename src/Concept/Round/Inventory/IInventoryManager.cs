@@ -10,7 +10,7 @@ namespace Brarorix.Concept.Round.Inventory
         /// <summary>
         /// False while the current weapon reloads.
         /// </summary>
-        bool AvaibleToShoot();
+        bool AvailableToShoot();
 
         /// <summary>
         /// One shot's ammo out of the current clip.

@@ -67,7 +67,7 @@ namespace Brarorix.Concept.Round.Inventory
             return weapons[currentSlot];
         }
 
-        public bool AvaibleToShoot()
+        public bool AvailableToShoot()
         {
             return ammo[currentSlot] > 0;
         }

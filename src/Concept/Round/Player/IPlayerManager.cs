@@ -12,7 +12,7 @@ namespace Brarorix.Concept.Round.Player
         /// <summary>
         /// False while the player cannot fire (for example when dead).
         /// </summary>
-        bool AvaibleToShoot();
+        bool AvailableToShoot();
 
         Transform GetMuzzleTransform();
         Vector3 GetMuzzlePoint();

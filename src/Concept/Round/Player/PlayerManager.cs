@@ -52,7 +52,7 @@ namespace Brarorix.Concept.Round.Player
             return health > 0f;
         }
 
-        public bool AvaibleToShoot()
+        public bool AvailableToShoot()
         {
             return IsPlayerAlive();
         }

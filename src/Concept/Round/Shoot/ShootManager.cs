@@ -131,7 +131,7 @@ namespace Brarorix.Concept.Round.Shoot
         {
             // Values below 1 are treated as a partial press and ignored.
             if(value < 1f || IsCooldown ||
-               !inventoryManager.AvaibleToShoot() || !playerManager.AvaibleToShoot())
+               !inventoryManager.AvailableToShoot() || !playerManager.AvailableToShoot())
                 return;
 
             var lastHitPosition = Vector3.zero;

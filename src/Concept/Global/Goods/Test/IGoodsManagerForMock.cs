@@ -44,14 +44,14 @@ namespace Brarorix.Concept.Global.Goods.Test
 
         void ChangeWeaponUpgrades(int weaponID, int[] upgradesLevels);
 
-        void ChangeEquipedWeapons(int weaponId, int slotIndex);
+        void ChangeEquippedWeapons(int weaponId, int slotIndex);
 
-        Items.ItemConfig[] GetEquipedConsumables();
+        Items.ItemConfig[] GetEquippedConsumables();
         /// <summary>
         /// The parameter is named goodType here and consumableType on IGoodsManager, with the same
         /// type.
         /// </summary>
-        void ChangeEquipedConsumable(GoodsType goodType, int slotIndex);
+        void ChangeEquippedConsumable(GoodsType goodType, int slotIndex);
 
         bool IsReachedMaximumValue<T>(GoodsType goodType);
     }

@@ -163,20 +163,20 @@ namespace Brarorix.Concept.Global.Goods.Test
             mock.RemoveUpgradeFromProgressList(progressInfo);
         }
 
-        public void ChangeEquipedWeapons(int weaponId, int slotIndex)
+        public void ChangeEquippedWeapons(int weaponId, int slotIndex)
         {
-            mock.ChangeEquipedWeapons(weaponId,slotIndex);
+            mock.ChangeEquippedWeapons(weaponId,slotIndex);
         }
         
-        public Items.ItemConfig[] GetEquipedConsumables()
+        public Items.ItemConfig[] GetEquippedConsumables()
         {
-            return mock.GetEquipedConsumables();
+            return mock.GetEquippedConsumables();
         }
 
 
-        public void ChangeEquipedConsumable(GoodsType consumableType, int slotIndex)
+        public void ChangeEquippedConsumable(GoodsType consumableType, int slotIndex)
         {
-            mock.ChangeEquipedConsumable(consumableType,slotIndex);
+            mock.ChangeEquippedConsumable(consumableType,slotIndex);
         }
         
 

@@ -28,10 +28,10 @@ namespace Brarorix.Concept.Menu.DailyReward.Test {
             // The time stub is set after the scene loads. The manager reads it on each call, so
             // changing it moves the clock.
             timeManager.GetCurrentDateTime().Returns(info => DateTime.Now);
-            Assert.IsFalse(manager.RewardAvalible());
+            Assert.IsFalse(manager.RewardAvailable());
             // 1.1 days is used rather than exactly 1 so the check does not sit on the boundary.
             timeManager.GetCurrentDateTime().Returns(info => DateTime.Now.AddDays(1.1));
-            Assert.IsTrue(manager.RewardAvalible());
+            Assert.IsTrue(manager.RewardAvailable());
         }
     }
 }

@@ -77,7 +77,7 @@ namespace Brarorix.Concept.Menu.Missions.Test
             yield return LoadScene();
             
             var missionsManager = context.GetBean<IMissionsManager>();
-            var avaibleMissionsLines = missionsManager.GetAvaibleMissionsLines();
+            var avaibleMissionsLines = missionsManager.GetAvailableMissionsLines();
 
             Assert.That(avaibleMissionsLines.Count, Is.EqualTo(2));
         }
@@ -96,7 +96,7 @@ namespace Brarorix.Concept.Menu.Missions.Test
             yield return LoadScene();
             
             var missionsManager = context.GetBean<IMissionsManager>();
-            var avaibleMissionsLines = missionsManager.GetAvaibleMissionsLines();
+            var avaibleMissionsLines = missionsManager.GetAvailableMissionsLines();
             Assert.That(avaibleMissionsLines.Count, Is.EqualTo(2));
             
             preferenceManager.LoadValue(MissionsKeys.PassedRoundsKey, Arg.Any<List<int>>())
@@ -105,7 +105,7 @@ namespace Brarorix.Concept.Menu.Missions.Test
             yield return LoadScene();
             
             missionsManager = context.GetBean<IMissionsManager>();
-            avaibleMissionsLines = missionsManager.GetAvaibleMissionsLines();
+            avaibleMissionsLines = missionsManager.GetAvailableMissionsLines();
             
             Assert.That(avaibleMissionsLines.Count, Is.EqualTo(3));
         }

@@ -81,7 +81,7 @@ namespace Brarorix.Concept.Menu.Missions.Test
             var missionsManager = TestUtils.Mock<IMissionsManager>();
             // Lines are fetched lazily from the scene object because it does not exist until the
             // scene is loaded.
-            missionsManager.GetAvaibleMissionsLines().Returns(info =>
+            missionsManager.GetAvailableMissionsLines().Returns(info =>
             {
                 var testStuff = Object.FindObjectOfType<MissionsUIControllerTestStuff>();
                 return testStuff.TestLines;

@@ -157,7 +157,7 @@ namespace Brarorix.Concept.Round.Shoot.Test
             // The lambda re-reads the scene object on every call because the scene loads only
             // after these mocks are set up.
             playerManager.GetProjectionMuzzlePoint().Returns(_ => FindObjectOfType<ShootManagerTestStuff>().MuzzlePoint.transform.position);
-            playerManager.AvaibleToShoot().Returns(true);
+            playerManager.AvailableToShoot().Returns(true);
             
             swarmManager = Common.TestHelpers.TestUtils.Mock<ISwarmManager>();
             
@@ -170,7 +170,7 @@ namespace Brarorix.Concept.Round.Shoot.Test
             cameraManager.GetGameCameraForward().Returns(_ => FindObjectOfType<UnityEngine.Camera>().transform.forward);
 
             var inventoryManager = Common.TestHelpers.TestUtils.Mock<IInventoryManager>();
-            inventoryManager.AvaibleToShoot().Returns(true);
+            inventoryManager.AvailableToShoot().Returns(true);
             inventoryManager.GetCurrentWeaponConfig().Returns(_ =>
                 FindObjectOfType<ShootManagerTestStuff>().WeaponConfigs[weaponIndex]);
 
