@@ -18,7 +18,7 @@ namespace Brarorix.Concept.Global.Ads
         /// <summary>
         /// Увеличивает количество неудачных попыток на 1
         /// </summary>
-        protected void InceaseFailCount()
+        protected void IncreaseFailCount()
         {
             // Called on each load failure; there is no upper bound, so the count keeps growing
             // past MaxFail.

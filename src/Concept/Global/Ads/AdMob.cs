@@ -18,10 +18,10 @@ namespace Brarorix.Concept.Global.Ads
         /// <summary>
         /// Инициализирует новый экземпляр класса <see cref="AdMob"/>.
         /// </summary>
-        public AdMob(string addMobAppId, string bannerId, string interstitialId, string rewardId)
+        public AdMob(string adMobAppId, string bannerId, string interstitialId, string rewardId)
         {
             // Initialize the Google Mobile Ads SDK.
-            MobileAds.Initialize(addMobAppId);
+            MobileAds.Initialize(adMobAppId);
             // Pauses the app while an ad is shown on iOS.
             MobileAds.SetiOSAppPauseOnBackground(true);
 

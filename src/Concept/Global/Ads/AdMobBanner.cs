@@ -53,7 +53,7 @@ namespace Brarorix.Concept.Global.Ads
                 // stack subscriptions.
                 bannerView = new BannerView(id, size, position);
                 bannerView.OnAdLoaded += (sender, args) => ResetFailCount();
-                bannerView.OnAdFailedToLoad += (sender, args) => InceaseFailCount();
+                bannerView.OnAdFailedToLoad += (sender, args) => IncreaseFailCount();
 
                 bannerView.LoadAd(CreateAdRequest());
             }      

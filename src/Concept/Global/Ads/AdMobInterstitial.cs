@@ -67,20 +67,20 @@ namespace Brarorix.Concept.Global.Ads
 
         private InterstitialAd GetNew(EventHandler<EventArgs> onAdClosed)
         {
-            InterstitialAd ret = new InterstitialAd(id);
-            ret.OnAdLoaded += (sender, args) => ResetFailCount();
-            ret.OnAdFailedToLoad += (sender, args) =>
+            InterstitialAd ad = new InterstitialAd(id);
+            ad.OnAdLoaded += (sender, args) => ResetFailCount();
+            ad.OnAdFailedToLoad += (sender, args) =>
             {
-                InceaseFailCount();
+                IncreaseFailCount();
                 // A current ad that failed to load never closes: it is rotated out as a closed one is.
                 if (sender == interstitial)
                     onAdClosed(sender, args);
             };
             // Closing any ad triggers the next rotation.
-            ret.OnAdClosed += onAdClosed;
-            ret.LoadAd(CreateAdRequest());
+            ad.OnAdClosed += onAdClosed;
+            ad.LoadAd(CreateAdRequest());
 
-            return ret;
+            return ad;
         }
     }
 }

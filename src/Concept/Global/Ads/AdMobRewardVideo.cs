@@ -69,21 +69,21 @@ namespace Brarorix.Concept.Global.Ads
             rewardBasedVideo.OnAdLoaded += (sender, args) => ResetFailCount();
             // A rewarded run reports Finished first; the close event that follows finds the
             // callback cleared and reports nothing.
-            rewardBasedVideo.OnAdRewarded += (sender, args) => RewardCallbackRezult(AdsResult.Finished);
+            rewardBasedVideo.OnAdRewarded += (sender, args) => RewardCallbackResult(AdsResult.Finished);
             rewardBasedVideo.OnAdFailedToLoad += (sender, args) => 
             {
-                InceaseFailCount();
+                IncreaseFailCount();
                 // A load failure also ends a pending run with Failed.
-                RewardCallbackRezult(AdsResult.Failed);
+                RewardCallbackResult(AdsResult.Failed);
             };
-            rewardBasedVideo.OnAdClosed += (sender, args) => RewardCallbackRezult(AdsResult.Skipped);
+            rewardBasedVideo.OnAdClosed += (sender, args) => RewardCallbackResult(AdsResult.Skipped);
         }
 
         /// <summary>
         /// Вызывает функцию обратного вызова с указанным результатом
         /// </summary>
         /// <param name="result">The result.</param>
-        private void RewardCallbackRezult(AdsResult result)
+        private void RewardCallbackResult(AdsResult result)
         {
             if (rewardedCallback != null)
                 rewardedCallback(result);

@@ -55,7 +55,7 @@ namespace Brarorix.Concept.Global.Ads {
         [SerializeField] private string unityAdsRewardedZone;
 
         private AdMob adMob;
-        private UnitiAds unityAds;
+        private UnityAds unityAds;
         private RewardBasedVideoAd rewardBasedVideo;
         private bool isNoAds;
         private bool isTagForChildDirectedTreatment;
@@ -81,11 +81,11 @@ namespace Brarorix.Concept.Global.Ads {
             // The ad-free flag is read once here; afterwards only MakeAdsFree changes it.
             isNoAds = preferenceManager.LoadValue<bool>("IsAdsFree", false);
             AbstractAdMob.SetMaxAdContentRating(maxAdContentRating);
-            adMob = new AdMob(GetAddMobAppId(),
-                GetAddMobBannerId(),
-                GetAddMobInterstitialId(),
-                GetAddMobRewardedId());
-            unityAds = new UnitiAds(GetUnityAppId(), unityAdsRewardedZone);
+            adMob = new AdMob(GetAdMobAppId(),
+                GetAdMobBannerId(),
+                GetAdMobInterstitialId(),
+                GetAdMobRewardedId());
+            unityAds = new UnityAds(GetUnityAppId(), unityAdsRewardedZone);
             // A stored ad-free purchase is reported reliably on every start, so it is resent until
             // the retry budget runs out.
             if (isNoAds) {
@@ -94,8 +94,8 @@ namespace Brarorix.Concept.Global.Ads {
 
             // Analytics ids keep only the last four characters of each unit id, e.g.
             // "ca-app-xyz/1234567" gives "4567".
-            adMobRWAnalyticId = makeIdForAnalytic(GetAddMobRewardedId());
-            adMobFSAnalyticId = makeIdForAnalytic(GetAddMobInterstitialId());
+            adMobRWAnalyticId = makeIdForAnalytic(GetAdMobRewardedId());
+            adMobFSAnalyticId = makeIdForAnalytic(GetAdMobInterstitialId());
             unityAnalyticId = makeIdForAnalytic(GetUnityAppId());
         }
 
@@ -233,19 +233,19 @@ namespace Brarorix.Concept.Global.Ads {
         /// <summary>
         /// Every id getter returns the Android field; the iOS fields are never read.
         /// </summary>
-        private string GetAddMobAppId() {
+        private string GetAdMobAppId() {
             return addMobAppIdAndroid;
         }
 
-        private string GetAddMobBannerId() {
+        private string GetAdMobBannerId() {
             return addMobBannerIdAndroid;
         }
 
-        private string GetAddMobInterstitialId() {
+        private string GetAdMobInterstitialId() {
             return addMobInterstitialIdAndroid;
         }
 
-        private string GetAddMobRewardedId() {
+        private string GetAdMobRewardedId() {
             return addMobRewardedIdAndroid;
         }
 

@@ -8,7 +8,7 @@ namespace Brarorix.Concept.Global.Ads {
     /// Thin wrapper over the Unity Ads static API; every instance shares the same global
     /// Advertisement state.
     /// </summary>
-    internal class UnitiAds : AbstractAds {
+    internal class UnityAds : AbstractAds {
 
         /// <summary>
         /// Translates Unity Ads results into the shared AdsResult; a value missing from this map
@@ -22,7 +22,7 @@ namespace Brarorix.Concept.Global.Ads {
 
         private string unityAdsRewardedZone;
 
-        public UnitiAds(string id, string unityAdsRewardedZone) {
+        public UnityAds(string id, string unityAdsRewardedZone) {
             // An empty id skips initialisation, after which IsReady stays false and both show
             // paths fall through.
             if (!string.IsNullOrEmpty(id)) {
