@@ -46,8 +46,7 @@ namespace Brarorix.Concept.Global.Ads {
         }
 
         public void RunRewardAds(Action<AdsResult> callback = null) {
-            var zone = unityAdsRewardedZone;
-            Advertisement.Show(zone, new ShowOptions { resultCallback = delegate (ShowResult result) {
+            Advertisement.Show(unityAdsRewardedZone, new ShowOptions { resultCallback = delegate (ShowResult result) {
                 if (callback != null)
                     callback(ResultMap[result]);
             } });
