@@ -79,7 +79,7 @@ namespace Brarorix.Concept.Global.Ads {
 
         public void PostResolved() {
             // The ad-free flag is read once here; afterwards only MakeAdsFree changes it.
-            isNoAds = preferenceManager.LoadValue<bool>("IsAdsFree", false);
+            isNoAds = preferenceManager.LoadValue<bool>(AdsKeysContainer.IsAdsFree, false);
             AbstractAdMob.SetMaxAdContentRating(maxAdContentRating);
             adMob = new AdMob(GetAdMobAppId(),
                 GetAdMobBannerId(),
@@ -112,7 +112,7 @@ namespace Brarorix.Concept.Global.Ads {
                 }
                 adMob.ToggleBanner(show);
             }
-            catch (Exception ex) {
+            catch (Exception) {
             }
         }
 
@@ -135,7 +135,7 @@ namespace Brarorix.Concept.Global.Ads {
                     return;
                 }
             }
-            catch (Exception ex) {
+            catch (Exception) {
             }
         }
 
@@ -169,7 +169,7 @@ namespace Brarorix.Concept.Global.Ads {
                     return;
                 }
             }
-            catch (Exception ex) {
+            catch (Exception) {
                 // Only an exception reports Failed to the caller; a silent no-show gives no
                 // result.
                 if (callback != null)
@@ -189,7 +189,7 @@ namespace Brarorix.Concept.Global.Ads {
             // Idempotent: a second purchase does not rewrite the preference.
             if (isNoAds) return;
             isNoAds = true;
-            preferenceManager.SaveValue<bool>("IsAdsFree", true);
+            preferenceManager.SaveValue<bool>(AdsKeysContainer.IsAdsFree, true);
         }
 
         #endregion
