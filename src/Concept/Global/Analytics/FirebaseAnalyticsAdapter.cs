@@ -73,11 +73,11 @@ namespace Brarorix.Concept.Global.Analytics {
             FirebaseAnalytics.SetUserId(SystemInfo.deviceUniqueIdentifier);
         }
 
-        private string EscapeNonAlphanumeric(string str) {
+        private string RemoveNonAlphanumeric(string str) {
             return nonAlphanumeric.Replace(str, string.Empty);
         }
 
-        private string MaxLength(string str, int maxLen) {
+        private string Truncate(string str, int maxLen) {
             if (str != null && str.Length > maxLen)
                 Debug.LogFormat("Analytic value [{0}] length is {1}, but max is {2}", str, str.Length, maxLen);
             return str != null ? str.Substring(0, Math.Min(maxLen, str.Length)) : string.Empty;
@@ -86,11 +86,11 @@ namespace Brarorix.Concept.Global.Analytics {
         private string FixValue(string str, int maxLen) {
             // Order matters: trim, strip anything outside [a-zA-Z0-9_], then truncate, so the cap
             // applies to the cleaned text.
-            return str != null ? MaxLength(EscapeNonAlphanumeric(str.Trim()), maxLen) : string.Empty;
+            return str != null ? Truncate(RemoveNonAlphanumeric(str.Trim()), maxLen) : string.Empty;
         }
 
-        private string FixValue(int str, int maxLen) {
-            return FixValue(str.ToString(), maxLen);
+        private string FixValue(int value, int maxLen) {
+            return FixValue(value.ToString(), maxLen);
         }
 
         #endregion
