@@ -114,12 +114,11 @@ namespace Brarorix.Concept.Global.Analytics {
             // mutation of the key cannot corrupt the dictionary.
             tempContainer.AnalyticsEventType = type;
             tempContainer.Value = eventValue;
-            Atomic<int> val;
-            if (!reliableEvents.TryGetValue(tempContainer, out val)) {
-                var container = tempContainer.Copy();
-                reliableEvents.Add(container, new Atomic<int>(AnalyticsReliableSendCount));
+            Atomic<int> sendsLeft;
+            if (!reliableEvents.TryGetValue(tempContainer, out sendsLeft)) {
+                reliableEvents.Add(tempContainer.Copy(), new Atomic<int>(AnalyticsReliableSendCount));
             } else {
-                val.Value = AnalyticsReliableSendCount;
+                sendsLeft.Value = AnalyticsReliableSendCount;
             }
         }
 
@@ -181,13 +180,13 @@ namespace Brarorix.Concept.Global.Analytics {
             // Without a value name only the bare event name reaches the adapters and the value is
             // discarded.
             if (string.IsNullOrEmpty(valueName)) {
-                AdaptersBypass(adapter => adapter.SendEvent(eventName));
+                ForEachAdapter(adapter => adapter.SendEvent(eventName));
                 return;
             }
-            AdaptersBypass(adapter => adapter.SendEvent(eventName, valueName, value));
+            ForEachAdapter(adapter => adapter.SendEvent(eventName, valueName, value));
         }
 
-        private void AdaptersBypass(Action<IAnalyticsAdapter> action) {
+        private void ForEachAdapter(Action<IAnalyticsAdapter> action) {
             foreach (var adapter in adapters)
                 action(adapter);
         }
