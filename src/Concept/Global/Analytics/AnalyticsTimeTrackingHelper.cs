@@ -58,10 +58,10 @@ namespace Brarorix.Concept.Global.Analytics {
             this.analyticsManager = analyticsManager;
 
             // Loaded as int but saved as float; fractional seconds are lost on restart.
-            totalPlayTime = preferenceManager.LoadValue<int>("TotalPlayTime", 0);
-            slowUpdateProc = new SlowUpdateProc(TrackPlayTime, SlowUpdateDeltaTime);
+            totalPlayTime = preferenceManager.LoadValue<int>(AnalyticsKeysContainer.TotalPlayTimeKey, 0);
+            slowUpdateProc = new SlowUpdateProc(SavePlayTime, SlowUpdateDeltaTime);
 
-            // Finds the first cutoff not yet passed, e.g. 130s stored gives index 2 (the 3m
+            // Finds the first cutoff not yet passed, e.g. 130s stored gives index 3 (the 3m
             // milestone). If all are passed the index stays on the last one, so its event fires
             // again.
             for (var i = 0; i < timeCutoffs.Length; i++) {
@@ -78,7 +78,7 @@ namespace Brarorix.Concept.Global.Analytics {
             // Crossing a milestone also saves the play time immediately, outside the one-minute
             // cycle.
             if (timeEventIndex < timeCutoffs.Length && totalPlayTime > timeCutoffs[timeEventIndex].TimeCutoff) {
-                TrackPlayTime();
+                SavePlayTime();
                 timeEventIndex++;
 
                 // Resend all previously unsend events
@@ -92,8 +92,8 @@ namespace Brarorix.Concept.Global.Analytics {
         #endregion
 
         #region Private methods
-        private void TrackPlayTime() {
-            preferenceManager.SaveValue<float>("TotalPlayTime", totalPlayTime);
+        private void SavePlayTime() {
+            preferenceManager.SaveValue<float>(AnalyticsKeysContainer.TotalPlayTimeKey, totalPlayTime);
         }
         #endregion
     }
