@@ -4,7 +4,7 @@ namespace Brarorix.Concept.Global.Preference
 {
     public interface ISerializationKeyBuilder : IBean
     {
-        string BuildKey(string incKey);
+        string BuildKey(string key);
         string GetSerializationPostfix();
     }
 }

@@ -18,6 +18,6 @@ namespace Brarorix.Concept.Global.Preference
         /// No separator is added: Prefix "Test" and key "int" give "Testint". Postfix is returned
         /// unchanged and is not applied here.
         /// </summary>
-        public string BuildKey(string incKey) => Prefix + incKey;
+        public string BuildKey(string key) => Prefix + key;
     }
 }
