@@ -21,7 +21,7 @@ namespace Brarorix.Concept.Global.Preference.Test
         private const int StringsCount = 500;
 
         [UnityTest]
-        public IEnumerator Saving_and_loading_from_cash()
+        public IEnumerator Saving_and_loading_from_cache()
         {
             ISerializationKeyBuilder keysBuilderMock = TestUtils.Mock<ISerializationKeyBuilder>();
             // Keys become "Test" + key and the postfix key becomes "TestKeys". ClearTestData
@@ -32,29 +32,29 @@ namespace Brarorix.Concept.Global.Preference.Test
             yield return LoadScene();
 
             IPreferenceManager preferenceManager = context.GetBean<IPreferenceManager>();
-            string[] cachOnlyTestKeys = new string[] { "int", "float", "string", "testPrimitive" };
+            string[] cacheOnlyTestKeys = new string[] { "int", "float", "string", "testPrimitive" };
             // Clearing before and after the run keeps values left by an earlier run from
             // satisfying the asserts.
-            ClearTestData(keysBuilderMock, cachOnlyTestKeys);
+            ClearTestData(keysBuilderMock, cacheOnlyTestKeys);
 
             preferenceManager.SaveValue("int", 10);
             preferenceManager.SaveValue("float", 256.512f);
             preferenceManager.SaveValue("string", "Place your ads here!");
             preferenceManager.SaveValue("testPrimitive", new PreferenceTestPrimitive(128, "Troglodyte"));
 
-            int saveTypeTest = preferenceManager.LoadValue("int", 0);
-            float floatCashTest = preferenceManager.LoadValue("float", 0.0f);
-            string stringCashTest = preferenceManager.LoadValue("string", string.Empty);
+            int intCacheTest = preferenceManager.LoadValue("int", 0);
+            float floatCacheTest = preferenceManager.LoadValue("float", 0.0f);
+            string stringCacheTest = preferenceManager.LoadValue("string", string.Empty);
             PreferenceTestPrimitive testPrimitive = preferenceManager.LoadValue<PreferenceTestPrimitive>("testPrimitive", null);
 
-            Assert.That(saveTypeTest, Is.EqualTo(10));
-            Assert.That(floatCashTest, Is.EqualTo(256.512f));
-            Assert.That(stringCashTest, Is.EqualTo("Place your ads here!"));
+            Assert.That(intCacheTest, Is.EqualTo(10));
+            Assert.That(floatCacheTest, Is.EqualTo(256.512f));
+            Assert.That(stringCacheTest, Is.EqualTo("Place your ads here!"));
 
             Assert.That(testPrimitive.Index, Is.EqualTo(128));
             Assert.That(testPrimitive.Name, Is.EqualTo("Troglodyte"));
 
-            ClearTestData(keysBuilderMock, cachOnlyTestKeys);
+            ClearTestData(keysBuilderMock, cacheOnlyTestKeys);
 
             yield return null;
         }
@@ -157,17 +157,17 @@ namespace Brarorix.Concept.Global.Preference.Test
 
             preferenceManager = context.GetBean<IPreferenceManager>();
 
-            int saveTypeTest = preferenceManager.LoadValue("int", 0);
-            float floatCashTest = preferenceManager.LoadValue("float", 0.0f);
+            int intCacheTest = preferenceManager.LoadValue("int", 0);
+            float floatCacheTest = preferenceManager.LoadValue("float", 0.0f);
             // "string1" was written only in the first pass and must keep its first value.
-            string stringCashTest1 = preferenceManager.LoadValue("string1", string.Empty);
-            string stringCashTest2 = preferenceManager.LoadValue("string" + StringsCount, string.Empty);
+            string stringCacheTest1 = preferenceManager.LoadValue("string1", string.Empty);
+            string stringCacheTest2 = preferenceManager.LoadValue("string" + StringsCount, string.Empty);
             PreferenceTestPrimitive testPrimitive = preferenceManager.LoadValue<PreferenceTestPrimitive>("testPrimitive", null);
 
-            Assert.That(saveTypeTest, Is.EqualTo(20));
-            Assert.That(floatCashTest, Is.EqualTo(512.1024f));
-            Assert.That(stringCashTest1, Is.EqualTo("Place your ads here!"));
-            Assert.That(stringCashTest2, Is.EqualTo("More ads right there!"));
+            Assert.That(intCacheTest, Is.EqualTo(20));
+            Assert.That(floatCacheTest, Is.EqualTo(512.1024f));
+            Assert.That(stringCacheTest1, Is.EqualTo("Place your ads here!"));
+            Assert.That(stringCacheTest2, Is.EqualTo("More ads right there!"));
             Assert.That(testPrimitive.Index, Is.EqualTo(128));
             Assert.That(testPrimitive.Name, Is.EqualTo("Troglodyte"));
 
