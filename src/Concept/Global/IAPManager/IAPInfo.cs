@@ -8,7 +8,7 @@ namespace Brarorix.Concept.Global.IAPManager
 
         public string Price;
         public DateTime ExpireTime = DateTime.MaxValue;
-        public bool Avaliable;
+        public bool Available;
         private readonly SingleIAP singleIap;
 
         public IAPInfo(SingleIAP iap)

@@ -42,7 +42,7 @@ namespace Brarorix.Concept.Global.IAPManager
         private List<IAPInfo> newAvailableRewards = new List<IAPInfo>();
         private IDictionary<string, DateTime> timedIAPsExpireTime;
         private EventController<IAPResultEvent> eventController;
-        private Action onMissionCompliteAction;
+        private Action onMissionCompleteAction;
         private bool newRewardsAlreadyUpdated;
         private DateTime lastAdsTime;
 
@@ -94,10 +94,10 @@ namespace Brarorix.Concept.Global.IAPManager
                 RemoveListener(iapEvent, action);
                 if (iapEvent.Success)
                 {
-                    var iapInfo = iapDatabase.GetIAPById(id);
-                    if (iapInfo != null)
+                    var iap = iapDatabase.GetIAPById(id);
+                    if (iap != null)
                     {
-                        analyticsManager.SendEvent(AnalyticsEventType.InAppBuy, iapInfo.AnalyticId);
+                        analyticsManager.SendEvent(AnalyticsEventType.InAppBuy, iap.AnalyticId);
                     }
                 }
                 
@@ -114,10 +114,10 @@ namespace Brarorix.Concept.Global.IAPManager
                 if (iapGroups == null || allIAPs == null) LoadDefaultIAPs();
             }
             UpdateInApps();
-            return iapGroups[viewTab].Where(i => i.Avaliable).ToList();
+            return iapGroups[viewTab].Where(i => i.Available).ToList();
         }
 
-        public void SetMissionCompliteAction(Action action)
+        public void SetMissionCompleteAction(Action action)
         {
             if (newRewardsAlreadyUpdated)
             {
@@ -125,7 +125,7 @@ namespace Brarorix.Concept.Global.IAPManager
                 newRewardsAlreadyUpdated = false;
                 return;
             }
-            onMissionCompliteAction = action;
+            onMissionCompleteAction = action;
         }
 
         public List<IAPInfo> GetNewAvailableRewards()
@@ -201,10 +201,10 @@ namespace Brarorix.Concept.Global.IAPManager
             timedIAPsExpireTime.Add(missionCompletedIAP.Id, missionCompletedIAP.ExpireTime);
             preferenceManager.SaveValue(KeysContainer.InAppKeys.TimedIAPsExpireTime, timedIAPsExpireTime);
             newAvailableRewards.Add(missionCompletedIAP);
-            if (onMissionCompliteAction != null)
+            if (onMissionCompleteAction != null)
             {
-                onMissionCompliteAction();
-                onMissionCompliteAction = null;
+                onMissionCompleteAction();
+                onMissionCompleteAction = null;
             }
 
             UpdateInApps();
@@ -218,7 +218,7 @@ namespace Brarorix.Concept.Global.IAPManager
             {
                 allIAPs.Add(new IAPInfo(database[i]));
                 var group = iapGroups[database[i].VewTab];
-                group.Add(new IAPInfo(database[i]) {Avaliable = true});
+                group.Add(new IAPInfo(database[i]) {Available = true});
             }
         }
 
@@ -230,12 +230,12 @@ namespace Brarorix.Concept.Global.IAPManager
                 module.useFakeStoreAlways = true;
             var builder = ConfigurationBuilder.Instance(module);
 
-            foreach (var i in database)
+            foreach (var iap in database)
             {
-                builder.AddProduct(i.Id, i.GroupType == IAPGroupType.None ? ProductType.Consumable : ProductType.NonConsumable,
+                builder.AddProduct(iap.Id, iap.GroupType == IAPGroupType.None ? ProductType.Consumable : ProductType.NonConsumable,
                     new IDs
                     {
-                        {i.Id, GooglePlay.Name}
+                        {iap.Id, GooglePlay.Name}
                     });
             }
 
@@ -245,11 +245,11 @@ namespace Brarorix.Concept.Global.IAPManager
         private void HandlePurchase(PurchaseEventArgs e)
         {
             var bundle = e.purchasedProduct.definition.id;
-            var cur = iapDatabase.GetIAPById(bundle);
+            var iap = iapDatabase.GetIAPById(bundle);
 
-            var rewardList = cur.RewardList;
+            var rewardList = iap.RewardList;
             rewardList.ForEach(i => goodsManager.GiveUniversalReward(i.RewardType, i.RewardCountOrId));
-            if (cur.GroupType != IAPGroupType.None)
+            if (iap.GroupType != IAPGroupType.None)
             {
                 purchasedInApps.Add(bundle);
                 preferenceManager.SaveValue(KeysContainer.InAppKeys.PurchasedIAPs, purchasedInApps);
@@ -304,16 +304,16 @@ namespace Brarorix.Concept.Global.IAPManager
                 switch (cur.GroupType)
                 {
                     case IAPGroupType.None:
-                        cur.Avaliable = true;
+                        cur.Available = true;
                         break;
                     case IAPGroupType.OneTimeOffer:
-                        cur.Avaliable = OneTimeOfferCheck(cur);
+                        cur.Available = OneTimeOfferCheck(cur);
                         break;
                     case IAPGroupType.FirstTimePurchase:
-                        cur.Avaliable = FirstTimePurchaseCheck(cur);
+                        cur.Available = FirstTimePurchaseCheck(cur);
                         break;
                     case IAPGroupType.LevelReward:
-                        cur.Avaliable = LevelRewardCheck(cur);
+                        cur.Available = LevelRewardCheck(cur);
                         break;
                     default:
                         throw new ArgumentOutOfRangeException();

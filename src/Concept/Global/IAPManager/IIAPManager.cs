@@ -20,7 +20,7 @@ namespace Brarorix.Concept.Global.IAPManager
         /// </summary>
         void Buy(string id, Action<IAPResultEvent> callback);
         List<IAPInfo> GetInAppsOfType(IAPViewTab viewTab);
-        void SetMissionCompliteAction(Action action);
+        void SetMissionCompleteAction(Action action);
         List<IAPInfo> GetNewAvailableRewards();
         void RemoveRewardFromNewList(IAPInfo rewardInfo);
         DateTime GetLastAdsTime();
