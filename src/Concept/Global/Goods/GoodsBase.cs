@@ -41,13 +41,13 @@ namespace Brarorix.Concept.Global.Goods
     }
 
     /// <summary>
-    /// T is the value type of one goods item, and MaxValue, MinValue and StandartValue share it.
+    /// T is the value type of one goods item, and MaxValue, MinValue and StandardValue share it.
     /// </summary>
     public interface IGoodsItem<T> : IGoodsBase
     {
         T MaxValue { get; }
         T MinValue { get; }
-        T StandartValue { get; }
+        T StandardValue { get; }
 
         T GetItemValue();
 
@@ -93,7 +93,7 @@ namespace Brarorix.Concept.Global.Goods
         // Weapon
         WeaponConfig[] GetEquippedWeapons();
         List<WeaponConfig> GetBoughtWeapons();
-        WeaponConfig GetBoughtWeaponConfig(int WeaponID);
+        WeaponConfig GetBoughtWeaponConfig(int weaponID);
         void AddBoughtWeapon(int weaponID);
 
         // Upgrades

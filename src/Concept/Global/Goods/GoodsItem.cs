@@ -15,17 +15,17 @@ namespace Brarorix.Concept.Global.Goods
         private IPreferenceManager preferenceManager;
         private T value;
 
-        public GoodsItem(GoodsType type, T standartValue, T minValue = default(T), T maxValue = default(T))
+        public GoodsItem(GoodsType type, T standardValue, T minValue = default(T), T maxValue = default(T))
         {
             this.type = type;
-            StandartValue = standartValue;
+            StandardValue = standardValue;
             MinValue = minValue;
             MaxValue = maxValue;
         }
 
         public T MaxValue { get; private set; }
         public T MinValue { get; private set; }
-        public T StandartValue { get; private set; }
+        public T StandardValue { get; private set; }
 
         private string Key
         {
@@ -40,7 +40,7 @@ namespace Brarorix.Concept.Global.Goods
         public void InitGoodsItem(InjectroContext context)
         {
             preferenceManager = context.GetBean<IPreferenceManager>();
-            value = preferenceManager.LoadValue(Key, StandartValue);
+            value = preferenceManager.LoadValue(Key, StandardValue);
         }
 
         public void SaveGoodsItem()
@@ -74,7 +74,7 @@ namespace Brarorix.Concept.Global.Goods
     /// </summary>
     public class CountedGoodsItem : GoodsItem<int>
     {
-        public CountedGoodsItem(GoodsType type, int standartValue, int maxValue) : base(type, standartValue, 0, maxValue)
+        public CountedGoodsItem(GoodsType type, int standardValue, int maxValue) : base(type, standardValue, 0, maxValue)
         {
         }
 

@@ -191,10 +191,10 @@ namespace Brarorix.Concept.Global.Goods
         /// <summary>
         /// The weapon at its upgrade levels, or null when it is not bought.
         /// </summary>
-        public WeaponConfig GetBoughtWeaponConfig(int WeaponID)
+        public WeaponConfig GetBoughtWeaponConfig(int weaponID)
         {
-            return GetGoodsValue<List<int>>(GoodsType.BoughtWeapons).Contains(WeaponID)
-                ? weaponManager.GetWeapon(WeaponID, GetWeaponUpgradesLevels(WeaponID))
+            return GetGoodsValue<List<int>>(GoodsType.BoughtWeapons).Contains(weaponID)
+                ? weaponManager.GetWeapon(weaponID, GetWeaponUpgradesLevels(weaponID))
                 : null;
         }
 

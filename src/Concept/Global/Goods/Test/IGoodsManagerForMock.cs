@@ -28,7 +28,7 @@ namespace Brarorix.Concept.Global.Goods.Test
         // Weapon
         WeaponConfig[] GetEquippedWeapons();
         List<WeaponConfig> GetBoughtWeapons();
-        WeaponConfig GetBoughtWeaponConfig(int WeaponID);
+        WeaponConfig GetBoughtWeaponConfig(int weaponID);
         void AddBoughtWeapon(int weaponID);
 
         // Upgrades

@@ -123,9 +123,9 @@ namespace Brarorix.Concept.Global.Goods.Test
             return mock.GetBoughtWeapons();
         }
 
-        public WeaponConfig GetBoughtWeaponConfig(int WeaponID)
+        public WeaponConfig GetBoughtWeaponConfig(int weaponID)
         {
-            return mock.GetBoughtWeaponConfig(WeaponID);
+            return mock.GetBoughtWeaponConfig(weaponID);
         }
 
         public void AddBoughtWeapon(int weaponID)
