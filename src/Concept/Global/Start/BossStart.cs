@@ -30,7 +30,7 @@ namespace Brarorix.Concept.Global.Start
         {
             var bosses = builder.Object("Bosses");
             builder.Add<BossManager>(bosses);
-            if (!BossRounds.TryGetValue(sceneName, out var boss))
+            if (!BossRounds.TryGetValue(sceneName, out var createBoss))
                 return;
 
             var spawnPoint = builder.Object("BossSpawnPoint", bosses.transform).transform;
@@ -43,7 +43,7 @@ namespace Brarorix.Concept.Global.Start
                 return point;
             }).ToArray();
             // Its actions, one after another: the counted ones until the boss reports them finished.
-            var prefab = boss(builder);
+            var prefab = createBoss(builder);
             builder.Add<BossStage>(bosses, stage =>
             {
                 stage.Boss = prefab;
