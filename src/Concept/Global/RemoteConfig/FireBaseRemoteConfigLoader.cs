@@ -77,10 +77,9 @@ namespace Brarorix.Concept.Global.RemoteConfig
         {
             // TimeSpan.Zero sets no cache expiry, so each call asks the server for fresh values,
             // subject to throttling.
-            Task fetchTask = FirebaseRemoteConfig.FetchAsync(TimeSpan.Zero);
             // With the default scheduler FetchComplete may run off Unity's main thread, and
             // onLoaded is invoked on that same thread.
-            fetchTask.ContinueWith(FetchComplete);
+            FirebaseRemoteConfig.FetchAsync(TimeSpan.Zero).ContinueWith(FetchComplete);
         }
 
         private void FetchComplete(Task fetchTask)
