@@ -23,7 +23,7 @@ namespace Brarorix.Concept.Global.PrivacyPolicy
         /// </summary>
         public void Open(Action onAcceptCallback)
         {
-            policyAccepted = preferenceManager.LoadValue("PPolicy", false);
+            policyAccepted = preferenceManager.LoadValue(PrivacyPolicyKeysContainer.PrivacyPolicyAcceptedKey, false);
 
             if (!policyAccepted)
             {
@@ -65,7 +65,7 @@ namespace Brarorix.Concept.Global.PrivacyPolicy
 
             // Saving and then calling EmergencySave happen before Close and the callback, so
             // acceptance is stored before the game continues.
-            preferenceManager.SaveValue("PPolicy", policyAccepted);
+            preferenceManager.SaveValue(PrivacyPolicyKeysContainer.PrivacyPolicyAcceptedKey, policyAccepted);
             preferenceManager.EmergencySave();
 
             Close();
