@@ -47,10 +47,6 @@ namespace Brarorix.Concept.Global.Goods.Test
         void ChangeEquippedWeapons(int weaponId, int slotIndex);
 
         Items.ItemConfig[] GetEquippedConsumables();
-        /// <summary>
-        /// The parameter is named goodType here and consumableType on IGoodsManager, with the same
-        /// type.
-        /// </summary>
         void ChangeEquippedConsumable(GoodsType goodType, int slotIndex);
 
         bool IsReachedMaximumValue<T>(GoodsType goodType);
