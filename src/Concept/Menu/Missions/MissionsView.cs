@@ -68,7 +68,7 @@ namespace Brarorix.Concept.Menu.Missions
         [Inject] private IBackButtonManager backButtonManager;
         [Inject] private IGunShopUIController gunShopUIController;
         [Inject] private IDailyTasksView dailyTasksView;
-        [Inject] private IUpgradeView upgradeWiew;
+        [Inject] private IUpgradeView upgradeView;
         [Inject] private IIAPView iapView;
         [Inject] private IAdsManager adsManager;
 
@@ -79,7 +79,7 @@ namespace Brarorix.Concept.Menu.Missions
         private readonly Dictionary<MissionsLineUIItem, MissionsLine> itemUIToLine =
             new Dictionary<MissionsLineUIItem, MissionsLine>();
 
-        private readonly Dictionary<MissionsLine, MissionsLineUIItem> lineToitemUI =
+        private readonly Dictionary<MissionsLine, MissionsLineUIItem> lineToItemUI =
             new Dictionary<MissionsLine, MissionsLineUIItem>();
 
         private MissionsLineUIItem selectedUIItem;
@@ -141,7 +141,7 @@ namespace Brarorix.Concept.Menu.Missions
                 lineUIItem.Init(this, line.LineName, line.LineIcon, line.DefaultLineColors);
 
                 itemUIToLine.Add(lineUIItem, line);
-                lineToitemUI.Add(line, lineUIItem);
+                lineToItemUI.Add(line, lineUIItem);
             }
         }
 
@@ -156,7 +156,7 @@ namespace Brarorix.Concept.Menu.Missions
                 selectedUIItem.UnSelectItem();
             }
 
-            var item = lineToitemUI[line];
+            var item = lineToItemUI[line];
             item.SelectItem(line.SelectedLineColors);
             selectedUIItem = item;
         }
@@ -233,7 +233,7 @@ namespace Brarorix.Concept.Menu.Missions
         /// </summary>
         public void UpdateDownloadStatus(MissionsLine line, bool needDownload, float progress = -1f)
         {
-            MissionsLineUIItem item = lineToitemUI[line];
+            MissionsLineUIItem item = lineToItemUI[line];
 
             item.SetNeedDownload(needDownload);
 
@@ -256,7 +256,7 @@ namespace Brarorix.Concept.Menu.Missions
         /// </summary>
         public void RepaintLineProgressSlider(MissionsLine line, int lastPassedMissionIndex)
         {
-            var item = lineToitemUI[line];
+            var item = lineToItemUI[line];
 
             if (line.LineType == MissionsLineType.Support)
             {
@@ -275,7 +275,7 @@ namespace Brarorix.Concept.Menu.Missions
 
         public void SetHighlightLineStatus(MissionsLine line, bool status)
         {
-            MissionsLineUIItem item = lineToitemUI[line];
+            MissionsLineUIItem item = lineToItemUI[line];
             item.SetHighlightItem(status);
         }
 
@@ -342,13 +342,13 @@ namespace Brarorix.Concept.Menu.Missions
         /// </summary>
         public void UpgradeWeapon1Click()
         {
-            upgradeWiew.OpenOnEquipedSlot(0);
+            upgradeView.OpenOnEquipedSlot(0);
         }
 
 
         public void UpgradeWeapon2Click()
         {
-            upgradeWiew.OpenOnEquipedSlot(1);
+            upgradeView.OpenOnEquipedSlot(1);
         }
 
         public void StartButtonClick()
@@ -425,7 +425,7 @@ namespace Brarorix.Concept.Menu.Missions
             }
 
             itemUIToLine.Clear();
-            lineToitemUI.Clear();
+            lineToItemUI.Clear();
         }
     }
 }
