@@ -10,7 +10,7 @@ namespace Brarorix.Concept.Menu.Missions
         void RepaintInfoPanel(MissionsLine line, int missionIndex, bool reduceReward);
         void RepaintInfoPanel(MissionsLine line, int missionIndex, float reward, float power);
         void RepaintWeapon1Info(bool infoStatus, Sprite weaponIcon, int power, bool enoughPower, bool hideUpgrade = false);
-        void ReapaintWeapon2Info(bool infoStatus, Sprite weaponIcon, int power, bool enoughPower, bool hideUpgrade = false);
+        void RepaintWeapon2Info(bool infoStatus, Sprite weaponIcon, int power, bool enoughPower, bool hideUpgrade = false);
         void UpdateDownloadStatus(MissionsLine line, bool needDownload, float progress = -1f);
         void RepaintLineProgressSlider(MissionsLine line, int lastPassedMissionIndex);
         void SetHighlightDailyTasksButton(bool isHighlighted);

@@ -431,7 +431,7 @@ namespace Brarorix.Concept.Menu.Missions
 						currentView.RepaintWeapon1Info(hasWeapon, sprite, power, isEnoughPower, line.LineType == MissionsLineType.Challenge);
 						break;
 					case 1:
-						currentView.ReapaintWeapon2Info(hasWeapon, sprite, power, isEnoughPower, line.LineType == MissionsLineType.Challenge);
+						currentView.RepaintWeapon2Info(hasWeapon, sprite, power, isEnoughPower, line.LineType == MissionsLineType.Challenge);
 						break;
 					default:
 						Debug.LogWarning("Only 2 weapon slots allowed.");

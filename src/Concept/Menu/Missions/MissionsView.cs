@@ -216,7 +216,7 @@ namespace Brarorix.Concept.Menu.Missions
             Weapon1UpgradeButton.gameObject.SetActive(!hideUpgrade);
         }
 
-        public void ReapaintWeapon2Info(bool infoStatus, Sprite weaponIcon, int power, bool enoughPower,
+        public void RepaintWeapon2Info(bool infoStatus, Sprite weaponIcon, int power, bool enoughPower,
             bool hideUpgrade = false)
         {
             Weapon2InfoPanel.gameObject.SetActive(infoStatus);
