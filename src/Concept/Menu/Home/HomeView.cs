@@ -42,7 +42,7 @@ namespace Brarorix.Concept.Menu.Home
         [Inject] private ILoadoutView loadoutView;
         [Inject] private IPoolManager poolManager;
         [Inject] private IDailyRewardView dailyRewardView;
-        [Inject] private IIAPView iiapView;
+        [Inject] private IIAPView iapView;
         
         public Image NewTrophiesImage;
 
@@ -139,7 +139,7 @@ namespace Brarorix.Concept.Menu.Home
 
         public void PackagesClick()
         {
-            iiapView.Open(Global.IAPManager.IAPViewTab.Packages);
+            iapView.Open(Global.IAPManager.IAPViewTab.Packages);
         }
 
         public void TrophiesClick()

@@ -28,7 +28,7 @@ namespace Brarorix.Concept.Menu.YesOrNoDialog
         private ILocalizationManager localizationManager;
 
         [Inject]
-        private IIAPView iiapView;
+        private IIAPView iapView;
 
         [Inject]
         private IAdsManager adsManager;
@@ -109,7 +109,7 @@ namespace Brarorix.Concept.Menu.YesOrNoDialog
         private void OpenDonationPopup(bool onGems)
         {
             var firstIndex = !onGems ? IAPViewTab.Credits : IAPViewTab.Gems;
-            iiapView.Open(firstIndex);
+            iapView.Open(firstIndex);
         }
 
         /// <summary>
