@@ -58,8 +58,8 @@ namespace Brarorix.Concept.Menu.Upgrade
                 item.transform.SetParent(weaponsPlace);
                 weaponItems.Add(item);
             }
-            var equiped = goodsManager.GetEquippedWeapons()[slotIndex];
-            DrawWeapons(equiped == null ? -1 : weapons.FindIndex(weapon => weapon.ID == equiped.ID));
+            var equipped = goodsManager.GetEquippedWeapons()[slotIndex];
+            DrawWeapons(equipped == null ? -1 : weapons.FindIndex(weapon => weapon.ID == equipped.ID));
         }
 
         public void SelectWeapon(int index)
@@ -71,10 +71,10 @@ namespace Brarorix.Concept.Menu.Upgrade
         private void DrawWeapons(int index)
         {
             selectedWeapon = index;
-            var equiped = goodsManager.GetEquippedWeapons().Where(w => w != null).Select(w => w.ID).ToList();
+            var equipped = goodsManager.GetEquippedWeapons().Where(w => w != null).Select(w => w.ID).ToList();
             for (var i = 0; i < weaponItems.Count; i++)
             {
-                weaponItems[i].InitItem(this, i, weapons[i].MonochromeSprite, equiped.Contains(weapons[i].ID), i == index, false);
+                weaponItems[i].InitItem(this, i, weapons[i].MonochromeSprite, equipped.Contains(weapons[i].ID), i == index, false);
             }
             if (index >= 0)
                 SelectUpgrade(0);

@@ -18,14 +18,14 @@ namespace Brarorix.Concept.Menu.Upgrade
         /// <summary>
         /// Stores the view and the slot index that Select reports back, then draws the item.
         /// </summary>
-        public void InitItem(IUpgradeView view, int index, Sprite icon, bool equioed, bool selected, bool addItem)
+        public void InitItem(IUpgradeView view, int index, Sprite icon, bool equipped, bool selected, bool addItem)
         {
             this.view = view;
             this.index = index;
-            UpdateItem(icon, equioed, selected, addItem);
+            UpdateItem(icon, equipped, selected, addItem);
         }
 
-        public void UpdateItem(Sprite icon, bool equioed, bool selected, bool addItem)
+        public void UpdateItem(Sprite icon, bool equipped, bool selected, bool addItem)
         {
             PlusIcon.SetActive(addItem);
             // The icon image is hidden when there is no sprite, so an empty slot shows no blank
@@ -33,7 +33,7 @@ namespace Brarorix.Concept.Menu.Upgrade
             IconImage.gameObject.SetActive(icon != null);
             IconImage.sprite = icon;
             IconImage.color = !selected ? UnselectedWeaponIconColor : SelectedWeaponIconColor;
-            EquipedIcon.SetActive(equioed);
+            EquipedIcon.SetActive(equipped);
             // An "add" slot never shows the selection frame, even when it is selected.
             SelectionIcon.SetActive(addItem ? false : selected);
         }
