@@ -84,10 +84,10 @@ namespace Brarorix.Concept.Menu.Missions
 			{
 				for (var i = 0; i < avaibleLines.Length; i++)
 				{
-					var tempLine = avaibleLines[i];
-					if (tempLine.LineID == lastLineID)
+					var line = avaibleLines[i];
+					if (line.LineID == lastLineID)
 					{
-						lastLine = tempLine;
+						lastLine = line;
 					}
 				}
 			}
@@ -144,13 +144,13 @@ namespace Brarorix.Concept.Menu.Missions
 			for (var i = count - 1; i >= 0; i--)
 			{
 				var line = linesInDownloadState[i];
-				var IsNeedDownloading = true;
+				var needDownloading = true;
 
 				try
 				{
 					// Stays true after a download error, so the removal below does not run a
 					// second time for that line.
-					IsNeedDownloading = ControllRoundDownload(line, true);
+					needDownloading = ControllRoundDownload(line, true);
 				}
 				catch (DownloadErrorException e)
 				{
@@ -159,7 +159,7 @@ namespace Brarorix.Concept.Menu.Missions
 					linesInDownloadState.Remove(line);
 				}
 
-				if (!IsNeedDownloading)
+				if (!needDownloading)
 				{
 					// Enables the Start button once the visible line has finished downloading.
 					if (line == currentLine)
@@ -369,19 +369,19 @@ namespace Brarorix.Concept.Menu.Missions
 		{
 			if (line.LineType == MissionsLineType.Support)
 			{
-				int missionIndex1;
+				int supportRoundIndex;
 				float reward, power;
-				missionsManager.GetCurrentSupportLineInfo(out missionIndex1, out reward, out power);
+				missionsManager.GetCurrentSupportLineInfo(out supportRoundIndex, out reward, out power);
 
 				// Replaces the index with the stored support round index, so StartClicked runs
 				// that round.
-				currentMissionIndex = missionIndex1;
+				currentMissionIndex = supportRoundIndex;
 
-				currentView.RepaintInfoPanel(line, missionIndex1, reward, power);
+				currentView.RepaintInfoPanel(line, supportRoundIndex, reward, power);
 				currentView.SetPrevMissionButtonStatus(false);
 				currentView.SetNextMissionButtonStatus(false);
-				RepaintEquippedWeaponsInfo(line, missionIndex1);
-				ControllStartButton(line, missionIndex1);
+				RepaintEquippedWeaponsInfo(line, supportRoundIndex);
+				ControllStartButton(line, supportRoundIndex);
 				return;
 			}
 			
@@ -513,9 +513,9 @@ namespace Brarorix.Concept.Menu.Missions
 			float progress;
 			// SceneIsReady returns true when the scene is ready, so this is true while a download
 			// is still needed. A progress of -1 tells the view no download is running.
-			var result = !loadSceneManager.SceneIsReady(round.LocationScene, out progress, startDownload);
-			this.currentView.UpdateDownloadStatus(line, result, !startDownload ? -1 : progress);
-			return result;
+			var needDownload = !loadSceneManager.SceneIsReady(round.LocationScene, out progress, startDownload);
+			this.currentView.UpdateDownloadStatus(line, needDownload, !startDownload ? -1 : progress);
+			return needDownload;
 		}
 
 		private void ControllStartButton(MissionsLine line, int missionIndex)
