@@ -73,8 +73,8 @@ namespace Brarorix.Concept.Menu.Missions
 			{
 				var line = avaibleLines[i];
 				// The false argument only reports download state and does not start a download.
-				ControllRoundDownload(line, false);
-				ControllLineProgressSlider(line);
+				ControlRoundDownload(line, false);
+				ControlLineProgressSlider(line);
 			}
 
 			var lastLineID = infoStashManager.GetLineID();
@@ -150,12 +150,12 @@ namespace Brarorix.Concept.Menu.Missions
 				{
 					// Stays true after a download error, so the removal below does not run a
 					// second time for that line.
-					needDownloading = ControllRoundDownload(line, true);
+					needDownloading = ControlRoundDownload(line, true);
 				}
 				catch (DownloadErrorException e)
 				{
 					Debug.Log(e);
-					ControllRoundDownload(line, false);
+					ControlRoundDownload(line, false);
 					linesInDownloadState.Remove(line);
 				}
 
@@ -164,7 +164,7 @@ namespace Brarorix.Concept.Menu.Missions
 					// Enables the Start button once the visible line has finished downloading.
 					if (line == currentLine)
 					{
-						ControllStartButton(line, currentMissionIndex);
+						ControlStartButton(line, currentMissionIndex);
 					}
 					linesInDownloadState.Remove(line);
 				}
@@ -357,7 +357,7 @@ namespace Brarorix.Concept.Menu.Missions
 			}
 			else
 			{
-				this.currentMissionIndex = GetLastAvaibleLineRound(line);
+				this.currentMissionIndex = GetLastAvailableLineRound(line);
 				currentView.RepaintSelectedLine(line);
 				ShowMission(line, currentMissionIndex);
 				this.currentLine = line;
@@ -381,15 +381,15 @@ namespace Brarorix.Concept.Menu.Missions
 				currentView.SetPrevMissionButtonStatus(false);
 				currentView.SetNextMissionButtonStatus(false);
 				RepaintEquippedWeaponsInfo(line, supportRoundIndex);
-				ControllStartButton(line, supportRoundIndex);
+				ControlStartButton(line, supportRoundIndex);
 				return;
 			}
 			
 			var needReduceReward = missionsManager.IsNeedReduceRewardOnReplay(line.LineType) && missionsManager.IsRoundPassed(line.Rounds[missionIndex].ID);
 			currentView.RepaintInfoPanel(line, missionIndex, needReduceReward);
-			ControllPrevAndNextButtons(line, missionIndex);
+			ControlPrevAndNextButtons(line, missionIndex);
 			RepaintEquippedWeaponsInfo(line, missionIndex);
-			ControllStartButton(line, missionIndex);
+			ControlStartButton(line, missionIndex);
 		}
 
 		private void RepaintEquippedWeaponsInfo(MissionsLine line, int missionIndex)
@@ -464,7 +464,7 @@ namespace Brarorix.Concept.Menu.Missions
 		/// Returns the index of the first unpassed round. When all rounds are passed, a Challenge
 		/// line picks one at random and other lines stay on the last round.
 		/// </summary>
-		private int GetLastAvaibleLineRound(MissionsLine line)
+		private int GetLastAvailableLineRound(MissionsLine line)
 		{
 			var missionIndex = 0;
 			for (var i = 0; i < line.Rounds.Length; i++)
@@ -494,20 +494,20 @@ namespace Brarorix.Concept.Menu.Missions
 			return missionIndex;
 		}
 
-		private void ControllPrevAndNextButtons(MissionsLine line, int missionIndex)
+		private void ControlPrevAndNextButtons(MissionsLine line, int missionIndex)
 		{
 			// Only Main lines allow browsing; Next stays off until the shown round is passed.
-			var isPreviousRoundAvaliable = line.LineType == MissionsLineType.Main && missionIndex != 0;
-			currentView.SetPrevMissionButtonStatus(isPreviousRoundAvaliable);
+			var isPreviousRoundAvailable = line.LineType == MissionsLineType.Main && missionIndex != 0;
+			currentView.SetPrevMissionButtonStatus(isPreviousRoundAvailable);
 
-			var isNextRoundAvaliable = line.LineType == MissionsLineType.Main && line.Rounds.Length - 1 != missionIndex && missionsManager.IsRoundPassed(line.Rounds[missionIndex].ID);
-			currentView.SetNextMissionButtonStatus(isNextRoundAvaliable);
+			var isNextRoundAvailable = line.LineType == MissionsLineType.Main && line.Rounds.Length - 1 != missionIndex && missionsManager.IsRoundPassed(line.Rounds[missionIndex].ID);
+			currentView.SetNextMissionButtonStatus(isNextRoundAvailable);
 		}
 
-		private bool ControllRoundDownload(MissionsLine line, bool startDownload)
+		private bool ControlRoundDownload(MissionsLine line, bool startDownload)
 		{
 			// The shown line downloads the round that is shown and started.
-			var missionIndex = line == currentLine ? currentMissionIndex : GetLastAvaibleLineRound(line);
+			var missionIndex = line == currentLine ? currentMissionIndex : GetLastAvailableLineRound(line);
 			var round = line.Rounds[missionIndex];
 
 			float progress;
@@ -518,7 +518,7 @@ namespace Brarorix.Concept.Menu.Missions
 			return needDownload;
 		}
 
-		private void ControllStartButton(MissionsLine line, int missionIndex)
+		private void ControlStartButton(MissionsLine line, int missionIndex)
 		{
 			var round = line.Rounds[missionIndex];
 
@@ -532,9 +532,9 @@ namespace Brarorix.Concept.Menu.Missions
 		/// Shows the last passed index, or -1 when none is passed. Example: 3 of 5 rounds passed
 		/// gives index 3 and progress 2; all 5 passed gives 4.
 		/// </summary>
-		private void ControllLineProgressSlider(MissionsLine line)
+		private void ControlLineProgressSlider(MissionsLine line)
 		{
-			var missionIndex = GetLastAvaibleLineRound(line);
+			var missionIndex = GetLastAvailableLineRound(line);
 			var progressIndex = missionIndex - 1;
 			if (missionIndex == line.Rounds.Length - 1)
 			{
