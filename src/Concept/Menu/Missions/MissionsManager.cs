@@ -322,8 +322,8 @@ namespace Brarorix.Concept.Menu.Missions
                     case MissionsLineType.Boss:
                         // Opens from its day and month of the time manager's year. Example:
                         // UnlockDay 20 with UnlockMonth 3 is open on the 5th of April.
-                        DateTime date1 = timeManager.GetCurrentDateTime();
-                        if (date1.Month > line.UnlockMonth || date1.Month == line.UnlockMonth && date1.Day >= line.UnlockDay)
+                        DateTime now = timeManager.GetCurrentDateTime();
+                        if (now.Month > line.UnlockMonth || now.Month == line.UnlockMonth && now.Day >= line.UnlockDay)
                         {
                             if (IsRoundPassed(line.UnlockRoundID))
                             {
@@ -339,7 +339,7 @@ namespace Brarorix.Concept.Menu.Missions
                         }
                         break;
                     case MissionsLineType.Support:
-                        if (IsSupportLineAvaliable())
+                        if (IsSupportLineAvailable())
                         {
                             avaibleLines.Add(line);
                         }
@@ -350,7 +350,7 @@ namespace Brarorix.Concept.Menu.Missions
 
         // Returns true once at least 5 distinct rounds of the first Main line are passed;
         // duplicate entries in passedRounds do not count twice.
-        private bool IsSupportLineAvaliable()
+        private bool IsSupportLineAvailable()
         {
             var passedCount = 0;
             var mainLine = Database.Lines.FirstOrDefault(line => line.LineType == MissionsLineType.Main);
