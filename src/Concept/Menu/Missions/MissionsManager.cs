@@ -333,7 +333,7 @@ namespace Brarorix.Concept.Menu.Missions
                         }
                         break;
                     case MissionsLineType.Tournament:
-                        if (tournamentManager.IsTournamentAvilable(line.TournamentId))
+                        if (tournamentManager.IsTournamentAvailable(line.TournamentId))
                         {
                             avaibleLines.Add(line);
                         }

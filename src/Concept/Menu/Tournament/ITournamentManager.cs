@@ -6,6 +6,6 @@ namespace Brarorix.Concept.Menu.Tournament
     public interface ITournamentManager : IBean
     {
         void TournamentMissionCompleted(MissionReward reward, int tournamentId);
-        bool IsTournamentAvilable(int tournamentId);
+        bool IsTournamentAvailable(int tournamentId);
     }
 }

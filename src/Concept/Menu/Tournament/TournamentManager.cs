@@ -20,7 +20,7 @@ namespace Brarorix.Concept.Menu.Tournament
         /// <summary>
         /// The tournament of the missions data runs all the time.
         /// </summary>
-        public bool IsTournamentAvilable(int tournamentId)
+        public bool IsTournamentAvailable(int tournamentId)
         {
             return true;
         }
