@@ -19,7 +19,7 @@ namespace Brarorix.Concept.Menu.Energy {
     [PostResolveDependency(typeof(IPreferenceManager))]
     public class EnergyManager : MonoBehaviour, IEnergyManager, IPostResolved, IEventController<EnergyChangeEvent> {
 
-        private const int StandartMaxEnergy = 10;
+        private const int StandardMaxEnergy = 10;
         private const int IncreasedMaxEnergy = 12;
         private const int AutoRefillMins = 5;
         /// <summary>
@@ -43,10 +43,10 @@ namespace Brarorix.Concept.Menu.Energy {
             autoRefillSlowUpdateProc = new SlowUpdateProc(AutoRefillSlowUpdate, AutoRefillSlowUpdatePeriod);
             // The maximum must be loaded before the count is clamped or refilled.
             var increased = preferenceManager.LoadValue(KeysContainer.EnergyKeys.EnergyIncreasedKey, false);
-            maxEnergy = increased ? IncreasedMaxEnergy : StandartMaxEnergy;
+            maxEnergy = increased ? IncreasedMaxEnergy : StandardMaxEnergy;
             iapManager.AddListener(new Global.IAPManager.IAPResultEvent(), OnIAPPurchased, EventContextType.Global);
             // A first run starts full at the standard maximum.
-            currentEnergyCount = preferenceManager.LoadValue(KeysContainer.EnergyKeys.EnergyCountKey, StandartMaxEnergy);
+            currentEnergyCount = preferenceManager.LoadValue(KeysContainer.EnergyKeys.EnergyCountKey, StandardMaxEnergy);
             // Adds any energy earned while the game was closed.
             AutoRefillSlowUpdate();
         }
