@@ -118,8 +118,7 @@ namespace Brarorix.Concept.Menu.OneTimeOffer
         /// </summary>
         public void AcceptButtonClick()
         {
-            var notEnoghCrystals = goodsManager.GetGoodsValue<int>(GoodsType.Crystalls) < newPrice;
-            if (notEnoghCrystals)
+            if (goodsManager.GetGoodsValue<int>(GoodsType.Crystalls) < newPrice)
             {
                 yesNoPopup.OpenNotEnoghCurrencyPopup(true);
                 return;
