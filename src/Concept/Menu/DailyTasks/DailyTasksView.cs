@@ -75,12 +75,12 @@ namespace Brarorix.Concept.Menu.DailyTasks {
             var taskItem = taskToItem[task];
             bool percentsActive = !task.IsRewardTaken;
             bool actionButtonActive = (task.IsComplete || controller.IsTaskCanRunInMenu(task.TaskType)) && !task.IsRewardTaken;
-            bool isReward = task.IsRewardTaken;
+            bool isRewardTaken = task.IsRewardTaken;
             // Progress is a value from 0 to 1. For example, 0.456 shows as "46%". The max colour
             // needs exactly 1.
             taskItem.RepaintPercentsText(percentsActive, $"{Mathf.Round(task.CurrentProgress * 100f)}%", task.CurrentProgress == 1f);
             taskItem.RepaintActionButton(actionButtonActive, task.IsComplete);
-            taskItem.SetRewardTakenStatus(isReward);
+            taskItem.SetRewardTakenStatus(isRewardTaken);
         }
 
         public void TaskActionClicked(DailyTask task) {
