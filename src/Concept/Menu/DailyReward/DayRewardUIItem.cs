@@ -34,7 +34,7 @@ namespace Brarorix.Concept.Menu.DailyReward {
         /// Lays out one day's tile: the width grows with the number of rewards, and the given
         /// reward objects are moved under RewardListPlace.
         /// </summary>
-        public void SetItem(List<RewardUIInfo> rewardInfoInstancesList, bool isAccepted, int currentDay, bool isCurrentReward) {
+        public void SetItem(List<RewardUIInfo> rewardInfoInstancesList, bool isAccepted, int dayNumber, bool isCurrentReward) {
             // Example: 3 rewards of width 100 with spacing 10 give 3*100 + 2*10 = 320. An empty
             // list gives -Spacing.
             CurrentLayoutElement.preferredWidth = RewardWidth * rewardInfoInstancesList.Count + Spacing * (rewardInfoInstancesList.Count - 1);
@@ -49,11 +49,11 @@ namespace Brarorix.Concept.Menu.DailyReward {
             // The current-day state wins over the accepted state, for both the border and the text
             // colour.
             Border.color = (isCurrentReward) ? SelectedContourColor.Color : ((isAccepted) ? AcceptedContourColor.Color : NotAcceptedContourColor.Color);
-            Color gradientColor = (isCurrentReward) ? SelectedTitleColor.Color : ((isAccepted) ? AcceptedTitleColor.Color : NotAcceptedTitleColor.Color);
-            CurrentDayText.color = gradientColor;
-            Title.color = gradientColor;
+            Color titleColor = (isCurrentReward) ? SelectedTitleColor.Color : ((isAccepted) ? AcceptedTitleColor.Color : NotAcceptedTitleColor.Color);
+            CurrentDayText.color = titleColor;
+            Title.color = titleColor;
             AcceptedMark.enabled = isAccepted;
-            CurrentDayText.text = currentDay.ToString();
+            CurrentDayText.text = dayNumber.ToString();
         }
     }
 }
