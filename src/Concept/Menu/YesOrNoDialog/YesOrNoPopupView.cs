@@ -103,13 +103,13 @@ namespace Brarorix.Concept.Menu.YesOrNoDialog
 
             // A null action makes "No" only close the popup. "Yes" opens the shop on the Gems tab
             // or the Credits tab.
-            OpenWithMessage(headerText, mainText, () => OpenDonationPopup(gems), null);
+            OpenWithMessage(headerText, mainText, () => OpenStore(gems), null);
         }
 
-        private void OpenDonationPopup(bool onGems)
+        private void OpenStore(bool onGems)
         {
-            var firstIndex = !onGems ? IAPViewTab.Credits : IAPViewTab.Gems;
-            iapView.Open(firstIndex);
+            var tab = !onGems ? IAPViewTab.Credits : IAPViewTab.Gems;
+            iapView.Open(tab);
         }
 
         /// <summary>
