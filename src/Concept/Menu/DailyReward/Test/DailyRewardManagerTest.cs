@@ -16,7 +16,7 @@ namespace Brarorix.Concept.Menu.DailyReward.Test {
 
 
         [UnityTest]
-        public IEnumerator DailRewardManager_Check_Avaliable_Works() {
+        public IEnumerator DailyRewardManager_Check_Available_Works() {
             var timeManager = TestUtils.Mock<ITimeManager>();
             var preferenceManager = TestUtils.Mock<IPreferenceManager>();
             // The stored last-claim time is "now", so no reward should be available until roughly

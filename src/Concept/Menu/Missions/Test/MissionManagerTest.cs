@@ -77,9 +77,9 @@ namespace Brarorix.Concept.Menu.Missions.Test
             yield return LoadScene();
             
             var missionsManager = context.GetBean<IMissionsManager>();
-            var avaibleMissionsLines = missionsManager.GetAvailableMissionsLines();
+            var availableMissionsLines = missionsManager.GetAvailableMissionsLines();
 
-            Assert.That(avaibleMissionsLines.Count, Is.EqualTo(2));
+            Assert.That(availableMissionsLines.Count, Is.EqualTo(2));
         }
 
         /// <summary>
@@ -96,8 +96,8 @@ namespace Brarorix.Concept.Menu.Missions.Test
             yield return LoadScene();
             
             var missionsManager = context.GetBean<IMissionsManager>();
-            var avaibleMissionsLines = missionsManager.GetAvailableMissionsLines();
-            Assert.That(avaibleMissionsLines.Count, Is.EqualTo(2));
+            var availableMissionsLines = missionsManager.GetAvailableMissionsLines();
+            Assert.That(availableMissionsLines.Count, Is.EqualTo(2));
             
             preferenceManager.LoadValue(MissionsKeys.PassedRoundsKey, Arg.Any<List<int>>())
                 .Returns(new List<int> { 1,2,3,4,5 });
@@ -105,9 +105,9 @@ namespace Brarorix.Concept.Menu.Missions.Test
             yield return LoadScene();
             
             missionsManager = context.GetBean<IMissionsManager>();
-            avaibleMissionsLines = missionsManager.GetAvailableMissionsLines();
+            availableMissionsLines = missionsManager.GetAvailableMissionsLines();
             
-            Assert.That(avaibleMissionsLines.Count, Is.EqualTo(3));
+            Assert.That(availableMissionsLines.Count, Is.EqualTo(3));
         }
     }
 }
