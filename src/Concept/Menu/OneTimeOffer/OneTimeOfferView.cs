@@ -137,7 +137,7 @@ namespace Brarorix.Concept.Menu.OneTimeOffer
             fullUpgradedConfig = weaponManager.GetWeaponWithMaxUpgrades(weaponID);
             
             discount = GetSale();
-            oldPrice = (int)currentConfig.GemPrice;
+            oldPrice = currentConfig.GemPrice;
             // Integer arithmetic truncates the discount amount, e.g. price 155 at 30% gives 155 -
             // 46 = 109.
             newPrice = oldPrice - oldPrice * discount / 100;
