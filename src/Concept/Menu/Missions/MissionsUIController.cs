@@ -306,9 +306,7 @@ namespace Brarorix.Concept.Menu.Missions
 
 		private bool IsEnoughEnergyForRound(Round round)
 		{
-			var energyCost = round.EnergyCost;
-			var result = energyManager.GetEnergyCount() >= energyCost;
-			return result;
+			return energyManager.GetEnergyCount() >= round.EnergyCost;
 		}
 
 		/// <summary>
