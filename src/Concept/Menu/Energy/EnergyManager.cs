@@ -137,8 +137,7 @@ namespace Brarorix.Concept.Menu.Energy {
             // Cast to int, a negative difference (clock moved back) gives 0 or less, so no refill
             // happens.
             var totalMinutes = (int)diff.TotalMinutes;
-            var periodCount = totalMinutes / AutoRefillMins;
-            return periodCount;
+            return totalMinutes / AutoRefillMins;
         }
 
         private DateTime GetCurrentTime() {
