@@ -142,8 +142,7 @@ namespace Brarorix.Concept.Menu.IAP
 
         private void SlowUpdate()
         {
-            var needRefresh = UpdateTimers();
-            if (needRefresh)
+            if (UpdateTimers())
             {
                 // An offer has expired; reloading drops it from the list.
                 LoadTab(currentTab);
