@@ -269,9 +269,7 @@ namespace Brarorix.Concept.Menu.Missions
 
 			if (currentLine.LineType == MissionsLineType.Support)
 			{
-				int _;
-				float _1, power;
-				missionsManager.GetCurrentSupportLineInfo(out _, out _1, out power);
+				missionsManager.GetCurrentSupportLineInfo(out _, out _, out var power);
 				powerNeed = (int) power;
 			}
 			else
@@ -449,9 +447,7 @@ namespace Brarorix.Concept.Menu.Missions
 			// A support round needs the scaled support power that StartCurrentRound sets for it.
 			if (line.LineType == MissionsLineType.Support)
 			{
-				int _;
-				float _1, power;
-				missionsManager.GetCurrentSupportLineInfo(out _, out _1, out power);
+				missionsManager.GetCurrentSupportLineInfo(out _, out _, out var power);
 				return config[WeaponStatType.Power] >= power;
 			}
 			
