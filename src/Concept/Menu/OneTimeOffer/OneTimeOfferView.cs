@@ -11,7 +11,6 @@ using Brarorix.Concept.Menu.YesOrNoDialog;
 using Brarorix.Injectro.Core;
 using UnityEngine;
 using UnityEngine.UI;
-using WeaponConfig = Brarorix.Concept.Global.Weapons.WeaponConfig;
 
 namespace Brarorix.Concept.Menu.OneTimeOffer
 {
