@@ -51,7 +51,7 @@ namespace Brarorix.Concept.Menu.DailyReward.Test {
             controller.OnClose();
             goodsManager.DidNotReceive().GiveUniversalReward(Arg.Any<GoodsType>(), Arg.Any<int>());
 
-            for (int i = 1; i < 7; i++) {
+            for (int i = 1; i < DailyRewardManager.DaysInWeek; i++) {
                 goodsManager.ClearReceivedCalls();
                 // Each loop moves the clock one more day ahead of the real time so that a new
                 // claim is allowed.
@@ -63,9 +63,9 @@ namespace Brarorix.Concept.Menu.DailyReward.Test {
             }
 
             // Days 7 to 13 roll into the next week, which pays crystals indexed from 0.
-            for (int i = 0; i < 7; i++) {
+            for (int i = 0; i < DailyRewardManager.DaysInWeek; i++) {
                 goodsManager.ClearReceivedCalls();
-                timeManager.GetCurrentDateTime().Returns(DateTime.Now.AddDays(7 + i));
+                timeManager.GetCurrentDateTime().Returns(DateTime.Now.AddDays(DailyRewardManager.DaysInWeek + i));
                 controller.OnOpen();
                 controller.GetRewardButtonPressed();
                 controller.OnClose();
