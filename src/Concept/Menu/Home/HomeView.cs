@@ -96,7 +96,7 @@ namespace Brarorix.Concept.Menu.Home
         }
 
         /// <summary>
-        /// newsIndex must be below the number of pins from SetNews, or the list index throws.
+        /// newsIndex must be below the number of pins from SetNewsCount, or the list index throws.
         /// </summary>
         public void SetNews(Sprite image, string header, string description, int newsIndex)
         {

@@ -176,8 +176,7 @@ namespace Brarorix.Concept.Menu.Missions
             MissionPowerText.text = mission.PowerNeed.ToString();
 
             var reward = mission.Reward;
-            // Reduced reward is a tenth, using integer division when Reward is an integer, e.g. 95
-            // becomes 9.
+            // Reduced reward is a tenth, using integer division, e.g. 95 becomes 9.
             if (reduceReward)
             {
                 reward = reward / 10;

@@ -16,7 +16,7 @@ namespace Brarorix.Concept.Menu.Upgrade
         private int index;
 
         /// <summary>
-        /// Stores the view and the slot index that Select reports back, then draws the item.
+        /// Stores the view and the weapon's list index that Select reports back, then draws the item.
         /// </summary>
         public void InitItem(IUpgradeView view, int index, Sprite icon, bool equipped, bool selected, bool addItem)
         {
