@@ -42,7 +42,7 @@ namespace Brarorix.Concept.Menu.Home
         [Inject] private ILoadoutView loadoutView;
         [Inject] private IPoolManager poolManager;
         [Inject] private IDailyRewardView dailyRewardView;
-        [Inject] private IIAPView iiapView;
+        [Inject] private IIAPView iapView;
         
         public Image NewTrophiesImage;
 
@@ -96,7 +96,7 @@ namespace Brarorix.Concept.Menu.Home
         }
 
         /// <summary>
-        /// newsIndex must be below the number of pins from SetNews, or the list index throws.
+        /// newsIndex must be below the number of pins from SetNewsCount, or the list index throws.
         /// </summary>
         public void SetNews(Sprite image, string header, string description, int newsIndex)
         {
@@ -139,7 +139,7 @@ namespace Brarorix.Concept.Menu.Home
 
         public void PackagesClick()
         {
-            iiapView.Open(Global.IAPManager.IAPViewTab.Packages);
+            iapView.Open(Global.IAPManager.IAPViewTab.Packages);
         }
 
         public void TrophiesClick()

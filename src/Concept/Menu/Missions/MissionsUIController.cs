@@ -73,8 +73,8 @@ namespace Brarorix.Concept.Menu.Missions
 			{
 				var line = avaibleLines[i];
 				// The false argument only reports download state and does not start a download.
-				ControllRoundDownload(line, false);
-				ControllLineProgressSlider(line);
+				ControlRoundDownload(line, false);
+				ControlLineProgressSlider(line);
 			}
 
 			var lastLineID = infoStashManager.GetLineID();
@@ -84,10 +84,10 @@ namespace Brarorix.Concept.Menu.Missions
 			{
 				for (var i = 0; i < avaibleLines.Length; i++)
 				{
-					var tempLine = avaibleLines[i];
-					if (tempLine.LineID == lastLineID)
+					var line = avaibleLines[i];
+					if (line.LineID == lastLineID)
 					{
-						lastLine = tempLine;
+						lastLine = line;
 					}
 				}
 			}
@@ -144,27 +144,27 @@ namespace Brarorix.Concept.Menu.Missions
 			for (var i = count - 1; i >= 0; i--)
 			{
 				var line = linesInDownloadState[i];
-				var IsNeedDownloading = true;
+				var needDownloading = true;
 
 				try
 				{
 					// Stays true after a download error, so the removal below does not run a
 					// second time for that line.
-					IsNeedDownloading = ControllRoundDownload(line, true);
+					needDownloading = ControlRoundDownload(line, true);
 				}
 				catch (DownloadErrorException e)
 				{
 					Debug.Log(e);
-					ControllRoundDownload(line, false);
+					ControlRoundDownload(line, false);
 					linesInDownloadState.Remove(line);
 				}
 
-				if (!IsNeedDownloading)
+				if (!needDownloading)
 				{
 					// Enables the Start button once the visible line has finished downloading.
 					if (line == currentLine)
 					{
-						ControllStartButton(line, currentMissionIndex);
+						ControlStartButton(line, currentMissionIndex);
 					}
 					linesInDownloadState.Remove(line);
 				}
@@ -269,9 +269,7 @@ namespace Brarorix.Concept.Menu.Missions
 
 			if (currentLine.LineType == MissionsLineType.Support)
 			{
-				int _;
-				float _1, power;
-				missionsManager.GetCurrentSupportLineInfo(out _, out _1, out power);
+				missionsManager.GetCurrentSupportLineInfo(out _, out _, out var power);
 				powerNeed = (int) power;
 			}
 			else
@@ -306,9 +304,7 @@ namespace Brarorix.Concept.Menu.Missions
 
 		private bool IsEnoughEnergyForRound(Round round)
 		{
-			var energyCost = round.EnergyCost;
-			var result = energyManager.GetEnergyCount() >= energyCost;
-			return result;
+			return energyManager.GetEnergyCount() >= round.EnergyCost;
 		}
 
 		/// <summary>
@@ -357,7 +353,7 @@ namespace Brarorix.Concept.Menu.Missions
 			}
 			else
 			{
-				this.currentMissionIndex = GetLastAvaibleLineRound(line);
+				this.currentMissionIndex = GetLastAvailableLineRound(line);
 				currentView.RepaintSelectedLine(line);
 				ShowMission(line, currentMissionIndex);
 				this.currentLine = line;
@@ -369,27 +365,27 @@ namespace Brarorix.Concept.Menu.Missions
 		{
 			if (line.LineType == MissionsLineType.Support)
 			{
-				int missionIndex1;
+				int supportRoundIndex;
 				float reward, power;
-				missionsManager.GetCurrentSupportLineInfo(out missionIndex1, out reward, out power);
+				missionsManager.GetCurrentSupportLineInfo(out supportRoundIndex, out reward, out power);
 
 				// Replaces the index with the stored support round index, so StartClicked runs
 				// that round.
-				currentMissionIndex = missionIndex1;
+				currentMissionIndex = supportRoundIndex;
 
-				currentView.RepaintInfoPanel(line, missionIndex1, reward, power);
+				currentView.RepaintInfoPanel(line, supportRoundIndex, reward, power);
 				currentView.SetPrevMissionButtonStatus(false);
 				currentView.SetNextMissionButtonStatus(false);
-				RepaintEquippedWeaponsInfo(line, missionIndex1);
-				ControllStartButton(line, missionIndex1);
+				RepaintEquippedWeaponsInfo(line, supportRoundIndex);
+				ControlStartButton(line, supportRoundIndex);
 				return;
 			}
 			
 			var needReduceReward = missionsManager.IsNeedReduceRewardOnReplay(line.LineType) && missionsManager.IsRoundPassed(line.Rounds[missionIndex].ID);
 			currentView.RepaintInfoPanel(line, missionIndex, needReduceReward);
-			ControllPrevAndNextButtons(line, missionIndex);
+			ControlPrevAndNextButtons(line, missionIndex);
 			RepaintEquippedWeaponsInfo(line, missionIndex);
-			ControllStartButton(line, missionIndex);
+			ControlStartButton(line, missionIndex);
 		}
 
 		private void RepaintEquippedWeaponsInfo(MissionsLine line, int missionIndex)
@@ -431,7 +427,7 @@ namespace Brarorix.Concept.Menu.Missions
 						currentView.RepaintWeapon1Info(hasWeapon, sprite, power, isEnoughPower, line.LineType == MissionsLineType.Challenge);
 						break;
 					case 1:
-						currentView.ReapaintWeapon2Info(hasWeapon, sprite, power, isEnoughPower, line.LineType == MissionsLineType.Challenge);
+						currentView.RepaintWeapon2Info(hasWeapon, sprite, power, isEnoughPower, line.LineType == MissionsLineType.Challenge);
 						break;
 					default:
 						Debug.LogWarning("Only 2 weapon slots allowed.");
@@ -451,9 +447,7 @@ namespace Brarorix.Concept.Menu.Missions
 			// A support round needs the scaled support power that StartCurrentRound sets for it.
 			if (line.LineType == MissionsLineType.Support)
 			{
-				int _;
-				float _1, power;
-				missionsManager.GetCurrentSupportLineInfo(out _, out _1, out power);
+				missionsManager.GetCurrentSupportLineInfo(out _, out _, out var power);
 				return config[WeaponStatType.Power] >= power;
 			}
 			
@@ -464,7 +458,7 @@ namespace Brarorix.Concept.Menu.Missions
 		/// Returns the index of the first unpassed round. When all rounds are passed, a Challenge
 		/// line picks one at random and other lines stay on the last round.
 		/// </summary>
-		private int GetLastAvaibleLineRound(MissionsLine line)
+		private int GetLastAvailableLineRound(MissionsLine line)
 		{
 			var missionIndex = 0;
 			for (var i = 0; i < line.Rounds.Length; i++)
@@ -494,31 +488,31 @@ namespace Brarorix.Concept.Menu.Missions
 			return missionIndex;
 		}
 
-		private void ControllPrevAndNextButtons(MissionsLine line, int missionIndex)
+		private void ControlPrevAndNextButtons(MissionsLine line, int missionIndex)
 		{
 			// Only Main lines allow browsing; Next stays off until the shown round is passed.
-			var isPreviousRoundAvaliable = line.LineType == MissionsLineType.Main && missionIndex != 0;
-			currentView.SetPrevMissionButtonStatus(isPreviousRoundAvaliable);
+			var isPreviousRoundAvailable = line.LineType == MissionsLineType.Main && missionIndex != 0;
+			currentView.SetPrevMissionButtonStatus(isPreviousRoundAvailable);
 
-			var isNextRoundAvaliable = line.LineType == MissionsLineType.Main && line.Rounds.Length - 1 != missionIndex && missionsManager.IsRoundPassed(line.Rounds[missionIndex].ID);
-			currentView.SetNextMissionButtonStatus(isNextRoundAvaliable);
+			var isNextRoundAvailable = line.LineType == MissionsLineType.Main && line.Rounds.Length - 1 != missionIndex && missionsManager.IsRoundPassed(line.Rounds[missionIndex].ID);
+			currentView.SetNextMissionButtonStatus(isNextRoundAvailable);
 		}
 
-		private bool ControllRoundDownload(MissionsLine line, bool startDownload)
+		private bool ControlRoundDownload(MissionsLine line, bool startDownload)
 		{
 			// The shown line downloads the round that is shown and started.
-			var missionIndex = line == currentLine ? currentMissionIndex : GetLastAvaibleLineRound(line);
+			var missionIndex = line == currentLine ? currentMissionIndex : GetLastAvailableLineRound(line);
 			var round = line.Rounds[missionIndex];
 
 			float progress;
 			// SceneIsReady returns true when the scene is ready, so this is true while a download
 			// is still needed. A progress of -1 tells the view no download is running.
-			var result = !loadSceneManager.SceneIsReady(round.LocationScene, out progress, startDownload);
-			this.currentView.UpdateDownloadStatus(line, result, !startDownload ? -1 : progress);
-			return result;
+			var needDownload = !loadSceneManager.SceneIsReady(round.LocationScene, out progress, startDownload);
+			this.currentView.UpdateDownloadStatus(line, needDownload, !startDownload ? -1 : progress);
+			return needDownload;
 		}
 
-		private void ControllStartButton(MissionsLine line, int missionIndex)
+		private void ControlStartButton(MissionsLine line, int missionIndex)
 		{
 			var round = line.Rounds[missionIndex];
 
@@ -532,9 +526,9 @@ namespace Brarorix.Concept.Menu.Missions
 		/// Shows the last passed index, or -1 when none is passed. Example: 3 of 5 rounds passed
 		/// gives index 3 and progress 2; all 5 passed gives 4.
 		/// </summary>
-		private void ControllLineProgressSlider(MissionsLine line)
+		private void ControlLineProgressSlider(MissionsLine line)
 		{
-			var missionIndex = GetLastAvaibleLineRound(line);
+			var missionIndex = GetLastAvailableLineRound(line);
 			var progressIndex = missionIndex - 1;
 			if (missionIndex == line.Rounds.Length - 1)
 			{

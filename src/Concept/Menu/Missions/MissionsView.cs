@@ -68,7 +68,7 @@ namespace Brarorix.Concept.Menu.Missions
         [Inject] private IBackButtonManager backButtonManager;
         [Inject] private IGunShopUIController gunShopUIController;
         [Inject] private IDailyTasksView dailyTasksView;
-        [Inject] private IUpgradeView upgradeWiew;
+        [Inject] private IUpgradeView upgradeView;
         [Inject] private IIAPView iapView;
         [Inject] private IAdsManager adsManager;
 
@@ -79,7 +79,7 @@ namespace Brarorix.Concept.Menu.Missions
         private readonly Dictionary<MissionsLineUIItem, MissionsLine> itemUIToLine =
             new Dictionary<MissionsLineUIItem, MissionsLine>();
 
-        private readonly Dictionary<MissionsLine, MissionsLineUIItem> lineToitemUI =
+        private readonly Dictionary<MissionsLine, MissionsLineUIItem> lineToItemUI =
             new Dictionary<MissionsLine, MissionsLineUIItem>();
 
         private MissionsLineUIItem selectedUIItem;
@@ -141,7 +141,7 @@ namespace Brarorix.Concept.Menu.Missions
                 lineUIItem.Init(this, line.LineName, line.LineIcon, line.DefaultLineColors);
 
                 itemUIToLine.Add(lineUIItem, line);
-                lineToitemUI.Add(line, lineUIItem);
+                lineToItemUI.Add(line, lineUIItem);
             }
         }
 
@@ -156,7 +156,7 @@ namespace Brarorix.Concept.Menu.Missions
                 selectedUIItem.UnSelectItem();
             }
 
-            var item = lineToitemUI[line];
+            var item = lineToItemUI[line];
             item.SelectItem(line.SelectedLineColors);
             selectedUIItem = item;
         }
@@ -176,8 +176,7 @@ namespace Brarorix.Concept.Menu.Missions
             MissionPowerText.text = mission.PowerNeed.ToString();
 
             var reward = mission.Reward;
-            // Reduced reward is a tenth, using integer division when Reward is an integer, e.g. 95
-            // becomes 9.
+            // Reduced reward is a tenth, using integer division, e.g. 95 becomes 9.
             if (reduceReward)
             {
                 reward = reward / 10;
@@ -216,7 +215,7 @@ namespace Brarorix.Concept.Menu.Missions
             Weapon1UpgradeButton.gameObject.SetActive(!hideUpgrade);
         }
 
-        public void ReapaintWeapon2Info(bool infoStatus, Sprite weaponIcon, int power, bool enoughPower,
+        public void RepaintWeapon2Info(bool infoStatus, Sprite weaponIcon, int power, bool enoughPower,
             bool hideUpgrade = false)
         {
             Weapon2InfoPanel.gameObject.SetActive(infoStatus);
@@ -233,7 +232,7 @@ namespace Brarorix.Concept.Menu.Missions
         /// </summary>
         public void UpdateDownloadStatus(MissionsLine line, bool needDownload, float progress = -1f)
         {
-            MissionsLineUIItem item = lineToitemUI[line];
+            MissionsLineUIItem item = lineToItemUI[line];
 
             item.SetNeedDownload(needDownload);
 
@@ -256,7 +255,7 @@ namespace Brarorix.Concept.Menu.Missions
         /// </summary>
         public void RepaintLineProgressSlider(MissionsLine line, int lastPassedMissionIndex)
         {
-            var item = lineToitemUI[line];
+            var item = lineToItemUI[line];
 
             if (line.LineType == MissionsLineType.Support)
             {
@@ -275,7 +274,7 @@ namespace Brarorix.Concept.Menu.Missions
 
         public void SetHighlightLineStatus(MissionsLine line, bool status)
         {
-            MissionsLineUIItem item = lineToitemUI[line];
+            MissionsLineUIItem item = lineToItemUI[line];
             item.SetHighlightItem(status);
         }
 
@@ -342,13 +341,13 @@ namespace Brarorix.Concept.Menu.Missions
         /// </summary>
         public void UpgradeWeapon1Click()
         {
-            upgradeWiew.OpenOnEquipedSlot(0);
+            upgradeView.OpenOnEquipedSlot(0);
         }
 
 
         public void UpgradeWeapon2Click()
         {
-            upgradeWiew.OpenOnEquipedSlot(1);
+            upgradeView.OpenOnEquipedSlot(1);
         }
 
         public void StartButtonClick()
@@ -425,7 +424,7 @@ namespace Brarorix.Concept.Menu.Missions
             }
 
             itemUIToLine.Clear();
-            lineToitemUI.Clear();
+            lineToItemUI.Clear();
         }
     }
 }

@@ -11,7 +11,6 @@ using Brarorix.Concept.Menu.YesOrNoDialog;
 using Brarorix.Injectro.Core;
 using UnityEngine;
 using UnityEngine.UI;
-using WeaponConfig = Brarorix.Concept.Global.Weapons.WeaponConfig;
 
 namespace Brarorix.Concept.Menu.OneTimeOffer
 {
@@ -118,8 +117,7 @@ namespace Brarorix.Concept.Menu.OneTimeOffer
         /// </summary>
         public void AcceptButtonClick()
         {
-            var notEnoghCrystals = goodsManager.GetGoodsValue<int>(GoodsType.Crystalls) < newPrice;
-            if (notEnoghCrystals)
+            if (goodsManager.GetGoodsValue<int>(GoodsType.Crystalls) < newPrice)
             {
                 yesNoPopup.OpenNotEnoghCurrencyPopup(true);
                 return;
@@ -138,7 +136,7 @@ namespace Brarorix.Concept.Menu.OneTimeOffer
             fullUpgradedConfig = weaponManager.GetWeaponWithMaxUpgrades(weaponID);
             
             discount = GetSale();
-            oldPrice = (int)currentConfig.GemPrice;
+            oldPrice = currentConfig.GemPrice;
             // Integer arithmetic truncates the discount amount, e.g. price 155 at 30% gives 155 -
             // 46 = 109.
             newPrice = oldPrice - oldPrice * discount / 100;
