@@ -87,7 +87,7 @@ namespace Brarorix.Concept.Round.Boss
         {
             if (IsDead)
                 return;
-            PickUpManager.DropPickUp(pickUpStuff.GetDtopStuff(), GetBossTransform().position + Vector3.up);
+            PickUpManager.DropPickUp(pickUpStuff.GetDropStuff(), GetBossTransform().position + Vector3.up);
         }
 
         /// <summary>

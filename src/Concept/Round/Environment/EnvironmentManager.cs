@@ -184,7 +184,7 @@ namespace Brarorix.Concept.Round.Environment
             // reach), times damage per second, e.g. 0.6 s at 5 per second gives 2.5.
             damage = Mathf.Min(Time.time - lastTicObjectsUpdateTime, UpdateTicObjectsDeltaTime) * environmentObject.GetDamagePerSecond();
             // UpdateTic at least every 0.5 sec
-            Collider[] colliders = Physics.OverlapSphere(position, distance, (int)shootManager.GetShootLayerMaslk());
+            Collider[] colliders = Physics.OverlapSphere(position, distance, (int)shootManager.GetShootLayerMask());
             foreach (var col in colliders)
             {
                 var hittable = col.GetComponent<Hittable>();
@@ -263,7 +263,7 @@ namespace Brarorix.Concept.Round.Environment
                 return;
             }
 
-            Collider[] colliders = Physics.OverlapSphere(position, detonateEnvironmentObject.ExplosionRadius, (int)shootManager.GetShootLayerMaslk());
+            Collider[] colliders = Physics.OverlapSphere(position, detonateEnvironmentObject.ExplosionRadius, (int)shootManager.GetShootLayerMask());
             foreach (var col in colliders)
             {
                 var hittable = col.GetComponent<Hittable>();

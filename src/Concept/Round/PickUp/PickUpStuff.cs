@@ -19,7 +19,7 @@ namespace Brarorix.Concept.Round.PickUp
         /// and 0.25 the first drops half the time, the second a quarter, nothing the rest.
         /// Returns null when nothing drops.
         /// </summary>
-        public PickUpDrop GetDtopStuff()
+        public PickUpDrop GetDropStuff()
         {
             if (dropTable == null)
                 return null;

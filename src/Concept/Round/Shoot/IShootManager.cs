@@ -5,7 +5,7 @@ namespace Brarorix.Concept.Round.Shoot
 {
     public interface IShootManager : IBean
     {
-        LayerMask GetShootLayerMaslk();
+        LayerMask GetShootLayerMask();
         float GetDamageMultiplier();
 
         /// <summary>

@@ -105,7 +105,7 @@ namespace Brarorix.Concept.Round.Shoot
             return damageMultiplier;
         }
 
-        public LayerMask GetShootLayerMaslk()
+        public LayerMask GetShootLayerMask()
         {
             return ShootLayerMask;
         }

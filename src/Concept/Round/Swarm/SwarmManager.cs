@@ -495,7 +495,7 @@ namespace Brarorix.Concept.Round.Swarm
 			
 			soundManager.Play("Enemy/Dying", container.Position);
 
-			pickUpManager.DropPickUp(container.Stats.PickUpStuff.GetDtopStuff(), container.Position + Vector3.up);
+			pickUpManager.DropPickUp(container.Stats.PickUpStuff.GetDropStuff(), container.Position + Vector3.up);
 		}
 
 		/// <summary>
