@@ -77,7 +77,7 @@ namespace Brarorix.Concept.Round.Shoot
         private float damageMultiplier = 1f;
 
         private const float MaxRayLength = 100f;
-        private const int CrosshairScatterMultipler = 10;
+        private const int CrosshairScatterMultiplier = 10;
         
         public void PostResolved()
         {
@@ -142,13 +142,13 @@ namespace Brarorix.Concept.Round.Shoot
             {
                 var shotResult = PerformShot();
 
-                if (shotResult.ShootedHittable != null)
+                if (shotResult.ShotHittable != null)
                 {
-                    var damage = CalculateDamage(currentWeaponConfig, shotResult.ShootedHittable, shotResult.RayLenght);
+                    var damage = CalculateDamage(currentWeaponConfig, shotResult.ShotHittable, shotResult.RayLength);
                     // Lookup is by exact type; a Hittable subclass missing from the dictionary
                     // throws KeyNotFoundException.
-                    hitTransmitters[shotResult.ShootedHittable.GetType()].
-                        TransmitHit(shotResult.ShootedHittable, damage, shotResult.HitPosition, false);
+                    hitTransmitters[shotResult.ShotHittable.GetType()].
+                        TransmitHit(shotResult.ShotHittable, damage, shotResult.HitPosition, false);
                     hitParameters.Set(bodyHitEffectType);
                 }
                 else
@@ -193,7 +193,7 @@ namespace Brarorix.Concept.Round.Shoot
             if (lastScatterValue != newScatterValue)
             {
                 lastScatterValue = newScatterValue;
-                gameUIController.SetCrosshairScatter(lastScatterValue * CrosshairScatterMultipler);
+                gameUIController.SetCrosshairScatter(lastScatterValue * CrosshairScatterMultiplier);
             }
             
             AutoAttackUpdate();
@@ -207,13 +207,13 @@ namespace Brarorix.Concept.Round.Shoot
             
             var shotResult = PerformShot();
             
-            var hasHit = shotResult.ShootedHittable != null;
+            var hasHit = shotResult.ShotHittable != null;
             gameUIController.SetCrosshairState(hasHit);
             if (isAutoAttack)
             {
                 // Environment objects never trigger auto-fire, but they still light up the
                 // crosshair.
-                if (hasHit && !IsIgnorHittable(shotResult.ShootedHittable))
+                if (hasHit && !IsIgnoredForAutoAttack(shotResult.ShotHittable))
                 {
                     Shoot();
                 }
@@ -224,7 +224,7 @@ namespace Brarorix.Concept.Round.Shoot
 
         private ShotResult PerformShot()
         {
-            var result = new ShotResult {HitPosition = Vector3.zero, RayLenght = MaxRayLength, ShootedHittable = null};
+            var result = new ShotResult {HitPosition = Vector3.zero, RayLength = MaxRayLength, ShotHittable = null};
             var cameraRay = cameraManager.GetShootRay();
             var muzzlePoint = playerManager.GetProjectionMuzzlePoint();
 
@@ -245,8 +245,8 @@ namespace Brarorix.Concept.Round.Shoot
                     MaxRayLength, ShootLayerMask))
                 {
                     var hittableObject = gunMuzzleRayHit.collider.GetComponent<Hittable>();
-                    result.ShootedHittable = hittableObject;
-                    result.RayLenght = gunMuzzleRayHit.distance;
+                    result.ShotHittable = hittableObject;
+                    result.RayLength = gunMuzzleRayHit.distance;
                     result.HitPosition = gunMuzzleRayHit.point;
                     
                     var color = hittableObject != null ? Color.green : Color.red;
@@ -257,24 +257,24 @@ namespace Brarorix.Concept.Round.Shoot
             return result;
         }
 
-        private float CalculateDamage(WeaponConfig weaponConfig, Hittable hittedObj, float shootRange)
+        private float CalculateDamage(WeaponConfig weaponConfig, Hittable hittable, float shootRange)
         {
             // Damage is split across bullets. Example: 100 damage with 5 bullets gives 20 per
             // bullet.
-            var weaponDamagePerBuller = weaponConfig[WeaponStatType.Damage] / weaponConfig.BulletsCount;
-            var bodyPartDamageMultipler = GetBodyPartDamageMultipler(hittedObj.HittableType);
-            var damageByRangeMultipler = GetRangeDamageMultipler(shootRange, 
+            var weaponDamagePerBullet = weaponConfig[WeaponStatType.Damage] / weaponConfig.BulletsCount;
+            var bodyPartDamageMultiplier = GetBodyPartDamageMultiplier(hittable.HittableType);
+            var damageByRangeMultiplier = GetRangeDamageMultiplier(shootRange, 
                 weaponConfig[WeaponStatType.Range], weaponConfig.RangeModifier);
-            var damageByPowerMultipler = GetPowerDamageMultipler(infoStashManager.GetRoundPower(),
+            var damageByPowerMultiplier = GetPowerDamageMultiplier(infoStashManager.GetRoundPower(),
                 weaponConfig[WeaponStatType.Power]);
             
-            var result = weaponDamagePerBuller * bodyPartDamageMultipler * damageByRangeMultipler
-                * damageByPowerMultipler * damageMultiplier;
+            var result = weaponDamagePerBullet * bodyPartDamageMultiplier * damageByRangeMultiplier
+                * damageByPowerMultiplier * damageMultiplier;
 
             return result;
         }
         
-        private float GetRangeDamageMultipler(float currentRange, float weaponMaxRange, float rangeModifier)
+        private float GetRangeDamageMultiplier(float currentRange, float weaponMaxRange, float rangeModifier)
         {
             // Full damage inside range. Beyond it, example: modifier 0.5 at twice the range gives
             // 0.5^2 = 0.25.
@@ -285,7 +285,7 @@ namespace Brarorix.Concept.Round.Shoot
             return result;
         }
 
-        private float GetPowerDamageMultipler(float roundPower, float weaponPower)
+        private float GetPowerDamageMultiplier(float roundPower, float weaponPower)
         {
             // A zero round power leaves damage unscaled and avoids division by zero.
             if(roundPower == 0)
@@ -293,7 +293,7 @@ namespace Brarorix.Concept.Round.Shoot
             return weaponPower / roundPower;
         }
 
-        private float GetBodyPartDamageMultipler(HittableType hittableType)
+        private float GetBodyPartDamageMultiplier(HittableType hittableType)
         {
             switch (hittableType)
             {
@@ -356,16 +356,16 @@ namespace Brarorix.Concept.Round.Shoot
             };
         }
 
-        private bool IsIgnorHittable(Hittable hittable)
+        private bool IsIgnoredForAutoAttack(Hittable hittable)
         {
             return ignoreForAutoAttackHittables.Contains(hittable.GetType());
         }
         
         private struct ShotResult
         {
-            public Hittable ShootedHittable;
+            public Hittable ShotHittable;
             public Vector3 HitPosition;
-            public float RayLenght;
+            public float RayLength;
         }
 
         private void InitAutoAttack()
@@ -386,9 +386,9 @@ namespace Brarorix.Concept.Round.Shoot
             }
         }
 
-        private void AutoAttackStateChanged(OptionsChengedEvent optionsChengedEvent)
+        private void AutoAttackStateChanged(OptionsChengedEvent optionsChangedEvent)
         {
-            isAutoAttack = optionsChengedEvent.IsAutoAttack;
+            isAutoAttack = optionsChangedEvent.IsAutoAttack;
         }
     }
 }
