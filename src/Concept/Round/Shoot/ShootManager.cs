@@ -309,14 +309,14 @@ namespace Brarorix.Concept.Round.Shoot
         
         private Vector3 GetScatterVector(float scatterValue)
         {
-            var xScatter = UnityEngine.Random.Range(-scatterValue, scatterValue);
-            var yScatter = UnityEngine.Random.Range(-scatterValue, scatterValue);
+            var verticalScatter = UnityEngine.Random.Range(-scatterValue, scatterValue);
+            var horizontalScatter = UnityEngine.Random.Range(-scatterValue, scatterValue);
             var camForward = cameraManager.GetGameCameraForward();
             // Both axes are taken perpendicular to the camera forward and to each other: one in the
             // forward's vertical plane, one level. Looking straight up or down would make both zero.
-            var rightScatterVector =Vector3.Cross(Vector3.Cross(camForward, Vector3.up), camForward).normalized * xScatter;
-            var topScatterVector = Vector3.Cross(camForward, Vector3.up).normalized * yScatter;
-            return rightScatterVector + topScatterVector;
+            var verticalScatterVector =Vector3.Cross(Vector3.Cross(camForward, Vector3.up), camForward).normalized * verticalScatter;
+            var horizontalScatterVector = Vector3.Cross(camForward, Vector3.up).normalized * horizontalScatter;
+            return verticalScatterVector + horizontalScatterVector;
         }
         
         private float GetScatterValue(WeaponConfig weaponConfig, float timeSinceLastShot)
