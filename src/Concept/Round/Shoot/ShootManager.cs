@@ -20,7 +20,6 @@ using Brarorix.Concept.Round.Player;
 using Brarorix.Concept.Round.Swarm;
 using Brarorix.Injectro.Core;
 using UnityEngine;
-using InputType = Brarorix.Concept.Round.Input.InputType;
 
 namespace Brarorix.Concept.Round.Shoot
 {
@@ -268,10 +267,8 @@ namespace Brarorix.Concept.Round.Shoot
             var damageByPowerMultiplier = GetPowerDamageMultiplier(infoStashManager.GetRoundPower(),
                 weaponConfig[WeaponStatType.Power]);
             
-            var result = weaponDamagePerBullet * bodyPartDamageMultiplier * damageByRangeMultiplier
+            return weaponDamagePerBullet * bodyPartDamageMultiplier * damageByRangeMultiplier
                 * damageByPowerMultiplier * damageMultiplier;
-
-            return result;
         }
         
         private float GetRangeDamageMultiplier(float currentRange, float weaponMaxRange, float rangeModifier)
@@ -281,8 +278,7 @@ namespace Brarorix.Concept.Round.Shoot
             if (currentRange < weaponMaxRange)
                 return 1f;
 
-            var result = Mathf.Pow(rangeModifier, currentRange / weaponMaxRange);
-            return result;
+            return Mathf.Pow(rangeModifier, currentRange / weaponMaxRange);
         }
 
         private float GetPowerDamageMultiplier(float roundPower, float weaponPower)
@@ -330,9 +326,7 @@ namespace Brarorix.Concept.Round.Shoot
             var scatterDelta = 1 / stability + startScatter;
             var recoveryExpValue = timeSinceLastShot > scatterRecoveryTime ? 
                 0 : Mathf.Pow(0.1f, timeSinceLastShot / scatterRecoveryTime);
-            var result = startScatter + scatterDelta * recoveryExpValue;
-            
-            return result;
+            return startScatter + scatterDelta * recoveryExpValue;
         }
 
         private void InitHitTransmitters()
@@ -374,8 +368,7 @@ namespace Brarorix.Concept.Round.Shoot
             
             // The stored choice is used only once the player has changed the option; until then
             // the remote value is used and saved.
-            var haveSettings = preferenceManager.LoadValue(OptionsKeys.IsAutoAttackChanged, false);
-            if (haveSettings)
+            if (preferenceManager.LoadValue(OptionsKeys.IsAutoAttackChanged, false))
             {
                 isAutoAttack = preferenceManager.LoadValue(OptionsKeys.IsAutoAttackKey, true);
             }
