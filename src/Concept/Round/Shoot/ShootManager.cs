@@ -230,8 +230,8 @@ namespace Brarorix.Concept.Round.Shoot
             var scatterValue = GetScatterValue(currentWeaponConfig, TimeSinceLastShot);
             var scatterVector = GetScatterVector(scatterValue);
 
-            // The scatter is added to the unnormalized direction, so the ray deviates by about
-            // scatterValue per unit of length.
+            // The scatter is added to the unit direction (the ray renormalizes it), so the ray
+            // deviates by about scatterValue per unit of length.
             cameraRay.direction += scatterVector;
             result.HitPosition = cameraRay.origin + cameraRay.direction * MaxRayLength;
             VisualDebug.DrawRay(cameraRay.origin, cameraRay.direction * MaxRayLength, Color.red);
