@@ -8,11 +8,11 @@ namespace Brarorix.Concept.Round.Input
         void SubscribeToInputEvent(InputType type, Action<float> action);
 
         /// <summary>
-        /// Calls the subscribers of the type with the value; with applySensivity an axis value is
+        /// Calls the subscribers of the type with the value; with applySensitivity an axis value is
         /// first scaled by the sensitivity set with SetSensivity.
         /// </summary>
-        void RaiseInputEvent(InputType type, float value, bool applySensivity);
+        void RaiseInputEvent(InputType type, float value, bool applySensitivity);
 
-        void SetSensivity(float sensivity);
+        void SetSensivity(float sensitivity);
     }
 }

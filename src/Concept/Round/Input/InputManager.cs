@@ -12,7 +12,7 @@ namespace Brarorix.Concept.Round.Input
     public class InputManager : MonoBehaviour, IInputManager
     {
         private readonly Dictionary<InputType, Action<float>> subscribers = new Dictionary<InputType, Action<float>>();
-        private float sensivity = 1f;
+        private float sensitivity = 1f;
 
         public void SubscribeToInputEvent(InputType type, Action<float> action)
         {
@@ -23,17 +23,17 @@ namespace Brarorix.Concept.Round.Input
         /// <summary>
         /// The sensitivity scales the axes only: a Shoot value is passed as it is.
         /// </summary>
-        public void RaiseInputEvent(InputType type, float value, bool applySensivity)
+        public void RaiseInputEvent(InputType type, float value, bool applySensitivity)
         {
-            if (applySensivity && type != InputType.Shoot)
-                value *= sensivity;
+            if (applySensitivity && type != InputType.Shoot)
+                value *= sensitivity;
             if (subscribers.TryGetValue(type, out var actions))
                 actions?.Invoke(value);
         }
 
-        public void SetSensivity(float sensivity)
+        public void SetSensivity(float sensitivity)
         {
-            this.sensivity = sensivity;
+            this.sensitivity = sensitivity;
         }
     }
 }
