@@ -35,14 +35,14 @@ namespace Brarorix.Concept.Round.Environment
         private readonly List<Hittable> affectedEntities = new List<Hittable>();
         private Queue<PlayableDirector> playableDirectorsQueue;
 
-        private List<EnvironmentObjectContainer> ticObjects = null;
-        private float lastTicObjectsUpdateTime = 0.0f;
-        private bool ticObjectsHit;
+        private List<EnvironmentObjectContainer> tickObjects = null;
+        private float lastTickObjectsUpdateTime = 0.0f;
+        private bool tickObjectsHit;
         /// <summary>
         /// Enemies near killer objects are damaged in batches at most every half second, while the
         /// player takes damage every frame.
         /// </summary>
-        private const float UpdateTicObjectsDeltaTime = 0.5f;
+        private const float UpdateTickObjectsDeltaTime = 0.5f;
 
         [SerializeField] private float disableTimeLineDistance = 500f;
 
@@ -60,7 +60,7 @@ namespace Brarorix.Concept.Round.Environment
             }
 
             environmentObjects = new Dictionary<int, EnvironmentObjectContainer>();
-            ticObjects = new List<EnvironmentObjectContainer>();
+            tickObjects = new List<EnvironmentObjectContainer>();
             for (int i = 0; i < locationContent.EnvironmentObjects.Length; ++i)
             {
                 environmentObjects.Add(i, new EnvironmentObjectContainer(locationContent.EnvironmentObjects[i]));
@@ -70,12 +70,12 @@ namespace Brarorix.Concept.Round.Environment
 
                 if (environmentObjects[i].EnvironmentObject as KillerEnvironmentObject)
                 {
-                    ticObjects.Add(environmentObjects[i]);
+                    tickObjects.Add(environmentObjects[i]);
                 }
             }
             // Starts the half-second batch timer from now, so the first batch comes 0.5 s after
             // setup.
-            lastTicObjectsUpdateTime = Time.time;
+            lastTickObjectsUpdateTime = Time.time;
         }
 
         public void PlayTimelines(PlayableDirector[] playableDirectors)
@@ -140,24 +140,24 @@ namespace Brarorix.Concept.Round.Environment
 
         void Update()
         {
-            if(ticObjects == null)
+            if(tickObjects == null)
             {
                 return;
             }
 
-            for (int i = 0; i < ticObjects.Count; ++i)
+            for (int i = 0; i < tickObjects.Count; ++i)
             {
-                KillerEnvironmentObject Environment = ticObjects[i].EnvironmentObject as KillerEnvironmentObject;
-                if (Environment != null)
+                KillerEnvironmentObject killerObject = tickObjects[i].EnvironmentObject as KillerEnvironmentObject;
+                if (killerObject != null)
                 {
-                    KillerEnvironmentObjectUpdate(Environment);
+                    KillerEnvironmentObjectUpdate(killerObject);
                 }
             }
             // The batch timer is reset once all killer objects have had their batch.
-            if (ticObjectsHit)
+            if (tickObjectsHit)
             {
-                ticObjectsHit = false;
-                lastTicObjectsUpdateTime = Time.time;
+                tickObjectsHit = false;
+                lastTickObjectsUpdateTime = Time.time;
             }
         }
 
@@ -166,25 +166,25 @@ namespace Brarorix.Concept.Round.Environment
             if (environmentObject == null)
                 return;
 
-            var distance = environmentObject.GetKillRadius();
+            var killRadius = environmentObject.GetKillRadius();
             var damage = environmentObject.GetDamagePerSecond() * Time.deltaTime;
             var position = environmentObject.transform.position;
 
-            if (Vector3.Distance(playerManager.GetCurrentPlayerPosition(), position) < distance && playerManager.IsPlayerAlive())
+            if (Vector3.Distance(playerManager.GetCurrentPlayerPosition(), position) < killRadius && playerManager.IsPlayerAlive())
             {
                 playerManager.HitPlayer(damage, playerManager.GetCurrentPlayerPosition());
             }
 
-            if (Time.time - lastTicObjectsUpdateTime < UpdateTicObjectsDeltaTime)
+            if (Time.time - lastTickObjectsUpdateTime < UpdateTickObjectsDeltaTime)
             {
                 return;
             }
 
             // Batch damage is elapsed time, at most one tick's (the timer runs on while nothing is in
             // reach), times damage per second, e.g. 0.6 s at 5 per second gives 2.5.
-            damage = Mathf.Min(Time.time - lastTicObjectsUpdateTime, UpdateTicObjectsDeltaTime) * environmentObject.GetDamagePerSecond();
+            damage = Mathf.Min(Time.time - lastTickObjectsUpdateTime, UpdateTickObjectsDeltaTime) * environmentObject.GetDamagePerSecond();
             // UpdateTic at least every 0.5 sec
-            Collider[] colliders = Physics.OverlapSphere(position, distance, (int)shootManager.GetShootLayerMask());
+            Collider[] colliders = Physics.OverlapSphere(position, killRadius, (int)shootManager.GetShootLayerMask());
             foreach (var col in colliders)
             {
                 var hittable = col.GetComponent<Hittable>();
@@ -207,19 +207,19 @@ namespace Brarorix.Concept.Round.Environment
             }
 
             affectedEntities.Clear();
-            ticObjectsHit = true;
+            tickObjectsHit = true;
 
         }
 
-        private void DestroyObject(EnvironmentObjectContainer environmentObject)
+        private void DestroyObject(EnvironmentObjectContainer container)
         {
-            if (environmentObject == null)
+            if (container == null)
             {
                 return;
             }
-            var position = environmentObject.ObjectTransform.position;
+            var position = container.ObjectTransform.position;
 
-            var breakingEnvironmentObject = environmentObject.EnvironmentObject as BreakingEnvironmentObject;
+            var breakingEnvironmentObject = container.EnvironmentObject as BreakingEnvironmentObject;
             if (breakingEnvironmentObject == null)
             {
                 return;
@@ -237,22 +237,22 @@ namespace Brarorix.Concept.Round.Environment
             }
 
             // Destroyed is set after the explosion, so hits that arrive later are ignored.
-            environmentObject.EnvironmentObject.gameObject.SetActive(false);
-            environmentObject.Destroyed = true;
+            container.EnvironmentObject.gameObject.SetActive(false);
+            container.Destroyed = true;
         }
 
-        private void HitEffect(EnvironmentObjectContainer environmentObject, bool silent = false)
+        private void HitEffect(EnvironmentObjectContainer container, bool silent = false)
         {
-            if (environmentObject == null)
+            if (container == null)
             {
                 return;
             }
-            var vfxParameters = new SimpleDirectedVFXParameters(environmentObject.EnvironmentObject.HitVisualEffect);
-            vfxParameters.Position = environmentObject.ObjectTransform.position;
+            var vfxParameters = new SimpleDirectedVFXParameters(container.EnvironmentObject.HitVisualEffect);
+            vfxParameters.Position = container.ObjectTransform.position;
             visualEffectsManager.PlayEffect(vfxParameters);
             if (!silent)
             {
-                soundManager.Play(environmentObject.EnvironmentObject.HitSoundType, environmentObject.ObjectTransform.position, 1.0f);
+                soundManager.Play(container.EnvironmentObject.HitSoundType, container.ObjectTransform.position, 1.0f);
             }
         }
 
