@@ -183,8 +183,7 @@ namespace Brarorix.Concept.Round.Environment
             // Batch damage is elapsed time, at most one tick's (the timer runs on while nothing is in
             // reach), times damage per second, e.g. 0.6 s at 5 per second gives 2.5.
             damage = Mathf.Min(Time.time - lastTickObjectsUpdateTime, UpdateTickObjectsDeltaTime) * environmentObject.GetDamagePerSecond();
-            // UpdateTic at least every 0.5 sec
-            Collider[] colliders = Physics.OverlapSphere(position, killRadius, (int)shootManager.GetShootLayerMask());
+            Collider[] colliders = Physics.OverlapSphere(position, killRadius, shootManager.GetShootLayerMask());
             foreach (var col in colliders)
             {
                 var hittable = col.GetComponent<Hittable>();
@@ -263,7 +262,7 @@ namespace Brarorix.Concept.Round.Environment
                 return;
             }
 
-            Collider[] colliders = Physics.OverlapSphere(position, detonateEnvironmentObject.ExplosionRadius, (int)shootManager.GetShootLayerMask());
+            Collider[] colliders = Physics.OverlapSphere(position, detonateEnvironmentObject.ExplosionRadius, shootManager.GetShootLayerMask());
             foreach (var col in colliders)
             {
                 var hittable = col.GetComponent<Hittable>();
