@@ -48,13 +48,13 @@ namespace Brarorix.Concept.Round.Environment.Test
             yield return TestUtils.WaitForEndFrames(2);
 
             LocationContent content = UnityEngine.Object.FindObjectOfType<LocationContent>();
-            // Check we can hit envatiroment and not hit it
-            ((IHitTransmitter)environmentManager).TransmitHit(content.EnvironmentObjects[0], 1, Vector3.zero, false);
+            // A small hit plays the hit sound and effect; a hit beyond its HP destroys it
+            environmentManager.TransmitHit(content.EnvironmentObjects[0], 1, Vector3.zero, false);
             var breakingEnvironmentObject = content.EnvironmentObjects[0] as BreakingEnvironmentObject;
             Assert.AreEqual(breakingEnvironmentObject.HitSoundType, soundType);
             Assert.AreEqual(breakingEnvironmentObject.HitVisualEffect, vfxType);
 
-            ((IHitTransmitter)environmentManager).TransmitHit(content.EnvironmentObjects[0], 1000, Vector3.zero, false);
+            environmentManager.TransmitHit(content.EnvironmentObjects[0], 1000, Vector3.zero, false);
             Assert.AreEqual(breakingEnvironmentObject.DestroySoundType, soundType);
             Assert.AreEqual(breakingEnvironmentObject.DestroyVisualEffect, vfxType);
         }
