@@ -47,8 +47,8 @@ namespace Brarorix.Concept.Round.Boss {
         [HideInInspector]
         public float HitConfirmeTime = float.MaxValue;
 
-        private float lastMeleeAttakTime;
-        private float lastMeleeAttakDelay;
+        private float lastMeleeAttackTime;
+        private float lastMeleeAttackDelay;
         
         /// <summary>
         /// Начать выполнение анимации удара
@@ -73,7 +73,7 @@ namespace Brarorix.Concept.Round.Boss {
             HitConfirmeTime = Time.time + length * meleeAttack.NormalizedHitTime;
             // The cooldown is never shorter than the swing itself, so a new attack cannot begin
             // while this one is still playing.
-            lastMeleeAttakDelay = Mathf.Max(length, lastMeleeAttakDelay);
+            lastMeleeAttackDelay = Mathf.Max(length, lastMeleeAttackDelay);
             return meleeAttack.MeleeAttakAnimationClip;
         }
 
@@ -83,11 +83,11 @@ namespace Brarorix.Concept.Round.Boss {
         /// <param name="time">Текущее время</param>
         /// <param name="distance">Дистанция до цели</param>
         /// <returns>Доступен ли удар</returns>
-        public bool MeleeAttakAvailable(float time, float distance)
+        public bool MeleeAttackAvailable(float time, float distance)
         {
             // An attack is refused while on cooldown, out of reach, or while the previous hit has
             // not yet landed.
-            if ((time - lastMeleeAttakTime < lastMeleeAttakDelay) || 
+            if ((time - lastMeleeAttackTime < lastMeleeAttackDelay) || 
                 (distance > MeleeAttakDistance) || !AttackHitConfirmed)
             {
                 return false;
@@ -95,8 +95,8 @@ namespace Brarorix.Concept.Round.Boss {
 
             // This uses Time.time rather than the time parameter, so the cooldown is measured from
             // the real frame time.
-            lastMeleeAttakTime = Time.time;
-            lastMeleeAttakDelay = UnityEngine.Random.Range(MeleeAttakDelayRange.x, MeleeAttakDelayRange.y);
+            lastMeleeAttackTime = Time.time;
+            lastMeleeAttackDelay = UnityEngine.Random.Range(MeleeAttakDelayRange.x, MeleeAttakDelayRange.y);
             // The hit stays pending until the owner applies it and sets this flag back to true.
             AttackHitConfirmed = false;
             return true;

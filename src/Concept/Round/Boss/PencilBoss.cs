@@ -50,7 +50,7 @@ namespace Brarorix.Concept.Round.Boss {
 
         private SimpleBossAnimatorController animatorController;
         private PencilBossActionTypes currentActionState = PencilBossActionTypes.None;
-        private bool isProseedCountedAction;
+        private bool isProceedCountedAction;
         /// <summary>
         /// -1 means unlimited actions, 0 stops all actions, and a positive value counts down to a
         /// finish callback.
@@ -91,7 +91,7 @@ namespace Brarorix.Concept.Round.Boss {
             actionCount = count;
 
             // Only a positive count reports completion to BossFinishAction; -1 runs with no limit.
-            isProseedCountedAction = actionCount > 0;
+            isProceedCountedAction = actionCount > 0;
         }
 
         public override void Init(Injectro.Core.InjectroContext context, IBossFinishAction finishAction, 
@@ -206,7 +206,7 @@ namespace Brarorix.Concept.Round.Boss {
             ProceedAction();
             // The pending hit is resolved every frame, separate from the action timer, so it lands
             // on time even between action changes.
-            ProceedAttakHit();
+            ProceedAttackHit();
             MovementAssistantUpdate();
 
             ProceedDie();
@@ -234,24 +234,24 @@ namespace Brarorix.Concept.Round.Boss {
 
             switch (currentActionState)
             {
-                case PencilBossActionTypes.AOE:      ProceedMeleeAttak();  break;
+                case PencilBossActionTypes.AOE:      ProceedMeleeAttack();  break;
                 case PencilBossActionTypes.SummonMinions:     ProceedSummoning();  break;
             }
         }
 
-        void ProceedMeleeAttak()
+        void ProceedMeleeAttack()
         {
             if(bossMovementAssistant.GetMoveState() != MovementAssistant.MoveState.Idle)
                 return;
 
             var bossPosition = GetBossTransform().position;
-            if(!meleeAttakStuff.MeleeAttakAvailable(Time.time, Vector3.Distance(bossPosition, TargetPosition)))
+            if(!meleeAttakStuff.MeleeAttackAvailable(Time.time, Vector3.Distance(bossPosition, TargetPosition)))
                 return;
 
             animatorController.StartAction(meleeAttakStuff.StartAttackHit());
         }
 
-        void ProceedAttakHit()
+        void ProceedAttackHit()
         {
             // Nothing happens until a swing is pending and its hit time has come.
             if (meleeAttakStuff.AttackHitConfirmed || meleeAttakStuff.HitConfirmeTime > Time.time)
@@ -270,12 +270,12 @@ namespace Brarorix.Concept.Round.Boss {
 
             meleeAttakStuff.AttackHitConfirmed = true;
             // The count drops when the hit lands, not when the swing starts.
-            SubstructActionCount();
+            SubtractActionCount();
         }
 
         void ProceedSummoning()
         {
-            if (!summonStuff.SummonAvaliable())
+            if (!summonStuff.SummonAvailable())
                 return;
 
             animatorController.StartAction(summonStuff.StartSpawnWave(curWave));
@@ -284,7 +284,7 @@ namespace Brarorix.Concept.Round.Boss {
             // configured wave.
             curWave++;
 
-            SubstructActionCount();
+            SubtractActionCount();
         }
         
         void ProceedDie()
@@ -312,17 +312,17 @@ namespace Brarorix.Concept.Round.Boss {
                    bossMovementAssistant.GetMoveState() == MovementAssistant.MoveState.Idle;
         }
 
-        void SubstructActionCount()
+        void SubtractActionCount()
         {
             if(actionCount > 0)
                 actionCount--;
 
-            // isProseedCountedAction makes sure the finish callback fires once per counted
+            // isProceedCountedAction makes sure the finish callback fires once per counted
             // command.
-            if (actionCount == 0 && isProseedCountedAction)
+            if (actionCount == 0 && isProceedCountedAction)
             {
                 BossFinishAction.OnFinishCountedActions();
-                isProseedCountedAction = false;
+                isProceedCountedAction = false;
             }
         }
 

@@ -36,7 +36,7 @@ namespace Brarorix.Concept.Round.Boss {
 
         private SimpleBossAnimatorController animatorController;
         private SimpleBossActionTypes currentActionState = SimpleBossActionTypes.None;
-        private bool isProseedCountedAction;
+        private bool isProceedCountedAction;
         private int actionCount = -1;
 
         private float startBossDieTime;
@@ -66,7 +66,7 @@ namespace Brarorix.Concept.Round.Boss {
             currentActionState = (SimpleBossActionTypes)id;
             actionCount = count;
 
-            isProseedCountedAction = actionCount > 0;
+            isProceedCountedAction = actionCount > 0;
         }
 
         public override void Init(Injectro.Core.InjectroContext context, IBossFinishAction finishAction, 
@@ -183,7 +183,7 @@ namespace Brarorix.Concept.Round.Boss {
             // the Default state.
             switch (currentActionState)
             {
-                case SimpleBossActionTypes.MeleeAttak:      ProceedMeleeAttak();  break;
+                case SimpleBossActionTypes.MeleeAttak:      ProceedMeleeAttack();  break;
                 case SimpleBossActionTypes.SummonMinions:     ProceedSummoning();  break;
             }
         }
@@ -197,18 +197,18 @@ namespace Brarorix.Concept.Round.Boss {
                 EndBossDie();
         }
 
-        private void ProceedMeleeAttak()
+        private void ProceedMeleeAttack()
         {
             if(bossMovementAssistant.GetMoveState() != MovementAssistant.MoveState.Idle)
                 return;
 
-            // A pending hit is applied before the availability check, because MeleeAttakAvailable
+            // A pending hit is applied before the availability check, because MeleeAttackAvailable
             // refuses while a hit is still pending.
             if(!meleeAttakStuff.AttackHitConfirmed && meleeAttakStuff.HitConfirmeTime <= Time.time)
-                AttakHit();
+                AttackHit();
 
             var bossPosition = GetBossTransform().position;
-            if(!meleeAttakStuff.MeleeAttakAvailable(Time.time, Vector3.Distance(bossPosition, TargetPosition)))
+            if(!meleeAttakStuff.MeleeAttackAvailable(Time.time, Vector3.Distance(bossPosition, TargetPosition)))
                 return;
 
             animatorController.StartAction(meleeAttakStuff.StartAttackHit());
@@ -222,10 +222,10 @@ namespace Brarorix.Concept.Round.Boss {
             animatorController.StartAction(summoningAnimationClip);
             // Summoning here only plays the clip and spends one count each idle frame; no minions
             // are spawned.
-            SubstructActionCount();
+            SubtractActionCount();
         }
 
-        private void AttakHit()
+        private void AttackHit()
         {
             var bossPosition = GetBossTransform().position;
             playerManager.HitPlayer(meleeAttakStuff.GetDamage(), bossPosition);
@@ -240,7 +240,7 @@ namespace Brarorix.Concept.Round.Boss {
 
             meleeAttakStuff.AttackHitConfirmed = true;
             // For melee attacks the count drops only once the hit has landed.
-            SubstructActionCount();
+            SubtractActionCount();
         }
 
         private void MovementAssistantUpdate()
@@ -258,15 +258,15 @@ namespace Brarorix.Concept.Round.Boss {
             return actionCount != 0 && !IsDead && simpleBossState == SimpleBossState.Default;
         }
 
-        private void SubstructActionCount()
+        private void SubtractActionCount()
         {
             if(actionCount > 0)
                 actionCount--;
 
-            if (actionCount == 0 && isProseedCountedAction)
+            if (actionCount == 0 && isProceedCountedAction)
             {
                 BossFinishAction.OnFinishCountedActions();
-                isProseedCountedAction = false;
+                isProceedCountedAction = false;
             }
         }
 

@@ -14,8 +14,8 @@ namespace Brarorix.Concept.Round.Boss {
         int actionSpeedHash;
         int celebrateTypeHash;
         int dieTypeHash;
-        int hittedHash;
-        int proseedActionHash;
+        int hitHash;
+        int proceedActionHash;
 
         private AnimationClip lastActionAnimationClip;
         private AnimationClip lastHitAnimationClip;
@@ -60,7 +60,7 @@ namespace Brarorix.Concept.Round.Boss {
         public void StartAction()
         {
             SetAnimatorState(BossAnimationState.Action);    
-            mainAnimator.SetTrigger(proseedActionHash);
+            mainAnimator.SetTrigger(proceedActionHash);
         }
 
         public void UpdateMoveVector(Vector2 moveVector)
@@ -71,7 +71,7 @@ namespace Brarorix.Concept.Round.Boss {
 
         public void AnimateHit()
         {
-            mainAnimator.SetTrigger(hittedHash);
+            mainAnimator.SetTrigger(hitHash);
         }
 
         public void AnimateHit(AnimationClip clip)
@@ -98,8 +98,8 @@ namespace Brarorix.Concept.Round.Boss {
             moveSpeedHash = Animator.StringToHash("MoveSpeed");
             actionSpeedHash = Animator.StringToHash("ActionSpeed");
             // The trigger parameter shares its name with the overridden "Hit" clip.
-            hittedHash = Animator.StringToHash(HitAnimationClipName);
-            proseedActionHash = Animator.StringToHash("ProseedAction");
+            hitHash = Animator.StringToHash(HitAnimationClipName);
+            proceedActionHash = Animator.StringToHash("ProseedAction");
         }
     }
 }

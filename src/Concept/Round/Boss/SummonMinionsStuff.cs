@@ -77,7 +77,7 @@ namespace Brarorix.Concept.Round.Boss {
         /// Доступен-ли призыв
         /// </summary>
         /// <returns>Флаг, доступен-ли призыв</returns>
-        public bool SummonAvaliable()
+        public bool SummonAvailable()
         {
             // A strict comparison, while StartSpawnWave allows equality; both wait one clip
             // length.
