@@ -17,7 +17,7 @@ namespace Brarorix.Concept.Round.Swarm
 		public EnemyAnimatorController AnimatorController;
 		public BonesHelper BonesHelper;
 		public Renderer[] Renderers;
-		public float RendersEnableTimer;
+		public float RenderersEnableTimer;
 
 		public float CurrentHP;
 		public float MaxHP;

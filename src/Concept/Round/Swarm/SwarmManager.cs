@@ -56,7 +56,7 @@ namespace Brarorix.Concept.Round.Swarm
 		/// <summary>
 		/// Renderers of a new enemy stay hidden for this long after spawn.
 		/// </summary>
-		private const float RendersEnableDelay = 0.25f;
+		private const float RenderersEnableDelay = 0.25f;
 		private const float DeathSpecialAnimationChance = .5f;
 
 		[SerializeField] private MobDatabase database;
@@ -85,14 +85,14 @@ namespace Brarorix.Concept.Round.Swarm
 		private readonly List<EnemyContainer> containers = new List<EnemyContainer>();
 
 		private readonly List<EnemyContainer> nearbyEnemiesCache = new List<EnemyContainer>();
-		private readonly List<EnemyContainer> enemyContainerWithDisabledRanderes = new List<EnemyContainer>();
-		private readonly List<EnemyContainer> enemyContainerWithDisabledRanderesToDelete = new List<EnemyContainer>();
+		private readonly List<EnemyContainer> enemyContainersWithDisabledRenderers = new List<EnemyContainer>();
+		private readonly List<EnemyContainer> enemyContainersWithDisabledRenderersToDelete = new List<EnemyContainer>();
 		private readonly List<Obstacle> nearbyObstaclesCache = new List<Obstacle>();
 		private List<int> aroundSectorsCache = new List<int>();
 		private readonly Dictionary<int, Obstacle> dynamicObstacles = new Dictionary<int, Obstacle>();
 		private readonly NearbyObstaclesComparer nearbyObstaclesComparer = new NearbyObstaclesComparer();
 
-		private readonly ParentedVFXParameters onDamageRecievedVisualEffects = new ParentedVFXParameters();
+		private readonly ParentedVFXParameters onDamageReceivedVisualEffects = new ParentedVFXParameters();
 		private readonly SimpleDirectedVFXParameters onHeadshotVisualEffect = new SimpleDirectedVFXParameters();
 		private int spawnedEnemiesCount;
 		private Vector3 targetPosition;
@@ -196,7 +196,7 @@ namespace Brarorix.Concept.Round.Swarm
 
 			// The same parameters object is reused for every hit, so effect type and parent must
 			// be set again on each call.
-			onDamageRecievedVisualEffects.Set(enemy.Stats.damagedEffectType, enemy.BonesHelper.Chest);
+			onDamageReceivedVisualEffects.Set(enemy.Stats.damagedEffectType, enemy.BonesHelper.Chest);
 			// A headshot kill hides the head (and neck if configured) and plays the headshot
 			// effect instead of the normal death effect.
 			if (isHeadshot && isDead != false)
@@ -215,12 +215,12 @@ namespace Brarorix.Concept.Round.Swarm
 			}
 			else if (isDead)
 			{
-				onDamageRecievedVisualEffects.Set(enemy.Stats.deathEffectType);
-				visualEffectsManager.PlayEffect(onDamageRecievedVisualEffects);
+				onDamageReceivedVisualEffects.Set(enemy.Stats.deathEffectType);
+				visualEffectsManager.PlayEffect(onDamageReceivedVisualEffects);
 			}
 			else if (enemy.CurrentHP <= enemy.MaxHP / 100 * CriticalHealthPercent)
 			{
-				visualEffectsManager.PlayEffect(onDamageRecievedVisualEffects);
+				visualEffectsManager.PlayEffect(onDamageReceivedVisualEffects);
 			}
         }
 
@@ -241,7 +241,7 @@ namespace Brarorix.Concept.Round.Swarm
             // within this manager.
             for (var i = 0; i < count; i++)
 			{
-				var enemyStats = GetEnemyByName(enemyType);
+				var enemyStats = GetEnemyStats(enemyType);
 
 				var container = new EnemyContainer();
 
@@ -271,14 +271,14 @@ namespace Brarorix.Concept.Round.Swarm
 				container.Damage = enemyStats.AttackDamage * damageRemoteValue;
 				container.IsDead = false;
 				container.Renderers = container.InitedObject.GetComponentsInChildren<Renderer>();
-				container.RendersEnableTimer = RendersEnableDelay;
+				container.RenderersEnableTimer = RenderersEnableDelay;
 				container.BonesHelper.Head.localScale = Vector3.one;
 				if (container.BonesHelper.ShrinkNeckWithHead) {
 					container.BonesHelper.Head.parent.localScale = Vector3.one;
 				}
-				// Hidden until EnableRandererUpdate shows them after RendersEnableDelay.
+				// Hidden until EnableRendererUpdate shows them after RenderersEnableDelay.
 				foreach (var renderer in container.Renderers) renderer.enabled = false;
-				enemyContainerWithDisabledRanderes.Add(container);
+				enemyContainersWithDisabledRenderers.Add(container);
 
 				for (var j = 0; j < container.HittableComponents.Length; j++)
 				{
@@ -295,7 +295,7 @@ namespace Brarorix.Concept.Round.Swarm
 
 				// Registers the enemy in its sector index and fills its around-sector info before
 				// the first move tick.
-				ControllEnemySector(container);
+				ControlEnemySector(container);
 
 				if (!string.IsNullOrEmpty(spawnVisualEffect)) {
 					var vfxParams = new ParentedVFXParameters();
@@ -359,25 +359,25 @@ namespace Brarorix.Concept.Round.Swarm
 		/// Counts down each hidden container's timer and shows its renderers once it reaches zero;
 		/// removal is deferred because the list is being iterated.
 		/// </summary>
-		private void EnableRandererUpdate()
+		private void EnableRendererUpdate()
 		{
-			if (enemyContainerWithDisabledRanderes.Count <= 0) return;
-			foreach (var container in enemyContainerWithDisabledRanderes) {
-				if (container.RendersEnableTimer <= 0) {
+			if (enemyContainersWithDisabledRenderers.Count <= 0) return;
+			foreach (var container in enemyContainersWithDisabledRenderers) {
+				if (container.RenderersEnableTimer <= 0) {
 					foreach (var renderer in container.Renderers) {
 						renderer.enabled = true;
-						enemyContainerWithDisabledRanderesToDelete.Add(container);
+						enemyContainersWithDisabledRenderersToDelete.Add(container);
 					}
 				}
 
-				container.RendersEnableTimer -= Time.deltaTime;
+				container.RenderersEnableTimer -= Time.deltaTime;
 			}
 
-			foreach (var container in enemyContainerWithDisabledRanderesToDelete) 
+			foreach (var container in enemyContainersWithDisabledRenderersToDelete) 
 			{
-				enemyContainerWithDisabledRanderes.Remove(container);
+				enemyContainersWithDisabledRenderers.Remove(container);
 			}
-			enemyContainerWithDisabledRanderesToDelete.Clear();
+			enemyContainersWithDisabledRenderersToDelete.Clear();
 		}
 
         private void FixedUpdate()
@@ -395,10 +395,10 @@ namespace Brarorix.Concept.Round.Swarm
 			DeadSwarmUpdate();
 
 			vocalSlowUpdate.ProceedOnFixedUpdate();
-			EnableRandererUpdate();
+			EnableRendererUpdate();
 		}
 
-		private MobStats GetEnemyByName(string enemyName) {
+		private MobStats GetEnemyStats(string enemyName) {
 			return database.GetMobStats(enemyName);
 		}
 
@@ -431,7 +431,7 @@ namespace Brarorix.Concept.Round.Swarm
 				var isSectorChanged = mobBehaviours[container.Stats.BehaviourType].MoveUpdate(container, targetPosition);
 
 				if (isSectorChanged)
-					ControllEnemySector(container);
+					ControlEnemySector(container);
 			}
 		}
 
@@ -473,13 +473,13 @@ namespace Brarorix.Concept.Round.Swarm
 			} else if (container.Stats.DieModelPrefabList != null && container.Stats.DieModelPrefabList.Count > 0 &&
 			           Random.Range(0f, 1f) < DeathSpecialAnimationChance) {
 				var dieModelPrefab = container.Stats.DieModelPrefabList[Random.Range(0, container.Stats.DieModelPrefabList.Count)];
-				var specialDead = poolManager.GetFromPool(dieModelPrefab);
-				specialDead.transform.position = container.InitedObject.transform.position;
-				specialDead.transform.rotation = container.InitedObject.transform.rotation;
-				var specialAnimationLength = specialDead.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length;
+				var specialDeathModel = poolManager.GetFromPool(dieModelPrefab);
+				specialDeathModel.transform.position = container.InitedObject.transform.position;
+				specialDeathModel.transform.rotation = container.InitedObject.transform.rotation;
+				var specialAnimationLength = specialDeathModel.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length;
 				container.DeadAnimationLength = specialAnimationLength;
 				// The special model stays until its clip ends plus the usual pool delay.
-				poolManager.ReturnToPoolWithDelay(specialDead, specialAnimationLength + TimeToReturnToPool);
+				poolManager.ReturnToPoolWithDelay(specialDeathModel, specialAnimationLength + TimeToReturnToPool);
 				container.InitedObject.SetActive(false);
 			} else {
 				container.AnimatorController.UpdateAnimationState(EnemyAnimationState.Die, lockState: true);
@@ -540,14 +540,14 @@ namespace Brarorix.Concept.Round.Swarm
 			for (var i = 0; i < aroundSectors.Count; i++)
 			{
 				var sector = aroundSectors[i];
-				if (!enemiesSectors.TryGetValue(sector.ID, out var container))
+				if (!enemiesSectors.TryGetValue(sector.ID, out var sectorEnemyIDs))
 				{
 					continue;
 				}
 
-				for (var j = 0; j < container.Count; j++)
+				for (var j = 0; j < sectorEnemyIDs.Count; j++)
 				{
-					var id = container[j];
+					var id = sectorEnemyIDs[j];
 					
 					if (id == mainID)
 						continue;
@@ -624,18 +624,18 @@ namespace Brarorix.Concept.Round.Swarm
 				var angleLeft = Vector3.Angle(leftDir, diff) * Mathf.Deg2Rad;
 				// Half-angle the obstacle covers, e.g. radius 1 at distance 2 gives asin(0.5), 30
 				// degrees.
-				var angleCrashed = Mathf.Asin(radius / distance);
-				if (angleLeft < angleCrashed)
+				var obstacleHalfAngle = Mathf.Asin(radius / distance);
+				if (angleLeft < obstacleHalfAngle)
 				{
-					leftDir = Quaternion.AngleAxis(angleCrashed * Mathf.Rad2Deg, Vector3.up) * diff;
+					leftDir = Quaternion.AngleAxis(obstacleHalfAngle * Mathf.Rad2Deg, Vector3.up) * diff;
 					
 					VisualDebug.DrawRay(mainPosition, leftDir, new Color(0f, 2f * (i + 1) / nearbyObstacles.Count, 0f));
 				}
 
 				var angleRight = Vector3.Angle(rightDir, diff) * Mathf.Deg2Rad;
-				if (angleRight < angleCrashed)
+				if (angleRight < obstacleHalfAngle)
 				{
-					rightDir = Quaternion.AngleAxis(-angleCrashed * Mathf.Rad2Deg, Vector3.up) * diff;
+					rightDir = Quaternion.AngleAxis(-obstacleHalfAngle * Mathf.Rad2Deg, Vector3.up) * diff;
 					
 					VisualDebug.DrawRay(mainPosition, rightDir, new Color(2f * (i + 1) / nearbyObstacles.Count, 0f, 0f));
 				}
@@ -662,7 +662,7 @@ namespace Brarorix.Concept.Round.Swarm
 			container.TargetInSight = mobBehaviours[container.Stats.BehaviourType].CheckTargetInSight(container);
 		}
 
-		private void ControllEnemySector(EnemyContainer container) {
+		private void ControlEnemySector(EnemyContainer container) {
 			var sector = pathManager.GetSector(container.Position);
 
 			// Sight is rechecked whenever the sector changes, even if the new sector is not
@@ -680,13 +680,13 @@ namespace Brarorix.Concept.Round.Swarm
 				enemiesSectors[container.CurrentSectorInfo.ID].Remove(container.ID);
 			}
 
-			if (!enemiesSectors.TryGetValue(sector, out var sectorInfo))
+			if (!enemiesSectors.TryGetValue(sector, out var sectorEnemyIDs))
 			{
-				sectorInfo = new List<int>();
-				enemiesSectors.Add(sector, sectorInfo);
+				sectorEnemyIDs = new List<int>();
+				enemiesSectors.Add(sector, sectorEnemyIDs);
 			}
 			
-			sectorInfo.Add(container.ID);
+			sectorEnemyIDs.Add(container.ID);
 			container.CurrentSectorInfo.ID = sector;
 			container.CurrentSectorInfo.Height = pathManager.GetHeight(container.Position);
 			container.CurrentSectorInfo.IsWalkable = pathManager.IsSectorWalkable(sector);
