@@ -199,7 +199,7 @@ namespace Brarorix.Concept.Round.Swarm
 			onDamageReceivedVisualEffects.Set(enemy.Stats.damagedEffectType, enemy.BonesHelper.Chest);
 			// A headshot kill hides the head (and neck if configured) and plays the headshot
 			// effect instead of the normal death effect.
-			if (isHeadshot && isDead != false)
+			if (isHeadshot && isDead)
 			{
 				onHeadshotVisualEffect.Set(enemy.Stats.deathByHeadshotEffectType);
 				

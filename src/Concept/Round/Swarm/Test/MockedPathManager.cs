@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace Brarorix.Concept.Round.Swarm.Test
 {
-	public partial class MockedPathManager : MonoBehaviour, IPathManager, IBean
+	public class MockedPathManager : MonoBehaviour, IPathManager, IBean
 	{
 		public Transform EnemyTransform;
 		public bool EnableNotWalkableSector;
