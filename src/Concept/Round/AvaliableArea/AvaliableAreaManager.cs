@@ -69,7 +69,7 @@ namespace Brarorix.Concept.Round.AvaliableArea
         {
             InitInvisibleWallObjects();
             ShowWallAnimatorHash = Animator.StringToHash("Show");
-            invisibleWallObjects.TryGetValue(InvisibleWallType.Empty, out sphereAreaPrefab);
+            invisibleWallObjects.TryGetValue(DefaultInvisibleWallType, out sphereAreaPrefab);
             sphereAreaInstance = poolManager.GetFromPool(sphereAreaPrefab);
             wallAnimator = sphereAreaInstance.GetComponent<Animator>();
 
