@@ -58,7 +58,8 @@ namespace Brarorix.Concept.Round.Boss {
         private int actionCount = -1;
 
         /// <summary>
-        /// Starts at 1, so the first action from the pattern comes about one second after spawn.
+        /// Starts at 1, so the first action from the pattern comes about a second after the boss
+        /// first stands idle with actions allowed.
         /// </summary>
         private float actionChangeTimer = 1;
         private float startBossDieTime;

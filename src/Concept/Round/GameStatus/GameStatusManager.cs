@@ -11,7 +11,7 @@ namespace Brarorix.Concept.Round.GameStatus
     public class GameStatusManager : MonoBehaviour, IGameStatusManager, IGameplayEvents
     {
         /// <summary>
-        /// Counts start at zero and only go up for each scene instance.
+        /// Counts start at zero for each scene instance; the kill and headshot counts only go up.
         /// </summary>
         private int killCount = 0;
         private int headshotCount = 0;

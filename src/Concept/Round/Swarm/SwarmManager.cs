@@ -81,7 +81,7 @@ namespace Brarorix.Concept.Round.Swarm
 		private readonly Dictionary<MobBehaviourType, IMobBehaviour> mobBehaviours =
 			new Dictionary<MobBehaviourType, IMobBehaviour>();
 
-		// containers with any alive enemies
+		// every enemy not yet removed (dying ones included)
 		private readonly List<EnemyContainer> containers = new List<EnemyContainer>();
 
 		private readonly List<EnemyContainer> nearbyEnemiesCache = new List<EnemyContainer>();
