@@ -20,7 +20,6 @@ using Brarorix.Concept.Round.Player;
 using Brarorix.Concept.Round.Swarm;
 using Brarorix.Injectro.Core;
 using UnityEngine;
-using InputType = Brarorix.Concept.Round.Input.InputType;
 
 namespace Brarorix.Concept.Round.Shoot
 {
@@ -77,7 +76,7 @@ namespace Brarorix.Concept.Round.Shoot
         private float damageMultiplier = 1f;
 
         private const float MaxRayLength = 100f;
-        private const int CrosshairScatterMultipler = 10;
+        private const int CrosshairScatterMultiplier = 10;
         
         public void PostResolved()
         {
@@ -105,7 +104,7 @@ namespace Brarorix.Concept.Round.Shoot
             return damageMultiplier;
         }
 
-        public LayerMask GetShootLayerMaslk()
+        public LayerMask GetShootLayerMask()
         {
             return ShootLayerMask;
         }
@@ -142,13 +141,13 @@ namespace Brarorix.Concept.Round.Shoot
             {
                 var shotResult = PerformShot();
 
-                if (shotResult.ShootedHittable != null)
+                if (shotResult.ShotHittable != null)
                 {
-                    var damage = CalculateDamage(currentWeaponConfig, shotResult.ShootedHittable, shotResult.RayLenght);
+                    var damage = CalculateDamage(currentWeaponConfig, shotResult.ShotHittable, shotResult.RayLength);
                     // Lookup is by exact type; a Hittable subclass missing from the dictionary
                     // throws KeyNotFoundException.
-                    hitTransmitters[shotResult.ShootedHittable.GetType()].
-                        TransmitHit(shotResult.ShootedHittable, damage, shotResult.HitPosition, false);
+                    hitTransmitters[shotResult.ShotHittable.GetType()].
+                        TransmitHit(shotResult.ShotHittable, damage, shotResult.HitPosition, false);
                     hitParameters.Set(bodyHitEffectType);
                 }
                 else
@@ -193,7 +192,7 @@ namespace Brarorix.Concept.Round.Shoot
             if (lastScatterValue != newScatterValue)
             {
                 lastScatterValue = newScatterValue;
-                gameUIController.SetCrosshairScatter(lastScatterValue * CrosshairScatterMultipler);
+                gameUIController.SetCrosshairScatter(lastScatterValue * CrosshairScatterMultiplier);
             }
             
             AutoAttackUpdate();
@@ -207,13 +206,13 @@ namespace Brarorix.Concept.Round.Shoot
             
             var shotResult = PerformShot();
             
-            var hasHit = shotResult.ShootedHittable != null;
+            var hasHit = shotResult.ShotHittable != null;
             gameUIController.SetCrosshairState(hasHit);
             if (isAutoAttack)
             {
                 // Environment objects never trigger auto-fire, but they still light up the
                 // crosshair.
-                if (hasHit && !IsIgnorHittable(shotResult.ShootedHittable))
+                if (hasHit && !IsIgnoredForAutoAttack(shotResult.ShotHittable))
                 {
                     Shoot();
                 }
@@ -224,15 +223,15 @@ namespace Brarorix.Concept.Round.Shoot
 
         private ShotResult PerformShot()
         {
-            var result = new ShotResult {HitPosition = Vector3.zero, RayLenght = MaxRayLength, ShootedHittable = null};
+            var result = new ShotResult {HitPosition = Vector3.zero, RayLength = MaxRayLength, ShotHittable = null};
             var cameraRay = cameraManager.GetShootRay();
             var muzzlePoint = playerManager.GetProjectionMuzzlePoint();
 
             var scatterValue = GetScatterValue(currentWeaponConfig, TimeSinceLastShot);
             var scatterVector = GetScatterVector(scatterValue);
 
-            // The scatter is added to the unnormalized direction, so the ray deviates by about
-            // scatterValue per unit of length.
+            // The scatter is added to the unit direction (the ray renormalizes it), so the ray
+            // deviates by about scatterValue per unit of length.
             cameraRay.direction += scatterVector;
             result.HitPosition = cameraRay.origin + cameraRay.direction * MaxRayLength;
             VisualDebug.DrawRay(cameraRay.origin, cameraRay.direction * MaxRayLength, Color.red);
@@ -245,8 +244,8 @@ namespace Brarorix.Concept.Round.Shoot
                     MaxRayLength, ShootLayerMask))
                 {
                     var hittableObject = gunMuzzleRayHit.collider.GetComponent<Hittable>();
-                    result.ShootedHittable = hittableObject;
-                    result.RayLenght = gunMuzzleRayHit.distance;
+                    result.ShotHittable = hittableObject;
+                    result.RayLength = gunMuzzleRayHit.distance;
                     result.HitPosition = gunMuzzleRayHit.point;
                     
                     var color = hittableObject != null ? Color.green : Color.red;
@@ -257,35 +256,32 @@ namespace Brarorix.Concept.Round.Shoot
             return result;
         }
 
-        private float CalculateDamage(WeaponConfig weaponConfig, Hittable hittedObj, float shootRange)
+        private float CalculateDamage(WeaponConfig weaponConfig, Hittable hittable, float shootRange)
         {
             // Damage is split across bullets. Example: 100 damage with 5 bullets gives 20 per
             // bullet.
-            var weaponDamagePerBuller = weaponConfig[WeaponStatType.Damage] / weaponConfig.BulletsCount;
-            var bodyPartDamageMultipler = GetBodyPartDamageMultipler(hittedObj.HittableType);
-            var damageByRangeMultipler = GetRangeDamageMultipler(shootRange, 
+            var weaponDamagePerBullet = weaponConfig[WeaponStatType.Damage] / weaponConfig.BulletsCount;
+            var bodyPartDamageMultiplier = GetBodyPartDamageMultiplier(hittable.HittableType);
+            var damageByRangeMultiplier = GetRangeDamageMultiplier(shootRange, 
                 weaponConfig[WeaponStatType.Range], weaponConfig.RangeModifier);
-            var damageByPowerMultipler = GetPowerDamageMultipler(infoStashManager.GetRoundPower(),
+            var damageByPowerMultiplier = GetPowerDamageMultiplier(infoStashManager.GetRoundPower(),
                 weaponConfig[WeaponStatType.Power]);
             
-            var result = weaponDamagePerBuller * bodyPartDamageMultipler * damageByRangeMultipler
-                * damageByPowerMultipler * damageMultiplier;
-
-            return result;
+            return weaponDamagePerBullet * bodyPartDamageMultiplier * damageByRangeMultiplier
+                * damageByPowerMultiplier * damageMultiplier;
         }
         
-        private float GetRangeDamageMultipler(float currentRange, float weaponMaxRange, float rangeModifier)
+        private float GetRangeDamageMultiplier(float currentRange, float weaponMaxRange, float rangeModifier)
         {
             // Full damage inside range. Beyond it, example: modifier 0.5 at twice the range gives
             // 0.5^2 = 0.25.
             if (currentRange < weaponMaxRange)
                 return 1f;
 
-            var result = Mathf.Pow(rangeModifier, currentRange / weaponMaxRange);
-            return result;
+            return Mathf.Pow(rangeModifier, currentRange / weaponMaxRange);
         }
 
-        private float GetPowerDamageMultipler(float roundPower, float weaponPower)
+        private float GetPowerDamageMultiplier(float roundPower, float weaponPower)
         {
             // A zero round power leaves damage unscaled and avoids division by zero.
             if(roundPower == 0)
@@ -293,7 +289,7 @@ namespace Brarorix.Concept.Round.Shoot
             return weaponPower / roundPower;
         }
 
-        private float GetBodyPartDamageMultipler(HittableType hittableType)
+        private float GetBodyPartDamageMultiplier(HittableType hittableType)
         {
             switch (hittableType)
             {
@@ -309,14 +305,14 @@ namespace Brarorix.Concept.Round.Shoot
         
         private Vector3 GetScatterVector(float scatterValue)
         {
-            var xScatter = UnityEngine.Random.Range(-scatterValue, scatterValue);
-            var yScatter = UnityEngine.Random.Range(-scatterValue, scatterValue);
+            var verticalScatter = UnityEngine.Random.Range(-scatterValue, scatterValue);
+            var horizontalScatter = UnityEngine.Random.Range(-scatterValue, scatterValue);
             var camForward = cameraManager.GetGameCameraForward();
             // Both axes are taken perpendicular to the camera forward and to each other: one in the
             // forward's vertical plane, one level. Looking straight up or down would make both zero.
-            var rightScatterVector =Vector3.Cross(Vector3.Cross(camForward, Vector3.up), camForward).normalized * xScatter;
-            var topScatterVector = Vector3.Cross(camForward, Vector3.up).normalized * yScatter;
-            return rightScatterVector + topScatterVector;
+            var verticalScatterVector =Vector3.Cross(Vector3.Cross(camForward, Vector3.up), camForward).normalized * verticalScatter;
+            var horizontalScatterVector = Vector3.Cross(camForward, Vector3.up).normalized * horizontalScatter;
+            return verticalScatterVector + horizontalScatterVector;
         }
         
         private float GetScatterValue(WeaponConfig weaponConfig, float timeSinceLastShot)
@@ -330,9 +326,7 @@ namespace Brarorix.Concept.Round.Shoot
             var scatterDelta = 1 / stability + startScatter;
             var recoveryExpValue = timeSinceLastShot > scatterRecoveryTime ? 
                 0 : Mathf.Pow(0.1f, timeSinceLastShot / scatterRecoveryTime);
-            var result = startScatter + scatterDelta * recoveryExpValue;
-            
-            return result;
+            return startScatter + scatterDelta * recoveryExpValue;
         }
 
         private void InitHitTransmitters()
@@ -356,16 +350,16 @@ namespace Brarorix.Concept.Round.Shoot
             };
         }
 
-        private bool IsIgnorHittable(Hittable hittable)
+        private bool IsIgnoredForAutoAttack(Hittable hittable)
         {
             return ignoreForAutoAttackHittables.Contains(hittable.GetType());
         }
         
         private struct ShotResult
         {
-            public Hittable ShootedHittable;
+            public Hittable ShotHittable;
             public Vector3 HitPosition;
-            public float RayLenght;
+            public float RayLength;
         }
 
         private void InitAutoAttack()
@@ -374,8 +368,7 @@ namespace Brarorix.Concept.Round.Shoot
             
             // The stored choice is used only once the player has changed the option; until then
             // the remote value is used and saved.
-            var haveSettings = preferenceManager.LoadValue(OptionsKeys.IsAutoAttackChanged, false);
-            if (haveSettings)
+            if (preferenceManager.LoadValue(OptionsKeys.IsAutoAttackChanged, false))
             {
                 isAutoAttack = preferenceManager.LoadValue(OptionsKeys.IsAutoAttackKey, true);
             }
@@ -386,9 +379,9 @@ namespace Brarorix.Concept.Round.Shoot
             }
         }
 
-        private void AutoAttackStateChanged(OptionsChengedEvent optionsChengedEvent)
+        private void AutoAttackStateChanged(OptionsChengedEvent optionsChangedEvent)
         {
-            isAutoAttack = optionsChengedEvent.IsAutoAttack;
+            isAutoAttack = optionsChangedEvent.IsAutoAttack;
         }
     }
 }
