@@ -8,8 +8,8 @@ namespace Brarorix.Concept.Common.VisualEffects
         /// <summary>
         /// Emit, play and stop each take a single VFXParameters argument.
         /// </summary>
-        void EmitEffect(VFXParameters incParameters);
-        void PlayEffect(VFXParameters incParameters);
-        void StopEffect(VFXParameters incParameters);
+        void EmitEffect(VFXParameters parameters);
+        void PlayEffect(VFXParameters parameters);
+        void StopEffect(VFXParameters parameters);
     }
 }

@@ -54,54 +54,54 @@ namespace Brarorix.Concept.Common.VisualEffects
             }
         }
 
-        public void EmitEffect(VFXParameters incParameters)
+        public void EmitEffect(VFXParameters parameters)
         {
             // The first tag is treated as the empty-string tag, meaning no effect; the call is a
             // silent no-op.
-            if (incParameters.Type == SelectiveStringTagsContainer.VisualEffect[0])//EmptyString tag
+            if (parameters.Type == SelectiveStringTagsContainer.VisualEffect[0])//EmptyString tag
             {
                 return;
             }
 
-            if (!indexMap.TryGetValue(incParameters.Type, out effectIndex))
+            if (!indexMap.TryGetValue(parameters.Type, out effectIndex))
             {
-                Debug.LogWarningFormat("Effect of type \"{0}\" wasn't found", incParameters.Type);
+                Debug.LogWarningFormat("Effect of type \"{0}\" wasn't found", parameters.Type);
                 return;
             }
 
-            effects[effectIndex].EmitEffect(incParameters);
+            effects[effectIndex].EmitEffect(parameters);
         }
 
-        public void PlayEffect(VFXParameters incParameters)
+        public void PlayEffect(VFXParameters parameters)
         {
-            if (incParameters.Type == SelectiveStringTagsContainer.VisualEffect[0])//EmptyString tag
+            if (parameters.Type == SelectiveStringTagsContainer.VisualEffect[0])//EmptyString tag
             {
                 return;
             }
 
-            if (!indexMap.TryGetValue(incParameters.Type, out effectIndex))
+            if (!indexMap.TryGetValue(parameters.Type, out effectIndex))
             {
-                Debug.LogWarningFormat("Effect of type \"{0}\" wasn't found", incParameters.Type);
+                Debug.LogWarningFormat("Effect of type \"{0}\" wasn't found", parameters.Type);
                 return;
             }
 
-            effects[effectIndex].PlayEffect(incParameters);
+            effects[effectIndex].PlayEffect(parameters);
         }
 
-        public void StopEffect(VFXParameters incParameters)
+        public void StopEffect(VFXParameters parameters)
         {
-            if (incParameters.Type == SelectiveStringTagsContainer.VisualEffect[0])//EmptyString tag
+            if (parameters.Type == SelectiveStringTagsContainer.VisualEffect[0])//EmptyString tag
             {
                 return;
             }
 
-            if (!indexMap.TryGetValue(incParameters.Type, out effectIndex))
+            if (!indexMap.TryGetValue(parameters.Type, out effectIndex))
             {
-                Debug.LogWarningFormat("Effect of type \"{0}\" wasn't found", incParameters.Type);
+                Debug.LogWarningFormat("Effect of type \"{0}\" wasn't found", parameters.Type);
                 return;
             }
 
-            effects[effectIndex].StopEffect(incParameters);
+            effects[effectIndex].StopEffect(parameters);
         }
 
         /// <summary>
