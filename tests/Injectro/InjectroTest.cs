@@ -39,9 +39,9 @@ namespace Brarorix.Tests.Injectro
             ResolveLog.Order.Add("part");
         }
 
-        public void KnowALoss(GameObject lossGameObject, IBean lossBean)
+        public void KnowALoss(GameObject lostGameObject, IBean lostBean)
         {
-            Lost.Add(lossBean);
+            Lost.Add(lostBean);
         }
     }
 

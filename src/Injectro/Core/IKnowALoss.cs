@@ -7,6 +7,6 @@ namespace Brarorix.Injectro.Core
     /// </summary>
     public interface IKnowALoss
     {
-        void KnowALoss(GameObject lossGameObject, IBean lossBean);
+        void KnowALoss(GameObject lostGameObject, IBean lostBean);
     }
 }

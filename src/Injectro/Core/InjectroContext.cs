@@ -115,15 +115,15 @@ namespace Brarorix.Injectro.Core
             postResolved.PostResolved();
         }
 
-        internal void BeanLost(GameObject lossGameObject)
+        internal void BeanLost(GameObject lostGameObject)
         {
-            var lost = beans.Where(bean => (bean as Component)?.gameObject == lossGameObject).ToList();
+            var lost = beans.Where(bean => (bean as Component)?.gameObject == lostGameObject).ToList();
             foreach (var bean in lost)
             {
                 beans.Remove(bean);
                 foreach (var listener in beans.OfType<IKnowALoss>().ToList())
                     if ((Object) (listener as Object) != null)
-                        listener.KnowALoss(lossGameObject, bean);
+                        listener.KnowALoss(lostGameObject, bean);
             }
         }
 

@@ -16,7 +16,7 @@ namespace Brarorix.Injectro.Test
         public InjectroContext context;
 
         [Inject]
-        private IProtoOne[] prototypeBean;
+        private IProtoOne[] prototypeBeans;
 
         [Inject]
         private ITestBean testBeanOne;
@@ -30,7 +30,7 @@ namespace Brarorix.Injectro.Test
     public class SlaveBean2 : MonoBehaviour, ISlaveBean
     {
         [Inject]
-        private IProtoOne[] prototypeBean;
+        private IProtoOne[] prototypeBeans;
 
         [Inject]
         private ITestBean testBeanOne;
@@ -44,7 +44,7 @@ namespace Brarorix.Injectro.Test
     public class SlaveBean3 : MonoBehaviour, ISlaveBean
     {
         [Inject]
-        private IProtoOne[] prototypeBean;
+        private IProtoOne[] prototypeBeans;
 
         [Inject]
         private ITestBean testBeanOne;

@@ -23,7 +23,7 @@ namespace Brarorix.Injectro.Test
             PostResolvedCount++;
         }
 
-        public void KnowALoss(GameObject lossGameObject, IBean lossBean)
+        public void KnowALoss(GameObject lostGameObject, IBean lostBean)
         {
             KnowALossCall++;
         }
