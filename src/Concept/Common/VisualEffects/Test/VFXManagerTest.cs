@@ -28,7 +28,7 @@ namespace Brarorix.Concept.Common.VisualEffects.Test
         /// return to the pool, and that Play and Stop toggle the particles.
         /// </summary>
         [UnityTest]
-        public IEnumerator Effects_creation_and_destraction()
+        public IEnumerator Effects_creation_and_destruction()
         {
             yield return LoadScene();
 
@@ -89,7 +89,7 @@ namespace Brarorix.Concept.Common.VisualEffects.Test
         }
 
         [UnityTest]
-        public IEnumerator UI_Effects_creation_and_destraction()
+        public IEnumerator UI_Effects_creation_and_destruction()
         {
             yield return LoadScene();
             // Gives the scene a moment to finish resolving before effects are requested.
@@ -108,12 +108,12 @@ namespace Brarorix.Concept.Common.VisualEffects.Test
             Assert.That(uiEffects.Length, Is.EqualTo(1));
             Assert.That(uiEffects[0].GetComponentInChildren<ParticleSystem>().isPlaying, Is.True);
 
-            var effectpos = uiEffects[0].gameObject.transform.position;
+            var effectShift = uiEffects[0].gameObject.transform.position;
             handyTest.PlayUIEffect();
             // A non-zero difference shows that replaying reuses the same instance and moves it.
-            effectpos -= uiEffects[0].gameObject.transform.position;
+            effectShift -= uiEffects[0].gameObject.transform.position;
 
-            Assert.That(effectpos, Is.Not.EqualTo(Vector3.zero));
+            Assert.That(effectShift, Is.Not.EqualTo(Vector3.zero));
 
             handyTest.StopUIEffect();
 
