@@ -10,34 +10,34 @@ namespace UnityEngine
     {
         internal Transform parentField;
         internal readonly List<Transform> children = new List<Transform>();
-        private Vector3 lp = Vector3.zero;
-        private Quaternion lr = Quaternion.identity;
-        private Vector3 ls = Vector3.one;
+        private Vector3 localPositionField = Vector3.zero;
+        private Quaternion localRotationField = Quaternion.identity;
+        private Vector3 localScaleField = Vector3.one;
 
         protected internal Transform() { }
 
-        internal virtual void CopyFrom(Transform other) => (lp, lr, ls) = (other.lp, other.lr, other.ls);
+        internal virtual void CopyFrom(Transform other) => (localPositionField, localRotationField, localScaleField) = (other.localPositionField, other.localRotationField, other.localScaleField);
 
-        public Vector3 localPosition { get => lp; set => lp = value; }
-        public Quaternion localRotation { get => lr; set => lr = value; }
-        public Vector3 localScale { get => ls; set => ls = value; }
+        public Vector3 localPosition { get => localPositionField; set => localPositionField = value; }
+        public Quaternion localRotation { get => localRotationField; set => localRotationField = value; }
+        public Vector3 localScale { get => localScaleField; set => localScaleField = value; }
 
         public Vector3 position
         {
-            get => (object)parentField == null ? lp : parentField.TransformPoint(lp);
-            set => lp = (object)parentField == null ? value : parentField.InverseTransformPoint(value);
+            get => (object)parentField == null ? localPositionField : parentField.TransformPoint(localPositionField);
+            set => localPositionField = (object)parentField == null ? value : parentField.InverseTransformPoint(value);
         }
 
         public Quaternion rotation
         {
-            get => (object)parentField == null ? lr : parentField.rotation * lr;
-            set => lr = (object)parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value;
+            get => (object)parentField == null ? localRotationField : parentField.rotation * localRotationField;
+            set => localRotationField = (object)parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value;
         }
 
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 
         /// <summary>Exact without rotation under non-uniform scale; an approximation otherwise (as Unity's).</summary>
-        public Vector3 lossyScale => (object)parentField == null ? ls : Vector3.Scale(parentField.lossyScale, ls);
+        public Vector3 lossyScale => (object)parentField == null ? localScaleField : Vector3.Scale(parentField.lossyScale, localScaleField);
 
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 
@@ -45,14 +45,14 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 point)
         {
-            var v = lp + lr * Vector3.Scale(ls, point);
+            var v = localPositionField + localRotationField * Vector3.Scale(localScaleField, point);
             return (object)parentField == null ? v : parentField.TransformPoint(v);
         }
 
         public Vector3 InverseTransformPoint(Vector3 point)
         {
             var v = (object)parentField == null ? point : parentField.InverseTransformPoint(point);
-            return Divide(Quaternion.Inverse(lr) * (v - lp), ls);
+            return Divide(Quaternion.Inverse(localRotationField) * (v - localPositionField), localScaleField);
         }
 
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
@@ -86,7 +86,7 @@ namespace UnityEngine
             var rootScene = root.go?.sceneData;
             Attach(p);
             if ((object)p == null && (object)go != null) go.sceneData = rootScene;
-            if (worldPositionStays) (position, rotation, ls) = (wp, wr, (object)p == null ? ws : Divide(ws, p.lossyScale));
+            if (worldPositionStays) (position, rotation, localScaleField) = (wp, wr, (object)p == null ? ws : Divide(ws, p.lossyScale));
             if ((object)go != null && !go.destroyed) Lifecycle.RefreshTree(this);
         }
 
@@ -127,17 +127,17 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        private Vector2 min = new Vector2(0.5f, 0.5f), max = new Vector2(0.5f, 0.5f);
-        private Vector2 size = new Vector2(100f, 100f), pivotValue = new Vector2(0.5f, 0.5f);
+        private Vector2 anchorMinField = new Vector2(0.5f, 0.5f), anchorMaxField = new Vector2(0.5f, 0.5f);
+        private Vector2 sizeDelta = new Vector2(100f, 100f), pivotValue = new Vector2(0.5f, 0.5f);
 
         internal override void CopyFrom(Transform other)
         {
             base.CopyFrom(other);
-            if (other is RectTransform r) (min, max, size, pivotValue) = (r.min, r.max, r.size, r.pivotValue);
+            if (other is RectTransform r) (anchorMinField, anchorMaxField, sizeDelta, pivotValue) = (r.anchorMinField, r.anchorMaxField, r.sizeDelta, r.pivotValue);
         }
 
-        public Vector2 anchorMin { get => min; set => min = value; }
-        public Vector2 anchorMax { get => max; set => max = value; }
+        public Vector2 anchorMin { get => anchorMinField; set => anchorMinField = value; }
+        public Vector2 anchorMax { get => anchorMaxField; set => anchorMaxField = value; }
 
         /// <summary>The local x/y position (the anchors' reference point is taken as the parent's pivot).</summary>
         public Vector2 anchoredPosition
@@ -151,12 +151,12 @@ namespace UnityEngine
         {
             get
             {
-                float w = size.x, h = size.y;
+                float w = sizeDelta.x, h = sizeDelta.y;
                 if (parentField is RectTransform p)
                 {
                     var pr = p.rect;
-                    w += pr.width * (max.x - min.x);
-                    h += pr.height * (max.y - min.y);
+                    w += pr.width * (anchorMaxField.x - anchorMinField.x);
+                    h += pr.height * (anchorMaxField.y - anchorMinField.y);
                 }
                 return new Rect(-pivotValue.x * w, -pivotValue.y * h, w, h);
             }
