@@ -20,7 +20,7 @@ namespace UnityEngine
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
-        private static readonly JsonSerializerOptions json = new JsonSerializerOptions
+        private static readonly JsonSerializerOptions jsonOptions = new JsonSerializerOptions
         {
             WriteIndented = true, NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals
         };
@@ -49,7 +49,7 @@ namespace UnityEngine
                 if (!File.Exists(path)) return;
                 try
                 {
-                    var stored = JsonSerializer.Deserialize<Stored>(File.ReadAllText(path), json) ?? new Stored();
+                    var stored = JsonSerializer.Deserialize<Stored>(File.ReadAllText(path), jsonOptions) ?? new Stored();
                     foreach (var e in stored.ints ?? new Dictionary<string, int>()) values[e.Key] = e.Value;
                     foreach (var e in stored.floats ?? new Dictionary<string, float>()) values[e.Key] = e.Value;
                     foreach (var e in stored.strings ?? new Dictionary<string, string>()) values[e.Key] = e.Value;
@@ -91,7 +91,7 @@ namespace UnityEngine
                         case string s: stored.strings[e.Key] = s; break;
                     }
                 Directory.CreateDirectory(Folder);
-                File.WriteAllText(FilePath, JsonSerializer.Serialize(stored, json));
+                File.WriteAllText(FilePath, JsonSerializer.Serialize(stored, jsonOptions));
             }
         }
     }
