@@ -47,14 +47,14 @@ internal static class Program
         var dot = target.LastIndexOf('.');
         var typeName = target.Substring(0, dot);
         var methodName = target.Substring(dot + 1);
-        var hash = typeName.IndexOf('#');
-        var index = hash < 0 ? 0 : int.Parse(typeName.Substring(hash + 1), CultureInfo.InvariantCulture) - 1;
-        typeName = hash < 0 ? typeName : typeName.Substring(0, hash);
+        var hashIndex = typeName.IndexOf('#');
+        var index = hashIndex < 0 ? 0 : int.Parse(typeName.Substring(hashIndex + 1), CultureInfo.InvariantCulture) - 1;
+        typeName = hashIndex < 0 ? typeName : typeName.Substring(0, hashIndex);
         var all = GameStart.LoadedRoots()
             .SelectMany(root => root.GetComponentsInChildren<Component>(true))
             .Where(c => c.GetType().Name == typeName).ToList();
         var active = all.Where(c => c.gameObject.activeInHierarchy).ToList();
-        var component = index < active.Count ? active[index] : hash < 0 ? all.FirstOrDefault() : null;
+        var component = index < active.Count ? active[index] : hashIndex < 0 ? all.FirstOrDefault() : null;
         if (component == null)
         {
             Console.WriteLine("No component " + target.Substring(0, dot));
