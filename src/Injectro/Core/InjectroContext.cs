@@ -40,14 +40,14 @@ namespace Brarorix.Injectro.Core
             if (mock != null)
                 return mock;
             foreach (var bean in beans)
-                if (type.IsInstanceOfType(bean) && (Object) (bean as Object) != null)
+                if (type.IsInstanceOfType(bean) && (bean as Object) != null)
                     return bean;
             return parent?.FindBean(type);
         }
 
         protected IEnumerable<IBean> AllBeans(Type type)
         {
-            var own = beans.Where(bean => type.IsInstanceOfType(bean) && (Object) (bean as Object) != null);
+            var own = beans.Where(bean => type.IsInstanceOfType(bean) && (bean as Object) != null);
             return parent == null ? own : own.Concat(parent.AllBeans(type)).Distinct();
         }
 
@@ -122,7 +122,7 @@ namespace Brarorix.Injectro.Core
             {
                 beans.Remove(bean);
                 foreach (var listener in beans.OfType<IKnowALoss>().ToList())
-                    if ((Object) (listener as Object) != null)
+                    if ((listener as Object) != null)
                         listener.KnowALoss(lostGameObject, bean);
             }
         }

@@ -187,7 +187,7 @@ namespace Brarorix.Concept.Common.VisualEffects.Test
                 return true;
             });
 
-            Mocks.Add<IPoolManager>((IBean)poolMock);
+            Mocks.Add<IPoolManager>(poolMock);
         }
 
         private void MockCameraManager()
@@ -200,7 +200,7 @@ namespace Brarorix.Concept.Common.VisualEffects.Test
                 return FindObjectOfType<UICameraPseudoTag>().GetComponent<Camera>();
             });
 
-            Mocks.Add<ICameraManager>((IBean)cameraMock);
+            Mocks.Add<ICameraManager>(cameraMock);
         }
     }
 }
