@@ -26,8 +26,7 @@ namespace Brarorix.Concept.Common
 
         public void AddListener(T baseEvent, Action<T> action, EventContextType eventContextType = EventContextType.Scene)
         {
-            var listeners = GetListeners(baseEvent.GetType(), eventContextType, true);
-            listeners.Add(action);
+            GetListeners(baseEvent.GetType(), eventContextType, true).Add(action);
         }
 
         public void RemoveListener(T baseEvent, Action<T> action, EventContextType eventContextType = EventContextType.Scene)

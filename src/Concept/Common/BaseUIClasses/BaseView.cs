@@ -60,8 +60,7 @@ namespace Brarorix.Concept.Common.BaseUIClasses
 
             for (var i = 0; i < this.focusHandlers.Length; i++)
             {
-                var focusHandler = this.focusHandlers[i];
-                focusHandler.OnFocus();
+                this.focusHandlers[i].OnFocus();
             }
         }
 
@@ -76,8 +75,7 @@ namespace Brarorix.Concept.Common.BaseUIClasses
 
             for (var i = 0; i < this.focusHandlers.Length; i++)
             {
-                var focusHandler = this.focusHandlers[i];
-                focusHandler.OnFocusLost();
+                this.focusHandlers[i].OnFocusLost();
             }
         }
 

@@ -15,11 +15,6 @@ namespace Brarorix.Concept.Common.VisualEffects
     {
         [SerializeField]
         private BaseVFX[] effects;
-        /// <summary>
-        /// Shared output slot for TryGetValue; it holds the last looked-up index and no state
-        /// between calls.
-        /// </summary>
-        private int effectIndex = -1;
 
         private Dictionary<string, int> indexMap;
         [Inject]
@@ -63,7 +58,7 @@ namespace Brarorix.Concept.Common.VisualEffects
                 return;
             }
 
-            if (!indexMap.TryGetValue(parameters.Type, out effectIndex))
+            if (!indexMap.TryGetValue(parameters.Type, out var effectIndex))
             {
                 Debug.LogWarningFormat("Effect of type \"{0}\" wasn't found", parameters.Type);
                 return;
@@ -79,7 +74,7 @@ namespace Brarorix.Concept.Common.VisualEffects
                 return;
             }
 
-            if (!indexMap.TryGetValue(parameters.Type, out effectIndex))
+            if (!indexMap.TryGetValue(parameters.Type, out var effectIndex))
             {
                 Debug.LogWarningFormat("Effect of type \"{0}\" wasn't found", parameters.Type);
                 return;
@@ -95,7 +90,7 @@ namespace Brarorix.Concept.Common.VisualEffects
                 return;
             }
 
-            if (!indexMap.TryGetValue(parameters.Type, out effectIndex))
+            if (!indexMap.TryGetValue(parameters.Type, out var effectIndex))
             {
                 Debug.LogWarningFormat("Effect of type \"{0}\" wasn't found", parameters.Type);
                 return;
