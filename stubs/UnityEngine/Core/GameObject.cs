@@ -18,8 +18,6 @@ namespace UnityEngine
         /// <summary>The scene of a root object; a child belongs to its root's scene.</summary>
         internal SceneData sceneData;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, false)
         {
             SetTransform(new Transform());

@@ -1,12 +1,10 @@
 // Part of the plain stand-in of the Unity engine: Transform (parent/child hierarchy, local and world
 // position, rotation and scale) and RectTransform (UI layout values, no layout pass).
-using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentField;
         internal readonly List<Transform> children = new List<Transform>();
@@ -72,7 +70,6 @@ namespace UnityEngine
 
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         public void SetParent(Transform p) => SetParent(p, true);
 
@@ -113,16 +110,6 @@ namespace UnityEngine
             }
             return t;
         }
-
-        public void SetSiblingIndex(int index)
-        {
-            if ((object)parentField == null) return;
-            var list = parentField.children;
-            list.Remove(this);
-            list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
-        }
-
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
     }
 
     public class RectTransform : Transform

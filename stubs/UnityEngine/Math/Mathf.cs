@@ -24,9 +24,6 @@ namespace UnityEngine
 
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 
-        /// <summary>1 for zero and positive numbers, -1 for negative ones (as in Unity).</summary>
-        public static float Sign(float f) => f >= 0f ? 1f : -1f;
-
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
         public static float Asin(float f) => (float)Math.Asin(f);
 
