@@ -12,8 +12,6 @@ namespace UnityEngine
     {
         public const float FrameTime = 0.02f;
 
-        private static readonly List<KeyValuePair<Object, double>> delayed = new List<KeyValuePair<Object, double>>();
-
         /// <summary>Reset, then the [RuntimeInitializeOnLoadMethod] methods of the loaded assemblies, then one frame.</summary>
         public static void Start()
         {
@@ -55,7 +53,6 @@ namespace UnityEngine
             GameObject.live.Clear();
             foreach (var so in ScriptableObject.live) so.destroyed = true;
             ScriptableObject.live.Clear();
-            delayed.Clear();
             SceneManager.Reset();
             Time.Reset();
             PlayerPrefs.Reload();
@@ -94,15 +91,8 @@ namespace UnityEngine
             Run(m => m.Update, false);
             Run(m => m.OnAnimatorMove, true);
             Run(m => m.LateUpdate, false);
-
-            var now = Time.now + 1e-6;
-            foreach (var entry in delayed.ToArray())
-                if (entry.Value <= now && delayed.Remove(entry)) Object.DestroyNow(entry.Key, true);
             Time.Advance(FrameTime);
         }
-
-        internal static void DestroyLater(Object obj, float delay) =>
-            delayed.Add(new KeyValuePair<Object, double>(obj, Time.now + delay));
 
         /// <summary>A snapshot of the live MonoBehaviours.</summary>
         private static List<MonoBehaviour> Live()
@@ -219,7 +209,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        internal static double now, unscaledNow;
+        internal static double now;
 
         public static float time => (float)now;
         public static float deltaTime { get; internal set; } = EngineHost.FrameTime;
@@ -230,13 +220,12 @@ namespace UnityEngine
         internal static void Advance(float frame)
         {
             now += frame * timeScale;
-            unscaledNow += frame;
             frameCount++;
         }
 
         internal static void Reset()
         {
-            now = unscaledNow = 0;
+            now = 0;
             frameCount = 0;
             timeScale = 1f;
             deltaTime = fixedDeltaTime = EngineHost.FrameTime;

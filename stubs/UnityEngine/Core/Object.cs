@@ -48,15 +48,7 @@ namespace UnityEngine
 
         public override string ToString() => destroyed ? "null" : name + " (" + GetType().FullName + ")";
 
-        public static void Destroy(Object obj) => Destroy(obj, 0f);
-
-        /// <summary>With a delay the object is destroyed at the end of the frame in which the delay has passed.</summary>
-        public static void Destroy(Object obj, float t)
-        {
-            if (!Alive(obj)) return;
-            if (t > 0f) EngineHost.DestroyLater(obj, t);
-            else DestroyNow(obj, true);
-        }
+        public static void Destroy(Object obj) => DestroyNow(obj, true);
 
         internal static void DestroyNow(Object obj, bool messages)
         {
