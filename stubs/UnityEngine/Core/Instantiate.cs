@@ -14,10 +14,10 @@ namespace UnityEngine
 {
     public partial class Object
     {
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent);
 
-        private static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        private static Object Clone(Object original, Transform parent)
         {
             if (!Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             var cloner = new Cloner();
@@ -37,13 +37,8 @@ namespace UnityEngine
             clone.objectName = source.objectName + " (Clone)";
             clone.sceneData = SceneManager.active;
             Transform st = source.transformField, t = clone.transformField;
-            if (Alive(parent))
-            {
-                t.Attach(parent);
-                if (worldSpace) (t.position, t.rotation) = (st.position, st.rotation);
-            }
+            if (Alive(parent)) t.Attach(parent);
             else (t.localPosition, t.localRotation) = (st.position, st.rotation);
-            if (position.HasValue) (t.position, t.rotation) = (position.Value, rotation.Value);
             GameObject.live.AddRange(cloner.objects);
             Lifecycle.RefreshTree(t);
             return original is Component c ? (Object)cloner.map[c] : clone;
