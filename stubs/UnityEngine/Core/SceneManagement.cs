@@ -19,7 +19,6 @@ namespace UnityEngine.SceneManagement
     internal sealed class SceneData
     {
         internal readonly string name;
-        internal bool loaded = true;
 
         internal SceneData(string name) => this.name = name;
     }
@@ -95,7 +94,6 @@ namespace UnityEngine.SceneManagement
                     foreach (var go in GameObject.live.ToArray())
                         if ((object)go.transformField.parentField == null && go.sceneData != kept)
                             Object.DestroyNow(go, true);
-                    foreach (var old in loaded) old.loaded = false;
                     var unloaded = loaded.ToArray();
                     loaded.Clear();
                     foreach (var old in unloaded) Lifecycle.Safe(() => sceneUnloaded?.Invoke(new Scene(old)));
