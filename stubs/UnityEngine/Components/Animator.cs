@@ -1,5 +1,5 @@
 // Part of the plain stand-in of the Unity engine: the Animator and its asset types.
-// The Animator keeps its parameters and the name of the state last played; it animates nothing.
+// The Animator keeps its parameters; it animates nothing.
 using System;
 using System.Collections.Generic;
 
@@ -12,9 +12,6 @@ namespace UnityEngine
         private readonly Dictionary<int, float> floats = new Dictionary<int, float>();
         private readonly Dictionary<int, bool> triggers = new Dictionary<int, bool>();
 
-        private float stateStartTime;
-        private float stateStartNormalizedTime;
-
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public bool applyRootMotion { get; set; }
         public float speed { get; set; } = 1f;
@@ -24,8 +21,6 @@ namespace UnityEngine
 
         /// <summary>Stand-in: the length in seconds reported for the current state.</summary>
         public float currentStateLength = 1f;
-
-        public int currentStateHash { get; private set; }
 
         /// <summary>A stable, deterministic hash of a name (32-bit FNV-1a).</summary>
         public static int StringToHash(string name)
@@ -60,13 +55,13 @@ namespace UnityEngine
         public bool GetTrigger(string name) => GetTrigger(StringToHash(name));
         public bool GetTrigger(int id) => triggers.TryGetValue(id, out bool v) && v;
 
-        /// <summary>The state last played; normalizedTime advances with Time.time at the animator's speed.</summary>
+        /// <summary>The current state; normalizedTime advances with Time.time at the animator's speed.</summary>
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             float length = currentStateLength;
-            float normalized = stateStartNormalizedTime;
-            if (length > 0f) normalized += (Time.time - stateStartTime) * speed / length;
-            return new AnimatorStateInfo(currentStateHash, length, normalized, speed);
+            float normalized = 0f;
+            if (length > 0f) normalized = Time.time * speed / length;
+            return new AnimatorStateInfo(0, length, normalized, speed);
         }
     }
 
