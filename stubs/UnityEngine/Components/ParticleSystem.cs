@@ -11,13 +11,9 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public bool isPaused { get; private set; }
 
         /// <summary>Particles emitted since the last Clear (they never die here).</summary>
         public int particleCount { get; private set; }
-
-        /// <summary>Number of Play calls, for tests.</summary>
-        public int playCount { get; private set; }
 
         public void Emit(int count)
         {
@@ -29,8 +25,6 @@ namespace UnityEngine
         public void Play(bool withChildren)
         {
             isPlaying = true;
-            isPaused = false;
-            playCount++;
         }
 
         public void Stop() => Stop(true, ParticleSystemStopBehavior.StopEmitting);
@@ -38,7 +32,6 @@ namespace UnityEngine
         public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting)
         {
             isPlaying = false;
-            isPaused = false;
             if (stopBehavior == ParticleSystemStopBehavior.StopEmittingAndClear) particleCount = 0;
         }
     }
