@@ -31,8 +31,6 @@ namespace UnityEngine
                 Lifecycle.Refresh(this);
             }
         }
-
-        public bool isActiveAndEnabled => enabledField && (object)go != null && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour { }

@@ -1,33 +1,17 @@
 // Part of the plain stand-in of the Unity engine: selectable UI controls (UnityEngine.UI):
-// Button and Slider keep their values and raise their events; nothing is drawn.
+// Button and Slider keep their values; nothing is drawn.
 using System;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
     public class Selectable : Behaviour
     {
         public bool interactable { get; set; } = true;
-
-        /// <summary>Canvas groups are not considered.</summary>
-        public virtual bool IsInteractable() => interactable;
     }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
-        [Serializable]
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
-
-        private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-
-        /// <summary>A click: raises onClick when the button is active and interactable.</summary>
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (isActiveAndEnabled && IsInteractable()) m_OnClick.Invoke();
-        }
     }
 
     public class Slider : Selectable
