@@ -1,5 +1,5 @@
-// Part of the plain stand-in of the Unity engine: the coroutine yield instructions (plain holders of their
-// values; nothing drives coroutines here) and UnityEngine.TestTools.UnityTestAttribute (a plain marker, not
+// Part of the plain stand-in of the Unity engine: the coroutine yield instructions (they hold nothing;
+// nothing drives coroutines here) and UnityEngine.TestTools.UnityTestAttribute (a plain marker, not
 // NUnit's: the play-mode tests that carry it are built, not run).
 using System;
 
@@ -9,9 +9,7 @@ namespace UnityEngine
 
     public sealed class WaitForSeconds : YieldInstruction
     {
-        public WaitForSeconds(float seconds) => this.seconds = seconds;
-
-        public float seconds { get; }
+        public WaitForSeconds(float seconds) { }
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
