@@ -1,4 +1,4 @@
-// Part of the plain stand-in of the Unity engine: plain asset types (sprites, textures, fonts, text).
+// Part of the plain stand-in of the Unity engine: plain asset types (sprites, fonts).
 namespace UnityEngine
 {
     public class Sprite : Object

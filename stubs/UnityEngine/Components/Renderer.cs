@@ -1,4 +1,4 @@
-// Part of the plain stand-in of the Unity engine: renderers and materials (state only, no drawing).
+// Part of the plain stand-in of the Unity engine: renderers and cloth (state only, no drawing).
 namespace UnityEngine
 {
     public class Renderer : Component

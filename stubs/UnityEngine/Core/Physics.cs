@@ -1,4 +1,4 @@
-// Part of the plain stand-in of the Unity engine: Physics queries (Raycast, RaycastAll, OverlapSphere) over
+// Part of the plain stand-in of the Unity engine: Physics queries (Raycast, OverlapSphere) over
 // enabled sphere and box colliders on active objects, RaycastHit, Collider, SphereCollider, BoxCollider and
 // Rigidbody. No simulation and no trigger messages.
 using System;
