@@ -4,8 +4,8 @@ using UnityEngine;
 namespace Brarorix.Injectro.Test
 {
     /// <summary>
-    /// The three ISlaveBean classes differ only in the string DoWork returns, so each can be told
-    /// apart by its output.
+    /// The three ISlaveBean classes differ in the string DoWork returns, so each can be told
+    /// apart by its output; SlaveBean also has a public context field.
     /// </summary>
     public class SlaveBean : MonoBehaviour, ISlaveBean
     {

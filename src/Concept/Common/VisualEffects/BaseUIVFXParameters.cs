@@ -4,7 +4,7 @@ namespace Brarorix.Concept.Common.VisualEffects
 {
     /// <summary>
     /// A UI effect over Target, placed at Anchor (normalized inside the target's rect).
-    /// ViewPosition is where the effect is seen from (e.g. a viewport position).
+    /// ViewPosition is an offset added to that point.
     /// </summary>
     public class BaseUIVFXParameters : VFXParameters
     {

@@ -3,8 +3,8 @@ using UnityEngine;
 namespace Brarorix.Concept.Common.VisualEffects
 {
     /// <summary>
-    /// Drives a single ParticleSystem; the VFXParameters argument is ignored by all three
-    /// overrides.
+    /// Drives a single ParticleSystem; the VFXParameters argument is ignored by Emit and
+    /// Play.
     /// </summary>
     public class SimplePSController : BaseVFXRendererController
     {
