@@ -4,8 +4,8 @@ using UnityEngine;
 namespace Brarorix.Injectro.Test
 {
     /// <summary>
-    /// The three ISlaveBean classes differ only in the string DoWork returns, so each can be told
-    /// apart by its output.
+    /// The three ISlaveBean classes differ in the string DoWork returns, so each can be told
+    /// apart by its output; SlaveBean also has a public context field.
     /// </summary>
     public class SlaveBean : MonoBehaviour, ISlaveBean
     {
@@ -16,7 +16,7 @@ namespace Brarorix.Injectro.Test
         public InjectroContext context;
 
         [Inject]
-        private IProtoOne[] prototypeBean;
+        private IProtoOne[] prototypeBeans;
 
         [Inject]
         private ITestBean testBeanOne;
@@ -30,7 +30,7 @@ namespace Brarorix.Injectro.Test
     public class SlaveBean2 : MonoBehaviour, ISlaveBean
     {
         [Inject]
-        private IProtoOne[] prototypeBean;
+        private IProtoOne[] prototypeBeans;
 
         [Inject]
         private ITestBean testBeanOne;
@@ -44,7 +44,7 @@ namespace Brarorix.Injectro.Test
     public class SlaveBean3 : MonoBehaviour, ISlaveBean
     {
         [Inject]
-        private IProtoOne[] prototypeBean;
+        private IProtoOne[] prototypeBeans;
 
         [Inject]
         private ITestBean testBeanOne;

@@ -15,11 +15,6 @@ namespace Brarorix.Concept.Common.VisualEffects
     {
         [SerializeField]
         private BaseVFX[] effects;
-        /// <summary>
-        /// Shared output slot for TryGetValue; it holds the last looked-up index and no state
-        /// between calls.
-        /// </summary>
-        private int effectIndex = -1;
 
         private Dictionary<string, int> indexMap;
         [Inject]
@@ -54,54 +49,54 @@ namespace Brarorix.Concept.Common.VisualEffects
             }
         }
 
-        public void EmitEffect(VFXParameters incParameters)
+        public void EmitEffect(VFXParameters parameters)
         {
             // The first tag is treated as the empty-string tag, meaning no effect; the call is a
             // silent no-op.
-            if (incParameters.Type == SelectiveStringTagsContainer.VisualEffect[0])//EmptyString tag
+            if (parameters.Type == SelectiveStringTagsContainer.VisualEffect[0])//EmptyString tag
             {
                 return;
             }
 
-            if (!indexMap.TryGetValue(incParameters.Type, out effectIndex))
+            if (!indexMap.TryGetValue(parameters.Type, out var effectIndex))
             {
-                Debug.LogWarningFormat("Effect of type \"{0}\" wasn't found", incParameters.Type);
+                Debug.LogWarningFormat("Effect of type \"{0}\" wasn't found", parameters.Type);
                 return;
             }
 
-            effects[effectIndex].EmitEffect(incParameters);
+            effects[effectIndex].EmitEffect(parameters);
         }
 
-        public void PlayEffect(VFXParameters incParameters)
+        public void PlayEffect(VFXParameters parameters)
         {
-            if (incParameters.Type == SelectiveStringTagsContainer.VisualEffect[0])//EmptyString tag
+            if (parameters.Type == SelectiveStringTagsContainer.VisualEffect[0])//EmptyString tag
             {
                 return;
             }
 
-            if (!indexMap.TryGetValue(incParameters.Type, out effectIndex))
+            if (!indexMap.TryGetValue(parameters.Type, out var effectIndex))
             {
-                Debug.LogWarningFormat("Effect of type \"{0}\" wasn't found", incParameters.Type);
+                Debug.LogWarningFormat("Effect of type \"{0}\" wasn't found", parameters.Type);
                 return;
             }
 
-            effects[effectIndex].PlayEffect(incParameters);
+            effects[effectIndex].PlayEffect(parameters);
         }
 
-        public void StopEffect(VFXParameters incParameters)
+        public void StopEffect(VFXParameters parameters)
         {
-            if (incParameters.Type == SelectiveStringTagsContainer.VisualEffect[0])//EmptyString tag
+            if (parameters.Type == SelectiveStringTagsContainer.VisualEffect[0])//EmptyString tag
             {
                 return;
             }
 
-            if (!indexMap.TryGetValue(incParameters.Type, out effectIndex))
+            if (!indexMap.TryGetValue(parameters.Type, out var effectIndex))
             {
-                Debug.LogWarningFormat("Effect of type \"{0}\" wasn't found", incParameters.Type);
+                Debug.LogWarningFormat("Effect of type \"{0}\" wasn't found", parameters.Type);
                 return;
             }
 
-            effects[effectIndex].StopEffect(incParameters);
+            effects[effectIndex].StopEffect(parameters);
         }
 
         /// <summary>
