@@ -2,7 +2,6 @@ using System.Collections;
 using Brarorix.Concept.Common.VisualEffects;
 using Brarorix.Concept.Common.TestHelpers;
 using Brarorix.Concept.Global.Sound;
-using Brarorix.Concept.Round.Swarm;
 using Brarorix.Injectro.Test.Integration;
 using NSubstitute;
 using NUnit.Framework;
