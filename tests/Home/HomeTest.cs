@@ -126,7 +126,7 @@ namespace Brarorix.Tests.Home
         }
 
         [Test]
-        public void UpgradeScreenShowsTheEquipedWeaponAndTheNextLevelOfTheSelectedUpgrade()
+        public void UpgradeScreenShowsTheEquippedWeaponAndTheNextLevelOfTheSelectedUpgrade()
         {
             Find<IGoodsManager>().AddBoughtWeapon(2);
             Find<IGoodsManager>().ChangeWeaponUpgrades(GoodsStart.StartWeaponId, new[] { 5, 1, 0, 0, 0 });

@@ -14,7 +14,6 @@ namespace UnityEngine
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public bool applyRootMotion { get; set; }
-        public float speed { get; set; } = 1f;
 
         /// <summary>Root motion of the last frame. Settable here so a test or scene can feed it.</summary>
         public Vector3 deltaPosition { get; set; }
@@ -55,31 +54,21 @@ namespace UnityEngine
         public bool GetTrigger(string name) => GetTrigger(StringToHash(name));
         public bool GetTrigger(int id) => triggers.TryGetValue(id, out bool v) && v;
 
-        /// <summary>The current state; normalizedTime advances with Time.time at the animator's speed.</summary>
+        /// <summary>The current state, of the stand-in's currentStateLength.</summary>
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            float length = currentStateLength;
-            float normalized = 0f;
-            if (length > 0f) normalized = Time.time * speed / length;
-            return new AnimatorStateInfo(0, length, normalized, speed);
+            return new AnimatorStateInfo(currentStateLength);
         }
     }
 
     public struct AnimatorStateInfo
     {
-        private readonly int m_Hash;
-
-        internal AnimatorStateInfo(int hash, float length, float normalizedTime, float speed)
+        internal AnimatorStateInfo(float length)
         {
-            m_Hash = hash;
             this.length = length;
-            this.normalizedTime = normalizedTime;
-            this.speed = speed;
         }
 
         public float length { get; }
-        public float normalizedTime { get; }
-        public float speed { get; }
     }
 
     public class RuntimeAnimatorController : Object

@@ -1,5 +1,5 @@
 // Part of the plain stand-in of the Unity engine: UnityEngine.SceneManagement (Scene, SceneManager,
-// LoadSceneMode) and the UnityAction delegates of UnityEngine.Events (none, one and two arguments).
+// LoadSceneMode) and the UnityAction delegates of UnityEngine.Events (one and two arguments).
 // Scenes hold no content: the game's own start code creates each scene's objects from sceneLoaded.
 using System;
 using System.Collections.Generic;
@@ -7,8 +7,6 @@ using UnityEngine.Events;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
     public delegate void UnityAction<T0>(T0 arg0);
 
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);

@@ -1,7 +1,5 @@
 // Part of the plain stand-in of the Unity engine: selectable UI controls (UnityEngine.UI):
 // Button and Slider keep their values; nothing is drawn.
-using System;
-using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
@@ -16,38 +14,25 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        [Serializable]
-        public class SliderEvent : UnityEvent<float>
-        {
-        }
-
-        private float m_MinValue;
         private float m_MaxValue = 1f;
-        private bool m_WholeNumbers;
         private float m_Value;
-
-        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 
         public float maxValue
         {
             get => m_MaxValue;
-            set { m_MaxValue = value; Set(m_Value, true); }
+            set { m_MaxValue = value; Set(m_Value); }
         }
 
-        /// <summary>Clamped to [minValue, maxValue] (and rounded with wholeNumbers); a change raises onValueChanged.</summary>
+        /// <summary>Clamped to [minValue, maxValue], minValue being 0.</summary>
         public virtual float value
         {
             get => m_Value;
-            set => Set(value, true);
+            set => Set(value);
         }
 
-        private void Set(float input, bool sendCallback)
+        private void Set(float input)
         {
-            float newValue = Mathf.Clamp(input, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
-            if (m_WholeNumbers) newValue = Mathf.Round(newValue);
-            if (m_Value == newValue) return;
-            m_Value = newValue;
-            if (sendCallback) onValueChanged.Invoke(newValue);
+            m_Value = Mathf.Clamp(input, Mathf.Min(0f, m_MaxValue), Mathf.Max(0f, m_MaxValue));
         }
     }
 }
